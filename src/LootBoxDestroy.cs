@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class LootBoxDestroy : MonoBehaviour
+{
+    public Collectable lootToSpawn;
+
+    /// <summary>
+    /// Has no callers in these files; it lifts the pickup half a unit above the crate.
+    /// </summary>
+    void SpawnLoot()
+    {
+        if (lootToSpawn)
+        {
+            Instantiate(lootToSpawn, transform.position + Vector3.up * 0.5f, Quaternion.identity);
+        }
+    }
+
+    /// <summary>
+    /// Also has no callers here and removes the break animation object.
+    /// </summary>
+    void Destroy()
+    {
+        Destroy(gameObject);
+    }
+}
