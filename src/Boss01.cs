@@ -679,7 +679,7 @@ public class Boss01 : Enemy
 
             if (playerHit.attackType == PlayerHit.AttackType.Special)
             {
-                SteamAchievements.TriggerAchievement0(SteamAchievements.Achievement0.BossAssaulter);
+                SteamAchievements.TriggerAchievement0(2);
             }
         }
 	}
@@ -759,7 +759,7 @@ public class Boss01 : Enemy
             Destroy(groundDust.gameObject);
         }
 
-        SteamAchievements.TriggerAchievement1(SteamAchievements.Achievement1.BossBuster);
+        SteamAchievements.TriggerAchievement1(1);
 
         Destroy(gameObject);
 	}

@@ -230,7 +230,7 @@ public class Boss05 : Enemy {
                             screenExplosionSpawner.gameObject.SetActive(false);
                         }
 
-                        SteamAchievements.TriggerAchievement(SteamAchievements.Achievement.WORM_3679_MAP_5_6_DEFEATED);
+                        SteamAchievements.TriggerAchievement1(5);
 
                         // Only destroyed here; Die kept the object alive so this sequence could
                         // run.
@@ -385,7 +385,7 @@ public class Boss05 : Enemy {
         if (healthCount <= 0f) {
             // A killing blow with a special attack unlocks an extra achievement.
             if (playerHit.attackType == PlayerHit.AttackType.Special) {
-                SteamAchievements.TriggerAchievement(SteamAchievements.Achievement.SHE_3339_SPECIAL_WEAPON_COMBO);
+                SteamAchievements.TriggerAchievement0(2);
             }
         }
     }

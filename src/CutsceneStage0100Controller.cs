@@ -448,7 +448,7 @@ public class CutsceneStage0100Controller : MonoBehaviour {
                 // has begun.
                 if (!Globals.fading) {
                     Music.instance.FadeOut(fadeOutTime: 2f);
-                    UserInterface.instance.FadeOut(Globals.SceneName.Level_01_01, blackFadeIn: true, fadeInBlack: false, skipTransition:false, fadeOutTime: 2f);
+                    UserInterface.instance.FadeOut(Globals.SceneName.Level_01_01, fadeTime: 2f);
                 }
             }
 
@@ -482,7 +482,7 @@ public class CutsceneStage0100Controller : MonoBehaviour {
                 // Parented to the car so the small explosions travel with it as it moves.
                 spawnedExplosion.transform.parent = carTransform;
 
-                ObjectSpawner.instance.InstantiateExplosion16x16Fragment01(spawnedExplosion.transform.position, moveDirection: Vector2.left, 8f * 4f);
+                ObjectSpawner.instance.InstantiateExplosion16x16Fragment01(spawnedExplosion.transform.position, trailDirection: Vector2.left, 8f * 4f);
             }
         }
 
@@ -502,7 +502,7 @@ public class CutsceneStage0100Controller : MonoBehaviour {
                 Music.instance.FadeOut(0.49f);
             }
 
-            UserInterface.instance.FadeOut(Globals.SceneName.Level_01_01, true, false, skipTransition: false, fadeOutTime: 0.5f);
+            UserInterface.instance.FadeOut(Globals.SceneName.Level_01_01, true, false, fadeTime: 0.5f);
 
         } else {
             // Without a UserInterface instance the level loads straight away with no fade.

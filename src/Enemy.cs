@@ -226,7 +226,7 @@ public class Enemy : MonoBehaviour
                     break;
             }
 
-            SteamAchievements.TriggerAchievement0(SteamAchievements.Achievement.KillEnemies50);
+            SteamAchievements.TriggerAchievement0(1);
         }
     }
         

@@ -72,7 +72,7 @@ public class EnemyFish : Enemy
         // Adding the interval keeps a fixed raycast schedule. The ray aims 1 unit above the
         // nearest player.
         timeForNextRaycast += timeBetweenRaycasts;
-        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, (Player.GetNearestPlayerPosition(transform.position, out playerAlive) + Vector3.up - transform.position).normalized, raycastDistance, raycastMask);
+        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, (Player.GetNearestPlayerPosition(transform.position, ref playerAlive) + Vector3.up - transform.position).normalized, raycastDistance, raycastMask);
 
         if (raycastHit2D)
         {

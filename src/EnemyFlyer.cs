@@ -42,7 +42,7 @@ public class EnemyFlyer : Enemy
     timeForNextTargetPositionCalculation = timeBetweenTargetPositionCalculations;
     // X is taken from 0 to 12.222222 and mirrored negative when spawned left of 0. Y is the
     // nearest player's height plus the offset.
-    targetPosition = new Vector3(Random.Range(0f, 12.222222f), Player.GetNearestPlayerPosition(transform.position, out playerAlive).y, 0) + targetPositionOffset;
+    targetPosition = new Vector3(Random.Range(0f, 12.222222f), Player.GetNearestPlayerPosition(transform.position, ref playerAlive).y, 0) + targetPositionOffset;
 
     if (transform.position.x < 0)
       targetPosition.x *= -1;
@@ -63,7 +63,7 @@ public class EnemyFlyer : Enemy
           timeForNextTargetPositionCalculation = timeBetweenTargetPositionCalculations;
           
           // Here x stays between 0 and 12.222222.
-          targetPosition = new Vector3(Random.Range(0f, 12.222222f), Player.GetNearestPlayerPosition(transform.position, out playerAlive).y, 0) + targetPositionOffset;
+          targetPosition = new Vector3(Random.Range(0f, 12.222222f), Player.GetNearestPlayerPosition(transform.position, ref playerAlive).y, 0) + targetPositionOffset;
           enemyState = EnemyState.Attacking;
 
           // The first shot fires at once. For example, 10 shots 0.1 seconds apart take about 0.9
@@ -81,7 +81,7 @@ public class EnemyFlyer : Enemy
       else
       {
         timeForNextPlayerPositionCheck += timeBetweenPlayerPositionChecks;
-        playerPosition = Player.GetNearestPlayerPosition(transform.position, out playerAlive);
+        playerPosition = Player.GetNearestPlayerPosition(transform.position, ref playerAlive);
         
         if (playerAlive)
           CheckPlayerPosition(playerPosition);

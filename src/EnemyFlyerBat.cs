@@ -102,7 +102,7 @@ public class EnemyFlyerBat : Enemy
             if (blinksLeftBeforeAttack == 0)
             {
               // The target is a snapshot; the dash does not track the player after this.
-              targetPosition = Player.GetNearestPlayerPosition(transform.position, out playerAlive) + targetPositionOffset;
+              targetPosition = Player.GetNearestPlayerPosition(transform.position, ref playerAlive) + targetPositionOffset;
 
               localScale.x = targetPosition.x < transform.position.x ? -1 : 1;
               transform.localScale = localScale;

@@ -47,7 +47,7 @@ public class EnemyFlyerGhost : Enemy
       timeForNextTargetCalculation += timeBetweenTargetCalculation;
 
       currentMoveSpeed = moveSpeed + Random.Range(-(moveSpeed * 20 / 100), moveSpeed * 20 / 100);
-      targetPosition = Player.GetNearestPlayerPosition(transform.position, out playerAlive);
+      targetPosition = Player.GetNearestPlayerPosition(transform.position, ref playerAlive);
     }
 
     transform.position = Vector3.MoveTowards(transform.position, targetPosition + targetPositionOffset, currentMoveSpeed * Time.deltaTime);

@@ -13,7 +13,7 @@ public class EnemyFrank : EnemyWalker01
 		base.Start();
 		if (facePlayerOnStart)
 		{
-			Vector3 nearestPlayerPosition = Player.GetNearestPlayerPosition(base.transform.position, out playerAlive);
+			Vector3 nearestPlayerPosition = Player.GetNearestPlayerPosition(base.transform.position, ref playerAlive);
 			// Walks towards the nearest player. At equal x the speed is positive.
 			moveSpeed = Mathf.Abs(moveSpeed) * ((!(nearestPlayerPosition.x < base.transform.position.x)) ? 1 : (-1));
 		}

@@ -223,7 +223,7 @@ public class HUDController : MonoBehaviour {
 			textPlayer02LifeCount.text = "<color=#808080>x</color>" + lifeCount;
 	}
 
-	public void SetSelectedBulletType (Player.PlayerNumber playerNumber, PlayerBullet.BulletType bulletType, bool playSelectSound) {
+	public void SetSelectedBulletType (Player.PlayerNumber playerNumber, PlayerBullet.BulletType bulletType, bool playSelectSound = false) {
 		//Set new target position for the weapon selector indicator.
 		if (playerNumber == Player.PlayerNumber.One) {
 			// The flag is set even for an unmatched type, and then the indicator just settles on

@@ -280,9 +280,8 @@ public class ObjectSpawner : MonoBehaviour {
 				}
 			}else if(tiledObject.m_TiledName.Equals("Loot - Heart") ||
 			(GameController.twoPlayersGame && tiledObject.m_TiledName.Equals("Loot - Heart - 2P"))){
-				// Hearts appear only in SinglePlayer mode, whatever the marker name or the
-				// twoPlayersGame flag says.
-				if(GameController.gameMode == GameController.GameMode.SinglePlayer){
+				// Hearts appear only in a single-player game, whatever the marker name says.
+				if(!GameController.twoPlayersGame){
 					var loot = Instantiate(lootHeartPrefab, GetRelativePosition(tiledObject.m_X, tiledObject.m_Y), Quaternion.identity);
 					
 					if(currentScene == Globals.SceneName.Level_02_03){

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Globals = GameController.Globals;
 
 public class Player : MonoBehaviour
 {

@@ -46,10 +46,10 @@ public class PlayerCar : Player
         SetupObjectPools();                                                                                                                                         //setup object pools.
         SetupPlayerStats();                                                                                                                                         //setup player stats.
         SetupColor(                                                                                                                                                 //set color.
-            swapType: ColorScheme.ColorSwapTableType.Car);                                                                                                          //specify swap type.
+            colorSwapTableType: ColorScheme.ColorSwapTableType.Car);                                                                                                          //specify swap type.
         SetupHUD(                                                                                                                                                   //setup HUD.
-            shouldShowHealth: false,                                                                                                                                //do not show health in HUD.
-            shouldFillSubWeapon: false);                                                                                                                            //do not fill subWeapon in HUD.
+            updateHealthCount: false,                                                                                                                               //do not show health in HUD.
+            executionAtStart: false);                                                                                                                               //do not fill subWeapon in HUD.
     }
     public override void Update()                                                                                                                                   //called once per frame.
     {

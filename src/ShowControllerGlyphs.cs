@@ -17,7 +17,7 @@ public class ShowControllerGlyphs : MonoBehaviour {
     /// the chosen controller is not a joystick, so callers must handle a missing glyph.
     /// </summary>
     public Sprite GetGlyph(string actionName, bool getLastActiveController) {
-        Player player = MyInputManager.rewiredPlayer01;
+        Rewired.Player player = MyInputManager.rewiredPlayer01;
         if (player == null)
             return null;
         Controller controller = null;
@@ -34,7 +34,7 @@ public class ShowControllerGlyphs : MonoBehaviour {
 
         if (string.IsNullOrEmpty(actionName))
             return null;
-        InputAction action = ReInput.mapping.GetAction(actionName);
+        Rewired.InputAction action = ReInput.mapping.GetAction(actionName);
         if (action == null)
             return null;
         ActionElementMap actionElementMap = player.controllers.maps.GetFirstElementMapWithAction(controller, action.id, true);

@@ -147,7 +147,7 @@ public class Stage0105 : MonoBehaviour
         }
     }
 
-    public void SpawnPlayer01(float timeToArrive, bool setAsRecovering)
+    public void SpawnPlayer01(float timeToArrive, bool setAsRecovering = true)
     {
         // With no stats yet (the first entry), the player always spawns. Otherwise the player
         // spawns only with at least one life left.
@@ -164,7 +164,7 @@ public class Stage0105 : MonoBehaviour
         }
     }
 
-    public void SpawnPlayer02(float timeToArrive, bool setAsRecovering)
+    public void SpawnPlayer02(float timeToArrive, bool setAsRecovering = true)
     {
         if (GameController.player02Stats == null || (GameController.player02Stats != null && GameController.player02Stats.lifeCount > 0))
         {

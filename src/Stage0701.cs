@@ -95,7 +95,7 @@ public class Stage0701 : MonoBehaviour
 		if (currentLevel == 0) currentLevel = 1;
 	}
 
-	public void SpawnPlayer01 (float timeToArrive, bool setAsRecovering)
+	public void SpawnPlayer01 (float timeToArrive, bool setAsRecovering = true)
 	{
 		// Spawn Player 01
 		if (GameController.player01Stats == null || (GameController.player01Stats != null && GameController.player01Stats.lifeCount > 0))
@@ -110,7 +110,7 @@ public class Stage0701 : MonoBehaviour
 		}
 	}
 
-	public void SpawnPlayer02 (float timeToArrive, bool setAsRecovering)
+	public void SpawnPlayer02 (float timeToArrive, bool setAsRecovering = true)
 	{
 		// Spawn Player 02
 		if (GameController.player02Stats == null || (GameController.player02Stats != null && GameController.player02Stats.lifeCount > 0))
