@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Builds each scene in code, in the plainest form that lets its scripts run: the objects and
+/// components the scripts look up, prefabs as inactive objects, Inspector values from the fields'
+/// defaults. The host and the tests build scenes through this one class.
+/// </summary>
+public static partial class Scenes
+{
+	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+
+	/// <summary>
+	/// Points the engine at these builders and loads the first scene.
+	/// </summary>
+	public static void Start(string sceneName)
+	{
+		Engine.SceneBuilder = Build;
+		SceneManager.LoadScene(sceneName);
+		Engine.Step();
+	}
+
+	static void Build(string sceneName)
+	{
+		Console.WriteLine("scene: " + sceneName);
+		Persistent();
+		Action builder;
+		if (builders.TryGetValue(sceneName, out builder))
+		{
+			builder();
+		}
+	}
+
+	/// <summary>
+	/// The objects that live from the first scene on: they keep themselves with DontDestroyOnLoad.
+	/// </summary>
+	static void Persistent()
+	{
+		if (MyInputManager.instance)
+		{
+			return;
+		}
+		GameObject persistent = new GameObject("Persistent");
+		persistent.AddComponent<MyInputManager>();
+		persistent.AddComponent<Music>();
+		persistent.AddComponent<Sound>();
+		persistent.AddComponent<FacepunchSteamworks>();
+	}
+
+	/// <summary>
+	/// An inactive object holding T, as a prefab is: it runs only once instantiated.
+	/// </summary>
+	public static T Prefab<T>(string name) where T : Component
+	{
+		GameObject prefab = new GameObject(name);
+		prefab.SetActive(false);
+		return prefab.AddComponent<T>();
+	}
+
+	public static T Add<T>(string name, Transform parent = null) where T : Component
+	{
+		GameObject gameObject = new GameObject(name);
+		if (parent)
+		{
+			gameObject.transform.SetParent(parent);
+		}
+		return gameObject.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// What a player would see: the active scene, each visible text and each named object.
+	/// </summary>
+	public static string Screen()
+	{
+		StringBuilder screen = new StringBuilder("[" + SceneManager.GetActiveScene().name + "]\n");
+		foreach (TextMesh textMesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+		{
+			if (!string.IsNullOrEmpty(textMesh.text))
+			{
+				screen.Append("  text \"" + textMesh.text.Replace("\n", "\\n") + "\" at " + Position(textMesh.transform) + "\n");
+			}
+		}
+		foreach (UnityEngine.UI.Text text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+		{
+			if (text.enabled && !string.IsNullOrEmpty(text.text))
+			{
+				screen.Append("  text \"" + text.text.Replace("\n", "\\n") + "\"\n");
+			}
+		}
+		Named<Player>(screen);
+		Named<Enemy>(screen);
+		Named<PlayerBullet>(screen);
+		Named<EnemyBullet>(screen);
+		Named<Collectable>(screen);
+		Named<LootBox>(screen);
+		return screen.ToString();
+	}
+
+	static void Named<T>(StringBuilder screen) where T : Component
+	{
+		foreach (T found in UnityEngine.Object.FindObjectsOfType<T>())
+		{
+			screen.Append("  " + typeof(T).Name + " " + found.name + " at " + Position(found.transform) + "\n");
+		}
+	}
+
+	static string Position(Transform transform)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", transform.position.x, transform.position.y);
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for Rewired's Input Manager: while one lives, ReInput is ready.
+using UnityEngine;
+
+namespace Rewired
+{
+	public class InputManager : MonoBehaviour
+	{
+		internal static InputManager instance;
+
+		void Awake()
+		{
+			instance = this;
+		}
+	}
+}
