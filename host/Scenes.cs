@@ -14,6 +14,22 @@ public static partial class Scenes
 {
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 
+	static Scenes()
+	{
+		Cutscenes();
+		TitleScreen();
+		Leaderboards();
+		Levels();
+		Stages();
+	}
+
+	// Each file of host/ that builds scenes adds its builders to the table in one of these.
+	static partial void Cutscenes();
+	static partial void TitleScreen();
+	static partial void Leaderboards();
+	static partial void Levels();
+	static partial void Stages();
+
 	/// <summary>
 	/// Points the engine at these builders and loads the first scene.
 	/// </summary>
@@ -49,6 +65,45 @@ public static partial class Scenes
 		persistent.AddComponent<Music>();
 		persistent.AddComponent<Sound>();
 		persistent.AddComponent<FacepunchSteamworks>();
+	}
+
+	/// <summary>
+	/// The main camera and the UserInterface with the prefabs of the screen flow (fades, stage card,
+	/// notifications, summaries, screen flash, point indicator, Rewired's input manager and control
+	/// mapper) that every scene with scripts uses.
+	/// </summary>
+	public static UserInterface Common()
+	{
+		Camera camera = Add<Camera>("Main Camera");
+		camera.tag = "MainCamera";
+		camera.orthographicSize = Globals.MAIN_CAMERA_HEIGHT / 2f;
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+
+		UserInterface ui = Add<UserInterface>("User Interface");
+		ui.fadeInPrefab = Prefab<FadeIn>("Fade In");
+		ui.fadeInPrefab.gameObject.AddComponent<SpriteRenderer>();
+		ui.fadeOutPrefab = Prefab<FadeOut>("Fade Out");
+		ui.fadeOutPrefab.gameObject.AddComponent<SpriteRenderer>();
+		ui.sceneTransitionPrefab = Prefab<SceneTransition>("Scene Transition");
+		ui.sceneTransitionPrefab.textStageName = Add<TextMesh>("Stage Name", ui.sceneTransitionPrefab.transform);
+		ui.sceneTransitionPrefab.textLevel = Add<TextMesh>("Level", ui.sceneTransitionPrefab.transform);
+		ui.notificationPrefab = Prefab<Notification>("Notification");
+		Add<TextMesh>("Text", ui.notificationPrefab.transform);
+		Add<SpriteRenderer>("Background", ui.notificationPrefab.transform);
+		ui.summary01PlayerGamePrefab = Prefab<Summary>("Summary 1P");
+		ui.summary01PlayerGamePrefab.textPlayer01Score = Add<TextMesh>("Player 01 Score", ui.summary01PlayerGamePrefab.transform);
+		ui.summary02PlayerGamePrefab = Prefab<Summary>("Summary 2P");
+		ui.summary02PlayerGamePrefab.textPlayer01Score = Add<TextMesh>("Player 01 Score", ui.summary02PlayerGamePrefab.transform);
+		ui.summary02PlayerGamePrefab.textPlayer02Score = Add<TextMesh>("Player 02 Score", ui.summary02PlayerGamePrefab.transform);
+		ui.screenFlashPrefab = Prefab<ScreenFlash>("Screen Flash");
+		ui.screenFlashPrefab.gameObject.AddComponent<SpriteRenderer>();
+		ui.pointIndicatorPrefab = Prefab<TextMesh>("Point Indicator").gameObject;
+		ui.rewiredInputManagerPrefab = Prefab<Rewired.InputManager>("Rewired Input Manager");
+		ui.controlMapperPrefab = Prefab<Rewired.UI.ControlMapper.ControlMapper>("Control Mapper");
+		ui.controlMapperPrefab.gameObject.AddComponent<ControlMapperScreen>();
+		ui.languageDataBaseEnglish = new Rewired.UI.ControlMapper.LanguageDataBase();
+		ui.languageDataBasePortuguese = new Rewired.UI.ControlMapper.LanguageDataBase();
+		return ui;
 	}
 
 	/// <summary>

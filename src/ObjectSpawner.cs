@@ -559,7 +559,7 @@ public class ObjectSpawner : MonoBehaviour {
 				var trapSpike = Instantiate(trapSpikePrefab, GetRelativePosition(tiledObject.m_X, tiledObject.m_Y), Quaternion.identity);
 				trapSpike.timeToActivate = values[0];
 				trapSpike.timeToShow = values[1];
-				trapSpike.timeToShow = values[2];
+				trapSpike.timeToHide = values[2];
 			}else if(tiledObject.m_TiledName.Contains("Trap - Spike Shooter")){
 				var spikeShooter = Instantiate(trapSpikeShooterPrefab, GetRelativePosition(tiledObject.m_X, tiledObject.m_Y), Quaternion.identity);
 				spikeShooter.transform.localScale = new Vector3(1, (tiledObject.m_Type == "up" ? 1 : -1), 1);

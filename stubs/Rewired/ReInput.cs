@@ -7,7 +7,8 @@ namespace Rewired
 {
 	public static class ReInput
 	{
-		// The actions of InputType's bindings, plus the two that LeaderboardsController reads.
+		// The actions of InputType's bindings, plus the two that LeaderboardsController reads. Declared
+		// before players, whose key maps name them.
 		public static MappingHelper mapping { get; } = new MappingHelper("Horizontal", "Vertical", "Jump", "Fire", "Special", "AimLock", "PreviousWeapon", "NextWeapon", "Confirm", "Cancel", "PauseResume", "Left Arrow", "Right Arrow");
 
 		// The keyboard defaults of InputType.cs; both players share one keyboard.

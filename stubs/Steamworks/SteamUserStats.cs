@@ -22,7 +22,6 @@ namespace Steamworks
 
 		internal static string DataFile(string fileName)
 		{
-			Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
 			return Path.Combine(UnityEngine.Application.persistentDataPath, fileName);
 		}
 	}

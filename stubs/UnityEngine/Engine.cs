@@ -95,6 +95,7 @@ namespace UnityEngine
 					}
 				}
 			}
+			// Physics comes before Update, as in Unity: bodies move, then the trigger messages.
 			foreach (Rigidbody2D body in Running<Rigidbody2D>())
 			{
 				body.Move(deltaTime);
