@@ -76,7 +76,7 @@ public static partial class Scenes
 	{
 		Camera camera = Add<Camera>("Main Camera");
 		camera.tag = "MainCamera";
-		camera.orthographicSize = Globals.MAIN_CAMERA_HEIGHT / 2f;
+		camera.gameObject.AddComponent<CameraOrtographicSize>();
 		camera.transform.position = new Vector3(0f, 0f, -10f);
 
 		UserInterface ui = Add<UserInterface>("User Interface");

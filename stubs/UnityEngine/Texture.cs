@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width { get; protected set; }
-		public int height { get; protected set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 	}
 
@@ -15,18 +14,12 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
 		{
 			this.width = width;
-			this.height = height;
 			pixels = new Color[width * height];
 		}
 
 		public void SetPixel(int x, int y, Color color)
 		{
 			pixels[y * width + x] = color;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			return pixels[y * width + x];
 		}
 
 		public void Apply()
