@@ -20,7 +20,9 @@ public static partial class Scenes
 		TitleScreen();
 		Leaderboards();
 		Levels();
-		Stages();
+		WaveStages();
+		ScriptedStages();
+		BossStages();
 	}
 
 	// Each file of host/ that builds scenes adds its builders to the table in one of these.
@@ -28,7 +30,9 @@ public static partial class Scenes
 	static partial void TitleScreen();
 	static partial void Leaderboards();
 	static partial void Levels();
-	static partial void Stages();
+	static partial void WaveStages();
+	static partial void ScriptedStages();
+	static partial void BossStages();
 
 	/// <summary>
 	/// Points the engine at these builders and loads the first scene.
