@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -77,8 +78,35 @@ namespace UnityEngine
 			}
 		}
 
+		// Where an awaited task goes on, as on Unity's main thread: in the frame after Update.
+		sealed class MainThread : SynchronizationContext
+		{
+			internal readonly System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)> posted = new System.Collections.Concurrent.ConcurrentQueue<(SendOrPostCallback, object)>();
+
+			public override void Post(SendOrPostCallback callback, object state)
+			{
+				posted.Enqueue((callback, state));
+			}
+		}
+
+		static readonly MainThread mainThread = new MainThread();
+
 		// One frame of 1/60 s, in Unity's order.
 		public static void Step()
+		{
+			SynchronizationContext outer = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(mainThread);
+			try
+			{
+				Frame();
+			}
+			finally
+			{
+				SynchronizationContext.SetSynchronizationContext(outer);
+			}
+		}
+
+		static void Frame()
 		{
 			frame++;
 			deltaTime = FrameTime * timeScale;
@@ -114,6 +142,10 @@ namespace UnityEngine
 				}
 			}
 			coroutines.RemoveAll(coroutine => coroutine.done);
+			for (int count = mainThread.posted.Count; count > 0 && mainThread.posted.TryDequeue(out var post); count--)
+			{
+				post.Item1(post.Item2);
+			}
 			List<(MonoBehaviour target, string methodName, double time)> due = invokes.FindAll(invoke => invoke.time <= time);
 			invokes.RemoveAll(invoke => invoke.time <= time);
 			foreach (var (target, methodName, _) in due)
