@@ -138,7 +138,7 @@ public static partial class Scenes
 		StringBuilder screen = new StringBuilder("[" + SceneManager.GetActiveScene().name + "]\n");
 		foreach (TextMesh textMesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
 		{
-			if (!string.IsNullOrEmpty(textMesh.text))
+			if (!string.IsNullOrEmpty(textMesh.text) && InView(textMesh.transform))
 			{
 				screen.Append("  text \"" + textMesh.text.Replace("\n", "\\n") + "\" at " + Position(textMesh.transform) + "\n");
 			}
@@ -163,8 +163,24 @@ public static partial class Scenes
 	{
 		foreach (T found in UnityEngine.Object.FindObjectsOfType<T>())
 		{
-			screen.Append("  " + typeof(T).Name + " " + found.name + " at " + Position(found.transform) + "\n");
+			if (InView(found.transform))
+				screen.Append("  " + typeof(T).Name + " " + found.name + " at " + Position(found.transform) + "\n");
 		}
+	}
+
+	/// <summary>
+	/// Whether the main camera's view holds the position.
+	/// </summary>
+	static bool InView(Transform transform)
+	{
+		Camera camera = Camera.main;
+		if (!camera)
+		{
+			return true;
+		}
+		Vector3 offset = transform.position - camera.transform.position;
+		float halfHeight = camera.orthographicSize;
+		return Mathf.Abs(offset.y) <= halfHeight && Mathf.Abs(offset.x) <= halfHeight * UnityEngine.Screen.width / UnityEngine.Screen.height;
 	}
 
 	static string Position(Transform transform)

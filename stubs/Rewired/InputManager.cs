@@ -1,4 +1,4 @@
-// Stand-in for Rewired's Input Manager: while one lives, ReInput is ready.
+// Stand-in for Rewired's Input Manager: while one lives, ReInput is ready; it outlasts scene loads.
 using UnityEngine;
 
 namespace Rewired
@@ -10,6 +10,7 @@ namespace Rewired
 		void Awake()
 		{
 			instance = this;
+			DontDestroyOnLoad(gameObject);
 		}
 	}
 }

@@ -18,12 +18,13 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		// A state with its clip: a length in seconds and events, each a method name at a time.
+		// A state with its clip: a length in seconds and events, each a method name at a time, with the value
+		// the event carries or null.
 		class State
 		{
 			internal string name;
 			internal float length;
-			internal (float time, string method)[] events;
+			internal (float time, string method, object value)[] events;
 		}
 
 		readonly List<State> states = new List<State>();
@@ -39,10 +40,18 @@ namespace UnityEngine
 		// Not Unity's: the scene gives what the controller asset holds. The first state is the default one.
 		public void AddState(string name, float length, params (float time, string method)[] events)
 		{
-			states.Add(new State { name = name, length = length, events = events });
+			states.Add(new State { name = name, length = length, events = Array.ConvertAll(events, e => (e.time, e.method, (object)null)) });
 		}
 
-		// Not Unity's: setting the trigger enters the state.
+		// Not Unity's: an event of the state's clip that carries a value, as a clip event's parameter does.
+		public void AddEvent(string stateName, float time, string method, object value)
+		{
+			State state = states.Find(found => found.name == stateName);
+			Array.Resize(ref state.events, state.events.Length + 1);
+			state.events[state.events.Length - 1] = (time, method, value);
+		}
+
+		// Not Unity's: setting the trigger, or the bool of that name to true, enters the state.
 		public void AddTransition(string trigger, string toState)
 		{
 			transitions[trigger] = toState;
@@ -51,7 +60,7 @@ namespace UnityEngine
 		// A state the scene did not give plays as a one-second clip with no events.
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
-			Enter(states.Find(state => state.name == stateName) ?? new State { name = stateName, length = 1f, events = Array.Empty<(float, string)>() }, normalizedTime);
+			Enter(states.Find(state => state.name == stateName) ?? new State { name = stateName, length = 1f, events = Array.Empty<(float, string, object)>() }, normalizedTime);
 		}
 
 		// Only hash 0, the current state, is known here.
@@ -100,12 +109,12 @@ namespace UnityEngine
 			triggers.Clear();
 		}
 
-		// Takes a trigger that has a transition, then moves the clip on and sends the events it passed.
+		// Takes a trigger, or a true bool, that has a transition, then moves the clip on and sends the events it passed.
 		internal override void Tick()
 		{
 			foreach (KeyValuePair<string, string> transition in transitions)
 			{
-				if (triggers.Remove(transition.Key))
+				if (triggers.Remove(transition.Key) || parameters.TryGetValue(transition.Key, out object on) && on is true && current?.name != transition.Value)
 				{
 					Enter(states.Find(state => state.name == transition.Value), 0f);
 					break;
@@ -122,7 +131,7 @@ namespace UnityEngine
 			State playing = current;
 			float from = stateTime;
 			stateTime += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
-			foreach ((float time, string method) in playing.events)
+			foreach ((float time, string method, object value) in playing.events)
 			{
 				if (current != playing || !live)
 				{
@@ -130,7 +139,14 @@ namespace UnityEngine
 				}
 				if (time >= from && time < stateTime)
 				{
-					gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+					if (value != null)
+					{
+						gameObject.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+					}
+					else
+					{
+						gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+					}
 				}
 			}
 		}

@@ -67,6 +67,7 @@ namespace UnityEngine
 			building = false;
 			Input.held.Clear();
 			Input.EndFrame();
+			Screen.EndFrame(false);
 			QuitRequested = false;
 		}
 
@@ -182,6 +183,7 @@ namespace UnityEngine
 			}
 			objects.RemoveAll(gameObject => gameObject.destroyed);
 			Input.EndFrame();
+			Screen.EndFrame();
 		}
 
 		// Components on active objects; behaviours only while live.
