@@ -28,7 +28,7 @@ public static class Program
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
 			{
-				Console.WriteLine("? " + line + " (press KEY..., hold KEY SECONDS, wait SECONDS, screen, quit)");
+				Console.WriteLine("? " + line + " (press KEY..., hold KEY... SECONDS, wait SECONDS, screen, quit)");
 			}
 		}
 
@@ -57,10 +57,10 @@ public static class Program
 				}
 				return true;
 			case "hold":
-				KeyCode held = Key(words[1]);
-				Engine.SetKey(held, true);
-				Engine.Run(Seconds(words[2]));
-				Engine.SetKey(held, false);
+				KeyCode[] held = Array.ConvertAll(words[1..^1], Key);
+				Array.ForEach(held, key => Engine.SetKey(key, true));
+				Engine.Run(Seconds(words[words.Length - 1]));
+				Array.ForEach(held, key => Engine.SetKey(key, false));
 				Engine.Step();
 				return true;
 			case "wait":

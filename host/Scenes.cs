@@ -150,9 +150,20 @@ public static partial class Scenes
 				screen.Append("  text \"" + text.text.Replace("\n", "\\n") + "\"\n");
 			}
 		}
+		foreach (HealthBar healthBar in UnityEngine.Object.FindObjectsOfType<HealthBar>())
+		{
+			if (healthBar.bar && InView(healthBar.transform))
+			{
+				screen.Append("  health bar " + healthBar.name + " " + healthBar.bar.localScale.x.ToString("0.##", CultureInfo.InvariantCulture) + "\n");
+			}
+		}
 		Named<Player>(screen);
 		Named<Enemy>(screen);
 		Named<PlayerBullet>(screen);
+		Named<PlayerBullet2>(screen);
+		Named<PlayerBulletGhost>(screen);
+		Named<PlayerBulletFrog>(screen);
+		Named<PlayerGrenade>(screen);
 		Named<EnemyBullet>(screen);
 		Named<Collectable>(screen);
 		Named<LootBox>(screen);
