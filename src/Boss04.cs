@@ -129,6 +129,8 @@ public class Boss04 : Enemy
     void Awake()
     {
         instance = this;
+        // This Awake hides Enemy's, which counts the enemy that OnDestroy uncounts.
+        enemyCount++;
     }
 
     public override void Start()

@@ -110,6 +110,8 @@ public class EnemyMiniBoss0503 : Enemy
     void Awake()
     {
         instance = this;
+        // This Awake hides Enemy's, which counts the enemy that OnDestroy uncounts.
+        enemyCount++;
     }
 
     public override void Start()

@@ -41,6 +41,8 @@ public class EnemyTnt : Enemy
 	private void Awake()
 	{
 		EnemyTnt.instance = this;
+		// This Awake hides Enemy's, which counts the enemy that OnDestroy uncounts.
+		enemyCount++;
 	}
 
 	public override void Start()

@@ -14,7 +14,8 @@ public class MyAnimator : MonoBehaviour {
         public float frameRate = 12;
         // A clip that does not loop, and has no clip to go on to, stays on its last frame.
         public bool loop = true;
-        // Method names sent to this object when the frame of the same index shows; empty for none.
+        // Method names sent to this object when the frame of the same index shows, each with its string
+        // argument after a space where the method takes one; empty for none.
         public string[] frameEvents = new string[0];
     }
 
@@ -90,7 +91,13 @@ public class MyAnimator : MonoBehaviour {
         spriteRenderer.sprite = clip.frames[frame];
 
         if (frame < clip.frameEvents.Length && !string.IsNullOrEmpty(clip.frameEvents[frame])) {
-            SendMessage(clip.frameEvents[frame], SendMessageOptions.DontRequireReceiver);
+            string[] message = clip.frameEvents[frame].Split(' ');
+            if (message.Length > 1) {
+                SendMessage(message[0], message[1], SendMessageOptions.DontRequireReceiver);
+            }
+            else {
+                SendMessage(message[0], SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 }

@@ -69,6 +69,7 @@ namespace UnityEngine
 			Input.EndFrame();
 			Screen.EndFrame(false);
 			QuitRequested = false;
+			Random.Restart();
 		}
 
 		public static void Run(float seconds)

@@ -51,6 +51,11 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			// An object has one Transform: asking for another gives it.
+			if (componentType == typeof(Transform))
+			{
+				return transform;
+			}
 			foreach (RequireComponent requirement in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				if (GetComponent(requirement.m_Type0) == null)

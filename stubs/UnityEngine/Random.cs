@@ -3,7 +3,13 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random random = new System.Random();
+		static System.Random random = new System.Random();
+
+		// Engine.Reset starts the numbers over, so a run from a reset repeats itself.
+		internal static void Restart()
+		{
+			random = new System.Random(0);
+		}
 
 		// 0 to 1, both included.
 		public static float value { get { return random.Next(0x1000001) / (float)0x1000000; } }
