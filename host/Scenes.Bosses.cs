@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -55,8 +54,7 @@ public static partial class Scenes
 			boss.explosionSpawnerFullscreen = Explosions("Explosion Spawner Fullscreen", Camera.main.transform, boss.explosion32x32Prefab, new Vector2(28f, 16f));
 
 			// Three volleys of bullets thrown in an arc, falling to the floor.
-			boss.boss01BulletPrefab = Solid("Boss 01 Bullet", null, 0f, 0f, 0.5f, 0.5f, 0, "Enemy Bullet", true).gameObject.AddComponent<Boss01Bullet>();
-			boss.boss01BulletPrefab.gameObject.SetActive(false);
+			boss.boss01BulletPrefab = Body<Boss01Bullet>("Boss 01 Bullet", 0f, 0.5f, 0.5f, 0, "Enemy Bullet");
 			boss.boss01BulletPrefab.gameObject.AddComponent<Controller2D>().collisionMask = ground;
 			boss.boss01BulletPrefab.throwForce = 16f;
 			boss.boss01BulletPrefab.direction = new Vector2(1f, 0.5f);
@@ -90,10 +88,7 @@ public static partial class Scenes
 			boss.drippingGooAnimator = Add<Animator>("Dripping Goo", boss.transform);
 			boss.drippingGooAnimator.gameObject.SetActive(false);
 			boss.maxShakeAmount = 0.5f;
-			GameObject explosion = Explosion("Explosion 32x32");
-			boss.bossExplosionSpawner16x16 = Explosions("Explosion 16x16 Spawner", boss.transform, Explosion("Explosion 16x16"), new Vector2(6f, 6f));
-			boss.bossExplosionSpawner32x32 = Explosions("Explosion 32x32 Spawner", boss.transform, explosion, new Vector2(6f, 6f));
-			boss.screenExplosionSpawner = Explosions("Screen Explosion Spawner", Camera.main.transform, explosion, new Vector2(28f, 16f));
+			GameObject explosion = BossExplosions(boss, new Vector2(6f, 6f), out boss.bossExplosionSpawner16x16, out boss.bossExplosionSpawner32x32, out boss.screenExplosionSpawner);
 
 			Boss03MiniFrank miniFrank = Foe<Boss03MiniFrank>("Boss 03 Mini Frank", 1f, 2f);
 			miniFrank.controller = miniFrank.gameObject.AddComponent<Controller2D>();
@@ -136,16 +131,13 @@ public static partial class Scenes
 			boss.healthBar = BossHealthBar();
 			boss.myAnimator = Clips(boss, boss.spriteRenderer, Frames("Idle", 2, true), Frames("Jump", 2, true), Frames("Walk", 4, true, (0, "PlayFootstepSound")), Frames("Attack 01", 2, false), Frames("Attack 02", 2, false), Frames("Attack 03", 4, false), Frames("Death", 4, true));
 			boss.sfxrSynthController = Add<SfxrSynthController>("Sfxr Synth", boss.transform);
-			boss.enemyBulletAttack01Prefab = EnemyBulletPrefab("Boss 04 Bullet");
+			boss.enemyBulletAttack01Prefab = EnemyShot(ground | players, "Boss 04 Bullet", 0.5f);
+			boss.enemyBulletAttack01Prefab.bulletImpactPrefab = Explosion("Boss 04 Bullet Impact");
 			boss.bulletAttack01SpawnPositionOffset = boss.bulletCapsuleAttack01SpawnPositionOffset = new Vector2(1f, 1.5f);
 			boss.bulletAttack02SpawnPositionOffset = boss.bulletCapsuleAttack02SpawnPositionOffset = new Vector2(0.5f, 2.5f);
-			boss.bulletCapsulePrefab = Prefab<ExplosionFragment>("Bullet Capsule");
-			boss.bulletCapsulePrefab.moveWithController2D = false;
-			boss.bulletCapsulePrefab.destroyTimer = true;
-			boss.bulletCapsulePrefab.timeToDestroy = 1f;
-			boss.bulletCapsulePrefab.objectsToInstantiateOnDestroy = new GameObject[0];
+			boss.bulletCapsulePrefab = Fragment("Bullet Capsule");
 
-			GameObject explosion = Explosion("Explosion 32x32");
+			GameObject explosion = BossExplosions(boss, new Vector2(2f, 3f), out boss.bossExplosionSpawner16x16, out boss.bossExplosionSpawner32x32, out boss.screenExplosionSpawner);
 			Rotate spin;
 			boss.boss04Attack02GrenadePrefab = Thrown<Boss04Attack02Grenade>("Boss 04 Grenade", out spin);
 			boss.boss04Attack02GrenadePrefab.rotate = spin;
@@ -155,9 +147,6 @@ public static partial class Scenes
 			boss.boss04DeathWeaponPrefab.rotate = spin;
 			boss.boss04DeathWeaponPrefab.controller = boss.boss04DeathWeaponPrefab.GetComponent<Controller2D>();
 			boss.boss04DeathWeaponPrefab.explosionPrefab = explosion;
-			boss.bossExplosionSpawner16x16 = Explosions("Explosion 16x16 Spawner", boss.transform, Explosion("Explosion 16x16"), new Vector2(2f, 3f));
-			boss.bossExplosionSpawner32x32 = Explosions("Explosion 32x32 Spawner", boss.transform, explosion, new Vector2(2f, 3f));
-			boss.screenExplosionSpawner = Explosions("Screen Explosion Spawner", Camera.main.transform, explosion, new Vector2(28f, 16f));
 
 			// The rock waits off the right edge; each door that finishes opening sets it rolling.
 			Boss04Attack03Rock rock = Add<Boss04Attack03Rock>("Boss 04 Rock");
@@ -192,17 +181,15 @@ public static partial class Scenes
 			boss.cannon.localPosition = new Vector3(3f, 2f, 0f);
 			boss.bulletSpawnPosition = Add<Transform>("Bullet Spawn Position", boss.cannon);
 			boss.bulletSpawnPosition.localPosition = new Vector3(1f, 0f, 0f);
-			boss.enemyBulletPrefab = EnemyBulletPrefab("Boss 05 Bullet");
+			boss.enemyBulletPrefab = EnemyShot(ground | players, "Boss 05 Bullet", 0.5f);
+			boss.enemyBulletPrefab.bulletImpactPrefab = Explosion("Boss 05 Bullet Impact");
 			boss.enemyBulletFire = Clips(Add<SpriteRenderer>("Bullet Fire", boss.bulletSpawnPosition), null, Frames("Fire", 2, false));
 			// The hand's attack is the Animator's clip, which ends the attack with its last event.
 			boss.animator = Clip(boss, "Attack 02", 2f, (1.5f, "DestroyExplosions"), (2f, "FinishAttack02"));
 			boss.animator.enabled = false;
 			boss.sfxrSynthController = Add<SfxrSynthController>("Sfxr Synth", boss.transform);
-			GameObject explosion = Explosion("Explosion 32x32");
+			GameObject explosion = BossExplosions(boss, new Vector2(6f, 8f), out boss.bossExplosionSpawner16x16, out boss.bossExplosionSpawner32x32, out boss.screenExplosionSpawner);
 			boss.explosion01Prefab = explosion;
-			boss.bossExplosionSpawner16x16 = Explosions("Explosion 16x16 Spawner", boss.transform, Explosion("Explosion 16x16"), new Vector2(6f, 8f));
-			boss.bossExplosionSpawner32x32 = Explosions("Explosion 32x32 Spawner", boss.transform, explosion, new Vector2(6f, 8f));
-			boss.screenExplosionSpawner = Explosions("Screen Explosion Spawner", Camera.main.transform, explosion, new Vector2(28f, 16f));
 		};
 
 		builders["Level_06_06"] = () =>
@@ -244,17 +231,13 @@ public static partial class Scenes
 			boss.attack04Arm = Solid("Attack 04 Arm", boss.transform, 2f, 0.5f, 2f, 1f, 0, "Enemy", true).gameObject;
 			boss.attack04Arm.SetActive(false);
 			boss.sfxrSynthController = Add<SfxrSynthController>("Sfxr Synth", boss.transform);
-			GameObject explosion = Explosion("Explosion 32x32");
+			GameObject explosion = BossExplosions(boss, new Vector2(3f, 4f), out boss.bossExplosionSpawner16x16, out boss.bossExplosionSpawner32x32, out boss.screenExplosionSpawner);
 			boss.explosionEffectPrefab = explosion.GetComponent<ExplosionEffect>();
-			boss.bossExplosionSpawner16x16 = Explosions("Explosion 16x16 Spawner", boss.transform, Explosion("Explosion 16x16"), new Vector2(3f, 4f));
-			boss.bossExplosionSpawner32x32 = Explosions("Explosion 32x32 Spawner", boss.transform, explosion, new Vector2(3f, 4f));
-			boss.screenExplosionSpawner = Explosions("Screen Explosion Spawner", Camera.main.transform, explosion, new Vector2(28f, 16f));
 
 			// The bags hang above the screen and drop 14 units after the slam.
 			boss.punchingBagLeft = Solid("Punching Bag Left", null, -10f, 15f, 1f, 3f, 0, "Trap", true).transform;
 			boss.punchingBagRight = Solid("Punching Bag Right", null, 10f, 15f, 1f, 3f, 0, "Trap", true).transform;
-			boss.punchingBagPrefab = Solid("Boss 06 Punching Bag", null, 0f, 0f, 1f, 3f, 0, "Trap", true).gameObject.AddComponent<Boss06PunchingBag>();
-			boss.punchingBagPrefab.gameObject.SetActive(false);
+			boss.punchingBagPrefab = Body<Boss06PunchingBag>("Boss 06 Punching Bag", 0f, 1f, 3f, 0, "Trap");
 		};
 	}
 
@@ -264,34 +247,14 @@ public static partial class Scenes
 	/// </summary>
 	static GameController Arena(string sceneName, Vector2 centre)
 	{
-		UserInterface ui = Common();
-		ui.gameOverPrefab = GameOverScreen();
-		ui.gameOverContinuePrefab = ContinueScreen();
-		Transform camera = Camera.main.transform;
-		camera.position = new Vector3(centre.x, centre.y, camera.position.z);
-		CameraFollow cameraFollow = camera.gameObject.AddComponent<CameraFollow>();
+		GameController gameController = LevelFrame(sceneName, PlayerPrefab<Player>("Player"), centre);
+		CameraFollow cameraFollow = Camera.main.GetComponent<CameraFollow>();
 		cameraFollow.playerCanEnableCamera = false;
 		cameraFollow.minPosition = cameraFollow.maxPosition = centre;
-		Solid("Activator", camera, 0f, 0f, 32f, 20f, 0, "Activator", true);
-		Hud(camera);
-		Add<ColorScheme>("Color Scheme");
-
-		Globals.SceneName scene = (Globals.SceneName)Enum.Parse(typeof(Globals.SceneName), sceneName);
-		GameController gameController = Add<GameController>("Game Controller");
-		gameController.sceneToLoad = Array.Find((Globals.SceneName[])Enum.GetValues(typeof(Globals.SceneName)), next => next > scene && next.ToString().StartsWith("Level_"));
-		gameController.menuPausePrefab = PauseMenu();
-		gameController.playerChar01Prefab = gameController.playerChar02Prefab = gameController.playerChar03Prefab = PlayerPrefab();
 		gameController.spawnPlayer = true;
 		gameController.player01SpawnPosition = centre + new Vector2(-8f, 0f);
 		gameController.player02SpawnPosition = centre + new Vector2(-10f, 0f);
-
-		ObjectSpawner spawner = Add<ObjectSpawner>("Object Spawner");
-		spawner.explosion16x16Fragment01Prefab = Prefab<ExplosionFragment>("Explosion 16x16 Fragment 01");
-		spawner.explosion16x16Fragment01Prefab.moveWithController2D = false;
-		spawner.explosion16x16Fragment01Prefab.destroyTimer = true;
-		spawner.explosion16x16Fragment01Prefab.timeToDestroy = 1f;
-		spawner.explosion16x16Fragment01Prefab.objectsToInstantiateOnDestroy = new GameObject[0];
-		spawner.explosion16x16Fragment01Prefab.gameObject.AddComponent<SpriteRenderer>();
+		Add<ObjectSpawner>("Object Spawner").explosion16x16Fragment01Prefab = Fragment("Explosion 16x16 Fragment 01");
 		return gameController;
 	}
 
@@ -325,15 +288,6 @@ public static partial class Scenes
 		box.size = new Vector2(width, height);
 		box.offset = new Vector2(0f, offsetY);
 		return box;
-	}
-
-	static EnemyBullet EnemyBulletPrefab(string name)
-	{
-		EnemyBullet bullet = Solid(name, null, 0f, 0f, 0.5f, 0.5f, 0, "Enemy Bullet", true).gameObject.AddComponent<EnemyBullet>();
-		bullet.gameObject.SetActive(false);
-		bullet.mainCollisionMask = ground | players;
-		bullet.bulletImpactPrefab = Explosion(name + " Impact");
-		return bullet;
 	}
 
 	/// <summary>
@@ -372,15 +326,16 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The boss's bar under the camera: hidden and switched off until the boss has arrived.
+	/// A boss's bar under the camera, hidden until its boss shows it: a boss's own is also switched off
+	/// until the boss has arrived, a mini-boss's is on.
 	/// </summary>
-	static HealthBar BossHealthBar()
+	static HealthBar BossHealthBar(bool mini = false)
 	{
-		HealthBar healthBar = Add<HealthBar>("Boss Health Bar", Camera.main.transform);
+		HealthBar healthBar = Add<HealthBar>(mini ? "Mini Boss Health Bar" : "Boss Health Bar", Camera.main.transform);
 		healthBar.transform.localPosition = new Vector3(0f, -7f, 10f);
 		healthBar.bar = Add<SpriteRenderer>("Bar", healthBar.transform).transform;
 		healthBar.startHidden = true;
-		healthBar.enabled = false;
+		healthBar.enabled = mini;
 		return healthBar;
 	}
 
@@ -395,6 +350,23 @@ public static partial class Scenes
 		spawner.spawnAreaSize = area;
 		spawner.gameObject.SetActive(false);
 		return spawner;
+	}
+
+	/// <summary>
+	/// The explosions of a boss's death over its body and over the screen; returns their explosion.
+	/// </summary>
+	static GameObject BossExplosions(Enemy boss, Vector2 area, out ExplosionSpawner body16x16, out ExplosionSpawner body32x32, out ExplosionSpawner screen)
+	{
+		GameObject explosion = Explosion("Explosion 32x32");
+		body16x16 = Explosions("Explosion 16x16 Spawner", boss.transform, Explosion("Explosion 16x16"), area);
+		body32x32 = Explosions("Explosion 32x32 Spawner", boss.transform, explosion, area);
+		screen = ScreenExplosions(explosion);
+		return explosion;
+	}
+
+	static ExplosionSpawner ScreenExplosions(GameObject explosion)
+	{
+		return Explosions("Screen Explosion Spawner", Camera.main.transform, explosion, new Vector2(28f, 16f));
 	}
 
 	static SpriteRenderer WhiteFader()

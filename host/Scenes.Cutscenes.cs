@@ -23,7 +23,7 @@ public static partial class Scenes
 		{
 			Common();
 			CutscenePrologueControllerPart2 cutscene = Add<CutscenePrologueControllerPart2>("Cutscene Prologue Part 2");
-			cutscene.mainContainer = new GameObject("Main Container").transform;
+			cutscene.mainContainer = Add<Transform>("Main Container");
 			// Six panels, two to each screen of the container, enter from below.
 			for (int i = 0; i < 6; i++)
 			{
@@ -40,13 +40,7 @@ public static partial class Scenes
 		{
 			Common();
 			Add<ColorScheme>("Color Scheme");
-			ObjectSpawner objectSpawner = Add<ObjectSpawner>("Object Spawner");
-			objectSpawner.explosion16x16Fragment01Prefab = Prefab<ExplosionFragment>("Explosion 16x16 Fragment 01");
-			objectSpawner.explosion16x16Fragment01Prefab.moveWithController2D = false;
-			objectSpawner.explosion16x16Fragment01Prefab.destroyTimer = true;
-			objectSpawner.explosion16x16Fragment01Prefab.timeToDestroy = 1f;
-			objectSpawner.explosion16x16Fragment01Prefab.objectsToInstantiateOnDestroy = new GameObject[0];
-			objectSpawner.explosion16x16Fragment01Prefab.gameObject.AddComponent<SpriteRenderer>();
+			Add<ObjectSpawner>("Object Spawner").explosion16x16Fragment01Prefab = Fragment("Explosion 16x16 Fragment 01");
 
 			CutsceneStage0100Controller cutscene = Add<CutsceneStage0100Controller>("Cutscene Stage 01-00");
 			cutscene.scrollerLayered = Add<ScrollerLayered>("Background");
@@ -80,8 +74,7 @@ public static partial class Scenes
 			cutscene.bossTransform = Add<SpriteRenderer>("Boss 01").transform;
 			cutscene.bossTransform.position = new Vector3(-32f, -4f, 0f);
 			cutscene.bossTargetPosition = new Vector3(-12f, -4f, 0f);
-			cutscene.bossAttackSpawnPosition = new GameObject("Attack Spawn Position").transform;
-			cutscene.bossAttackSpawnPosition.SetParent(cutscene.bossTransform);
+			cutscene.bossAttackSpawnPosition = Add<Transform>("Attack Spawn Position", cutscene.bossTransform);
 			cutscene.bossAttackSpawnPosition.localPosition = Vector3.zero;
 			cutscene.bossBulletPrefab = Prefab<Boss01Bullet>("Boss 01 Bullet");
 			cutscene.bossBulletPrefab.throwForce = 34f;
@@ -89,12 +82,7 @@ public static partial class Scenes
 			cutscene.bossBulletPrefab.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 			cutscene.bossBulletPrefab.gameObject.AddComponent<Controller2D>();
 
-			cutscene.dialogPrefab = Prefab<Dialog>("Dialog");
-			cutscene.dialogPrefab.textCharacterName = Add<TextMesh>("Character Name", cutscene.dialogPrefab.transform);
-			cutscene.dialogPrefab.textDialogMessage = Add<TextMesh>("Dialog Message", cutscene.dialogPrefab.transform);
-			cutscene.dialogPrefab.textDialogMessage.gameObject.AddComponent<TextMeshController>();
-			cutscene.dialogPrefab.textNextIndicator = Add<TextMesh>("Next Indicator", cutscene.dialogPrefab.transform);
-			cutscene.dialogPrefab.textNextIndicator.text = ">";
+			cutscene.dialogPrefab = DialogBox();
 			// Each dialog state types one line, its key made from the driver's name.
 			cutscene.dialogMessages = Lines((DialogMessage.Character.James, ""));
 			cutscene.controllerInstructionSkip = Instructions(out cutscene.controllerInstructionNext);
@@ -109,14 +97,14 @@ public static partial class Scenes
 			cutscene.layer0TargetPosition = new Vector3(0f, 8f, 0f);
 			cutscene.layer1Transform = Add<SpriteRenderer>("Layer 1 - Hill").transform;
 			cutscene.layer1TargetPosition = new Vector3(0f, 16f, 0f);
-			cutscene.layer2Transform = new GameObject("Layer 2 - Ground + Characters").transform;
+			cutscene.layer2Transform = Add<Transform>("Layer 2 - Ground + Characters");
 			cutscene.layer2TargetPosition = new Vector3(0f, 24f, 0f);
 			cutscene.swapColors = true;
 			cutscene.colorSwapJames = Rider("James", cutscene.layer2Transform, true);
 			cutscene.colorSwapLulu = Rider("Lulu", cutscene.layer2Transform, true);
 			cutscene.colorSwapDominika = Rider("Dominika", cutscene.layer2Transform, true);
 
-			cutscene.creditsTransform = new GameObject("Credits").transform;
+			cutscene.creditsTransform = Add<Transform>("Credits");
 			cutscene.creditsStartPosition = new Vector3(0f, -40f, 0f);
 			cutscene.creditsTargetPosition = new Vector3(0f, 40f, 0f);
 			cutscene.textTitles = Add<TextMesh>("Titles", cutscene.creditsTransform);
@@ -132,6 +120,20 @@ public static partial class Scenes
 			cutscene.dialogMessages = Lines((DialogMessage.Character.James, "[EPILOGUE_JAMES_01]"), (DialogMessage.Character.Dominika, "[EPILOGUE_DOMINIKA_01]"));
 			cutscene.controllerInstructionSkip = Instructions(out cutscene.controllerInstructionNext);
 		};
+	}
+
+	/// <summary>
+	/// A speech box: who speaks, the typed line and the next indicator.
+	/// </summary>
+	static Dialog DialogBox()
+	{
+		Dialog dialog = Prefab<Dialog>("Dialog");
+		dialog.textCharacterName = Add<TextMesh>("Character Name", dialog.transform);
+		dialog.textDialogMessage = Add<TextMesh>("Dialog Message", dialog.transform);
+		dialog.textDialogMessage.gameObject.AddComponent<TextMeshController>();
+		dialog.textNextIndicator = Add<TextMesh>("Next Indicator", dialog.transform);
+		dialog.textNextIndicator.text = ">";
+		return dialog;
 	}
 
 	static List<DialogMessage> Lines(params (DialogMessage.Character character, string key)[] lines)
@@ -150,7 +152,7 @@ public static partial class Scenes
 	/// </summary>
 	static TextMesh Bubble(string name, Vector3 position, out Transform dialog, out TextMesh nextIndicator)
 	{
-		dialog = new GameObject(name).transform;
+		dialog = Add<Transform>(name);
 		TextMesh text = Add<TextMesh>("Text", dialog);
 		text.gameObject.AddComponent<TextMeshController>();
 		nextIndicator = Add<TextMesh>("Next Indicator", dialog);
@@ -190,9 +192,18 @@ public static partial class Scenes
 	/// </summary>
 	static ColorSwap Rider(string name, Transform parent, bool active = false)
 	{
-		ColorSwap colorSwap = Add<ColorSwap>(name, parent);
-		colorSwap.spriteRenderers.Add(colorSwap.gameObject.AddComponent<SpriteRenderer>());
+		ColorSwap colorSwap = ColorSwapOn(Add<SpriteRenderer>(name, parent));
 		colorSwap.gameObject.SetActive(active);
+		return colorSwap;
+	}
+
+	/// <summary>
+	/// A ColorSwap that paints the renderer in the character's colour scheme.
+	/// </summary>
+	static ColorSwap ColorSwapOn(SpriteRenderer spriteRenderer)
+	{
+		ColorSwap colorSwap = spriteRenderer.gameObject.AddComponent<ColorSwap>();
+		colorSwap.spriteRenderers.Add(spriteRenderer);
 		return colorSwap;
 	}
 

@@ -30,22 +30,8 @@ public static partial class Scenes
 	/// </summary>
 	public static GameController Level(string sceneName)
 	{
-		UserInterface ui = Common();
-		ui.gameOverPrefab = GameOverScreen();
-		ui.gameOverContinuePrefab = ContinueScreen();
-		Transform camera = Camera.main.transform;
-		camera.gameObject.AddComponent<CameraFollow>();
-		Solid("Activator", camera, 0f, 0f, 32f, 20f, 0, "Activator", true);
-		Hud(camera);
-		Add<ColorScheme>("Color Scheme");
-
-		Globals.SceneName scene = (Globals.SceneName)Enum.Parse(typeof(Globals.SceneName), sceneName);
-		GameController gameController = Add<GameController>("Game Controller");
-		gameController.currentScene = scene;
-		gameController.sceneToLoad = Array.Find((Globals.SceneName[])Enum.GetValues(typeof(Globals.SceneName)), next => next > scene && next.ToString().StartsWith("Level_"));
-		gameController.menuPausePrefab = PauseMenu();
-		Player player = PlayerPrefab();
-		gameController.playerChar01Prefab = gameController.playerChar02Prefab = gameController.playerChar03Prefab = player;
+		Player player = PlayerPrefab<Player>("Player");
+		GameController gameController = LevelFrame(sceneName, player);
 
 		// The ground: a floor with a gap that the spring before it leaps, and past its left end a pit
 		// of water, walled low on its far side, beyond which lies a fall to death.
@@ -71,38 +57,32 @@ public static partial class Scenes
 		Marker("Loot - Heart", "", 7f, 0.5f);
 		Marker("Loot - Extra Life", "", 9f, 0.5f);
 
-		spawner.lootBoxBulletType02Prefab = Solid("Loot Box", null, 0f, 0f, 1f, 1f, LayerMask.NameToLayer("Destructible"), "Destructible").gameObject.AddComponent<LootBox>();
-		spawner.lootBoxBulletType02Prefab.gameObject.SetActive(false);
+		spawner.lootBoxBulletType02Prefab = Body<LootBox>("Loot Box", 0f, 1f, 1f, LayerMask.NameToLayer("Destructible"), "Destructible", false);
 		spawner.lootBoxBulletType02Prefab.lootToSpawn = ammo;
 		spawner.lootBoxBulletType02Prefab.destroyAnimation = Prefab<LootBoxDestroy>("Loot Box Destroy");
 		Clip(spawner.lootBoxBulletType02Prefab.destroyAnimation, "Destroy", 0.5f, (0.1f, "SpawnLoot"), (0.4f, "Destroy"));
 		Marker("LootBox - Bullet Type 02", "", -4f, 1f);
-		spawner.destructibleBlock01Prefab = Solid("Destructible Block", null, 0f, 0f, 1f, 1f, LayerMask.NameToLayer("Destructible"), "Destructible").gameObject.AddComponent<Destructible>();
-		spawner.destructibleBlock01Prefab.gameObject.SetActive(false);
+		spawner.destructibleBlock01Prefab = Body<Destructible>("Destructible Block", 0f, 1f, 1f, LayerMask.NameToLayer("Destructible"), "Destructible", false);
 		spawner.destructibleBlock01Prefab.sprites.Add(null);
 		Marker("Destructible Block 01", "", -7f, 1f);
 
-		spawner.springPrefab = Solid("Spring", null, 0f, 0.25f, 1f, 0.5f, 0, "Spring", true).gameObject.AddComponent<Spring>();
-		spawner.springPrefab.gameObject.SetActive(false);
+		spawner.springPrefab = Body<Spring>("Spring", 0.25f, 1f, 0.5f, 0, "Spring");
 		spawner.springPrefab.animator = Clip(spawner.springPrefab, "Idle", 1f);
 		spawner.springPrefab.animator.AddState("Jump", 0.25f);
 		spawner.springPrefab.animator.AddTransition("Jump", "Jump");
 		Marker("Spring", "32", 28f, 0f);
 
-		spawner.ladder01Prefab = Solid("Ladder", null, 0f, 0f, 1f, 1f, 0, "Ladder", true).gameObject.AddComponent<Ladder>();
-		spawner.ladder01Prefab.gameObject.SetActive(false);
-		spawner.ladder01Prefab.topPosition = Child("Top", spawner.ladder01Prefab.transform);
-		spawner.ladder01Prefab.bottomPosition = Child("Bottom", spawner.ladder01Prefab.transform);
+		spawner.ladder01Prefab = Body<Ladder>("Ladder", 0f, 1f, 1f, 0, "Ladder");
+		spawner.ladder01Prefab.topPosition = Add<Transform>("Top", spawner.ladder01Prefab.transform);
+		spawner.ladder01Prefab.bottomPosition = Add<Transform>("Bottom", spawner.ladder01Prefab.transform);
 		Marker("Ladder", "4", 14f, 0f);
 
-		spawner.waterTriggerPrefab = Solid("Water Trigger", null, 0f, 0f, 1f, 5f, LayerMask.NameToLayer("Water"), "Water Trigger", true).gameObject;
-		spawner.waterTriggerPrefab.SetActive(false);
+		spawner.waterTriggerPrefab = Body<Transform>("Water Trigger", 0f, 1f, 5f, LayerMask.NameToLayer("Water"), "Water Trigger").gameObject;
 		Marker("Water Trigger", "10", -17f, -3.5f);
 
 		Enemies(spawner);
 
-		spawner.trapSpikePrefab = Solid("Trap - Spike", null, 0f, 0.25f, 1f, 0.5f, LayerMask.NameToLayer("Trap"), "Trap", true).gameObject.AddComponent<TrapSpike>();
-		spawner.trapSpikePrefab.gameObject.SetActive(false);
+		spawner.trapSpikePrefab = Body<TrapSpike>("Trap - Spike", 0.25f, 1f, 0.5f, LayerMask.NameToLayer("Trap"), "Trap");
 		Clip(spawner.trapSpikePrefab, "Hidden", 1f, (0f, "SetStateToHidden"));
 		spawner.trapSpikePrefab.GetComponent<Animator>().AddState("Show", 1f, (0f, "SetStateToVisible"), (0f, "PlaySpikeSound"));
 		spawner.trapSpikePrefab.GetComponent<Animator>().AddTransition("Show", "Show");
@@ -111,6 +91,32 @@ public static partial class Scenes
 
 		InfoSign(56f);
 		Solid("Level Exit", null, 64f, 2f, 1f, 4f, 0, "Level Exit", true);
+		return gameController;
+	}
+
+	/// <summary>
+	/// What every level and arena holds: the user interface with the game over screens, the camera
+	/// (starting over the centre given) following the players with its Activator and the HUD, and the
+	/// GameController with the pause menu, the player prefab it respawns and the next level to load.
+	/// </summary>
+	static GameController LevelFrame(string sceneName, Player player, Vector2 centre = default)
+	{
+		UserInterface ui = Common();
+		ui.gameOverPrefab = GameOverScreen();
+		ui.gameOverContinuePrefab = ContinueScreen();
+		Transform camera = Camera.main.transform;
+		camera.position = new Vector3(centre.x, centre.y, camera.position.z);
+		camera.gameObject.AddComponent<CameraFollow>();
+		Solid("Activator", camera, 0f, 0f, 32f, 20f, 0, "Activator", true);
+		Hud(camera);
+		Add<ColorScheme>("Color Scheme");
+
+		Globals.SceneName scene = (Globals.SceneName)Enum.Parse(typeof(Globals.SceneName), sceneName);
+		GameController gameController = Add<GameController>("Game Controller");
+		gameController.currentScene = scene;
+		gameController.sceneToLoad = Array.Find((Globals.SceneName[])Enum.GetValues(typeof(Globals.SceneName)), next => next > scene && next.ToString().StartsWith("Level_"));
+		gameController.menuPausePrefab = PauseMenu();
+		gameController.playerChar01Prefab = gameController.playerChar02Prefab = gameController.playerChar03Prefab = player;
 		return gameController;
 	}
 
@@ -130,9 +136,7 @@ public static partial class Scenes
 		spawner.enemyWalker02Prefab.timeBetweenShots = 2f;
 		spawner.enemyWalker02Prefab.bulletSpawnPositionOffset = new Vector2(0.5f, 1f);
 		spawner.enemyWalker02Prefab.bulletFirePrefab = Prefab<SpriteRenderer>("Enemy Bullet Fire").gameObject;
-		spawner.enemyWalker02Prefab.bulletPrefab = Solid("Enemy Bullet", null, 0f, 0f, 0.25f, 0.25f, 0, "Enemy Bullet", true).gameObject.AddComponent<EnemyBullet>();
-		spawner.enemyWalker02Prefab.bulletPrefab.gameObject.SetActive(false);
-		spawner.enemyWalker02Prefab.bulletPrefab.mainCollisionMask = ground | players;
+		spawner.enemyWalker02Prefab.bulletPrefab = EnemyShot(ground | players);
 		Marker("Enemy - Walker 02 (Left)", "left", 44f, 0f);
 
 		spawner.enemyBatPrefab = Foe<EnemyBat>("Enemy - Bat", 1f, 1f);
@@ -159,28 +163,20 @@ public static partial class Scenes
 		enemy.tag = "Enemy";
 		enemy.gameObject.layer = LayerMask.NameToLayer("Enemy");
 		enemy.canMove = true;
-		BoxCollider2D box = enemy.GetComponent<BoxCollider2D>() ?? enemy.gameObject.AddComponent<BoxCollider2D>();
-		box.isTrigger = true;
-		box.size = new Vector2(width, height);
-		box.offset = new Vector2(0f, height / 2f);
+		Box(enemy, width, height, height / 2f);
 		enemy.spriteRenderer = Add<SpriteRenderer>("Sprite", enemy.transform);
 		return enemy;
 	}
 
 	/// <summary>
-	/// The three characters share one prefab: the selected character picks the special attack.
+	/// The player on foot, as T (a Player, or 02-03's PlayerPenguim). The three characters share one
+	/// prefab: the selected character picks the special attack.
 	/// </summary>
-	static Player PlayerPrefab()
+	static T PlayerPrefab<T>(string name) where T : Player
 	{
-		Player player = Prefab<Player>("Player");
-		player.tag = "Player";
-		player.gameObject.layer = LayerMask.NameToLayer("Player 01");
-		player.gameObject.AddComponent<PlayerInput>();
-		Controller2D controller = player.gameObject.AddComponent<Controller2D>();
-		controller.collisionMask = ground | LayerMask.GetMask("Platform");
-		controller.GetComponent<BoxCollider2D>().size = new Vector2(0.75f, 2f);
-		controller.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 1f);
-		player.spriteRenderer = player.gameObject.AddComponent<SpriteRenderer>();
+		T player = PlayerBody<T>(name, 0.75f, 2f);
+		player.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 1f);
+		player.gameObject.AddComponent<Controller2D>().collisionMask = ground | LayerMask.GetMask("Platform");
 		player.animator = player.gameObject.AddComponent<Animator>();
 		player.upperBodySpriteRenderer = Add<SpriteRenderer>("Upper Body", player.transform);
 		player.upperBodyAnimator = player.upperBodySpriteRenderer.gameObject.AddComponent<Animator>();
@@ -190,23 +186,17 @@ public static partial class Scenes
 		player.dustJump = player.dustLand = Prefab<ParticleSystem>("Dust");
 		player.jumpBufferTime = player.jumpGraceTime = 0.1f;
 		player.damageRecoil = new Vector2(6f, 10f);
-		player.timeBetweenType01Shots = 0.125f;
-		player.timeBetweenType02Shots = 0.25f;
 		player.bulletSpawnPosition0Degress = player.bulletSpawnPositionLadder = new Vector2(1f, 1.25f);
 		player.bulletSpawnPosition45Degress = new Vector2(0.75f, 2f);
 		player.bulletSpawnPosition90Degress = new Vector2(0f, 2.25f);
 		player.bulletSpawnPosition315Degress = new Vector2(0.75f, 0.5f);
 		player.bulletSpawnPositionCrouched = player.bulletSpawnPositionSwimming = new Vector2(1f, 0.75f);
-		player.bulletType01Prefab = Bullet("Bullet", PlayerBullet.BulletType.Type01);
-		player.bulletType02Prefab = Bullet("Bullet Fan", PlayerBullet.BulletType.Type02);
+		Arms(player);
 
-		player.player01SpecialPrefab = Solid("Grenade", null, 0f, 0f, 0.5f, 0.5f, 0, "Player Grenade", true).gameObject.AddComponent<PlayerGrenade>();
-		player.player01SpecialPrefab.gameObject.SetActive(false);
+		player.player01SpecialPrefab = Body<PlayerGrenade>("Grenade", 0f, 0.5f, 0.5f, 0, "Player Grenade");
 		player.player01SpecialPrefab.throwForce = 12f;
 		player.player01SpecialPrefab.explosionImpactPrefab = Prefab<ExplosionImpact>("Grenade Impact");
 		player.player01SpecialPrefab.explosionImpactPrefab.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
-		player.player02SpecialPrefab = Special("Piercing Shot");
-		player.player03SpecialPrefab = Special("Vampire Bat");
 
 		player.playerDeathNormalPrefab = Prefab<PlayerDeath>("Player Death");
 		player.playerDeathNormalPrefab.spriteRenderer = player.playerDeathNormalPrefab.gameObject.AddComponent<SpriteRenderer>();
@@ -215,10 +205,37 @@ public static partial class Scenes
 		return player;
 	}
 
+	/// <summary>
+	/// What every player prefab holds, on foot, on the broom or in the car: the Player tag and player
+	/// one's layer, the keyboard's input, its box and sprite, and the plain shot.
+	/// </summary>
+	static T PlayerBody<T>(string name, float width, float height) where T : Player
+	{
+		T player = Prefab<T>(name);
+		player.tag = "Player";
+		player.gameObject.layer = LayerMask.NameToLayer("Player 01");
+		player.gameObject.AddComponent<PlayerInput>();
+		player.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+		player.spriteRenderer = player.gameObject.AddComponent<SpriteRenderer>();
+		player.timeBetweenType01Shots = 0.125f;
+		player.bulletType01Prefab = Bullet("Bullet", PlayerBullet.BulletType.Type01);
+		return player;
+	}
+
+	/// <summary>
+	/// The fan shot, and the specials of the second and third characters.
+	/// </summary>
+	static void Arms(Player player)
+	{
+		player.timeBetweenType02Shots = 0.25f;
+		player.bulletType02Prefab = Bullet("Bullet Fan", PlayerBullet.BulletType.Type02);
+		player.player02SpecialPrefab = Special("Piercing Shot");
+		player.player03SpecialPrefab = Special("Vampire Bat");
+	}
+
 	static PlayerBullet Bullet(string name, PlayerBullet.BulletType bulletType)
 	{
-		PlayerBullet bullet = Solid(name, null, 0f, 0f, 0.25f, 0.25f, 0, "Player Bullet", true).gameObject.AddComponent<PlayerBullet>();
-		bullet.gameObject.SetActive(false);
+		PlayerBullet bullet = Body<PlayerBullet>(name, 0f, 0.25f, 0.25f, 0, "Player Bullet");
 		bullet.bulletType = bulletType;
 		bullet.spriteRenderer = Add<SpriteRenderer>("Sprite", bullet.transform);
 		bullet.mainCollisionMask = ground | LayerMask.GetMask("Enemy", "Destructible");
@@ -227,8 +244,7 @@ public static partial class Scenes
 
 	static PlayerBullet2 Special(string name)
 	{
-		PlayerBullet2 special = Solid(name, null, 0f, 0f, 1f, 1f, 0, "Player Bullet", true).gameObject.AddComponent<PlayerBullet2>();
-		special.gameObject.SetActive(false);
+		PlayerBullet2 special = Body<PlayerBullet2>(name, 0f, 1f, 1f, 0, "Player Bullet");
 		special.spriteRenderer = Add<SpriteRenderer>("Sprite", special.transform);
 		special.moveSpeed = 15f;
 		special.damage = 2f;
@@ -237,16 +253,14 @@ public static partial class Scenes
 
 	static Collectable Pickup(string name, Collectable.CollectableType collectableType, float amount)
 	{
-		Collectable pickup = Solid(name, null, 0f, 0f, 1f, 1f, 0, "Collectable", true).gameObject.AddComponent<Collectable>();
-		pickup.gameObject.SetActive(false);
+		Collectable pickup = Body<Collectable>(name, 0f, 1f, 1f, 0, "Collectable");
 		pickup.collectableType = collectableType;
 		pickup.collectableAmount = amount;
 		return pickup;
 	}
 
 	/// <summary>
-	/// A box collider (x, y its centre): ground, a trigger, or, inactive when given no parent and
-	/// named as a prefab, the body of one.
+	/// A box collider (x, y its centre): ground or a trigger.
 	/// </summary>
 	static BoxCollider2D Solid(string name, Transform parent, float x, float y, float width, float height, int layer, string tag = "Untagged", bool trigger = false)
 	{
@@ -258,6 +272,16 @@ public static partial class Scenes
 		box.gameObject.layer = layer;
 		box.tag = tag;
 		return box;
+	}
+
+	/// <summary>
+	/// A prefab holding T on a box collider (y its centre), inactive as prefabs are.
+	/// </summary>
+	static T Body<T>(string name, float y, float width, float height, int layer, string tag, bool trigger = true) where T : Component
+	{
+		T body = Solid(name, null, 0f, y, width, height, layer, tag, trigger).gameObject.AddComponent<T>();
+		body.gameObject.SetActive(false);
+		return body;
 	}
 
 	/// <summary>
@@ -282,16 +306,12 @@ public static partial class Scenes
 		return animator;
 	}
 
-	static Transform Child(string name, Transform parent)
+	/// <summary>
+	/// A text, named after itself unless given a name; a [KEY] is localized.
+	/// </summary>
+	static TextMesh Text(string text, Transform parent, float x, float y, string name = null)
 	{
-		Transform child = new GameObject(name).transform;
-		child.SetParent(parent);
-		return child;
-	}
-
-	static TextMesh Text(string text, Transform parent, float x, float y)
-	{
-		TextMesh textMesh = Add<TextMesh>(text, parent);
+		TextMesh textMesh = Add<TextMesh>(name ?? text, parent);
 		textMesh.text = text;
 		textMesh.transform.localPosition = new Vector3(x, y, 0f);
 		if (text.StartsWith("["))
@@ -309,10 +329,10 @@ public static partial class Scenes
 	{
 		HUDController hud = Add<HUDController>("HUD", camera);
 		hud.transform.localPosition = new Vector3(0f, 7f, 10f);
-		hud.player01GameplayContainer = Child("Player 01 Gameplay", hud.transform).gameObject;
-		hud.player01GameOverContainer = Child("Player 01 Game Over", hud.transform).gameObject;
-		hud.player02GameplayContainer = Child("Player 02 Gameplay", hud.transform).gameObject;
-		hud.player02GameOverContainer = Child("Player 02 Game Over", hud.transform).gameObject;
+		hud.player01GameplayContainer = Add<Transform>("Player 01 Gameplay", hud.transform).gameObject;
+		hud.player01GameOverContainer = Add<Transform>("Player 01 Game Over", hud.transform).gameObject;
+		hud.player02GameplayContainer = Add<Transform>("Player 02 Gameplay", hud.transform).gameObject;
+		hud.player02GameOverContainer = Add<Transform>("Player 02 Game Over", hud.transform).gameObject;
 		foreach (GameObject container in new[] { hud.player01GameplayContainer, hud.player01GameOverContainer, hud.player02GameplayContainer, hud.player02GameOverContainer })
 		{
 			container.transform.localPosition = Vector3.zero;
@@ -342,7 +362,7 @@ public static partial class Scenes
 			}
 			else if (field.FieldType == typeof(GameObject) && field.GetValue(hud) == null)
 			{
-				field.SetValue(hud, Child(field.Name, parent).gameObject);
+				field.SetValue(hud, Add<Transform>(field.Name, parent).gameObject);
 			}
 		}
 	}
@@ -434,6 +454,6 @@ public static partial class Scenes
 		sign.infoSignDialog.mainActionName = "[INFO_DOUBLE_JUMP]";
 		sign.infoSignDialog.dialogWindow = Add<SpriteRenderer>("Window", sign.infoSignDialog.transform);
 		sign.infoSignDialog.textDialogMessage = Text("", sign.infoSignDialog.transform, 0f, 2f);
-		sign.infoSignDialog.line02Container = Child("Line 02", sign.infoSignDialog.transform);
+		sign.infoSignDialog.line02Container = Add<Transform>("Line 02", sign.infoSignDialog.transform);
 	}
 }

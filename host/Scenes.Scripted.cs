@@ -1,4 +1,3 @@
-using System.Reflection;
 using SuperTiled2Unity;
 using UnityEngine;
 
@@ -20,7 +19,7 @@ public static partial class Scenes
 			{
 				marker.gameObject.SetActive(false);
 			}
-			PlayerPenguim penguin = Penguin();
+			PlayerPenguim penguin = PlayerPrefab<PlayerPenguim>("Player - Penguin");
 			gameController.playerChar01Prefab = gameController.playerChar02Prefab = gameController.playerChar03Prefab = penguin;
 
 			Stage0203 stage = Add<Stage0203>("Stage 02-03");
@@ -35,7 +34,7 @@ public static partial class Scenes
 			giant.maxHealthCount = 20f;
 			giant.timeBetweenShots = 2f;
 			giant.bulletSpawnPositionOffset = new Vector2(1.5f, 1.5f);
-			giant.bulletPrefab = EnemyShot();
+			giant.bulletPrefab = EnemyShot(players);
 			giant.sfxrSynthController = Add<SfxrSynthController>("Sfxr Synth", giant.transform);
 			Animator animator = Clip(giant, "Sleep", 1f);
 			animator.AddState("WakeUp", 1f);
@@ -55,18 +54,13 @@ public static partial class Scenes
 		{
 			Level("Level_02_05");
 			Stage0205 stage = Add<Stage0205>("Stage 02-05");
-			stage.sfxrSynthController = stage.gameObject.AddComponent<SfxrSynthController>();
-			MiniBossRoom(stage, new Vector2(205f, -39.5f), -45f, 9f, out stage.miniBossEntryDoor, out stage.miniBossExitDoor);
+			MiniBossRoom(stage, new Vector2(205f, -39.5f), -45f, 9f, out stage.sfxrSynthController, out stage.miniBossEntryDoor, out stage.miniBossExitDoor);
 
 			// It floats in the arena until the doors close, lands, then shoots, throws grenades that
 			// drop runners, fires volleys and jumps to the other side.
 			EnemyMiniBoss0205 boss = MiniBoss<EnemyMiniBoss0205>("Mini Boss 02-05", new Vector3(212f, -41f, 0f));
 			stage.enemyMiniBoss0205 = boss;
-			boss.healthBar = MiniBossHealthBar();
-			boss.healthBar.gameObject.SetActive(false);
-			boss.sfxrSynthController = boss.gameObject.AddComponent<SfxrSynthController>();
-			boss.explosionEffectPrefab = Explosion("Mini Boss Explosion").GetComponent<ExplosionEffect>();
-			boss.explosionSpawner = DeathExplosions(boss, boss.explosionEffectPrefab);
+			MiniBossParts(boss, out boss.healthBar, out boss.sfxrSynthController, out boss.explosionEffectPrefab, out boss.explosionSpawner);
 			boss.controller = boss.gameObject.AddComponent<Controller2D>();
 			boss.controller.collisionMask = ground;
 			boss.myAnimator = Clips(boss, boss.spriteRenderer, Frames("Idle", 1, true), Frames("Activate", 6, false, (0, "PlayActivateSound"), (5, "SetStateIdle")),
@@ -74,7 +68,7 @@ public static partial class Scenes
 				Frames("Attack02", 2, true), Frames("Attack03", 2, true), Frames("Jump", 2, false), Frames("Death", 24, false, (23, "MiniBossDestroy")));
 			boss.myAnimator.enabled = false;
 			boss.bulletFirePrefab = Prefab<Transform>("Bullet Fire").gameObject;
-			boss.attack01BulletPrefab = boss.attack03BulletPrefab = EnemyShot();
+			boss.attack01BulletPrefab = boss.attack03BulletPrefab = EnemyShot(players);
 			boss.attack01BulletSpawnPositionOffset = boss.attack03BulletSpawnPositionOffset = new Vector2(1.25f, 1.5f);
 			boss.attack02GrenadeSpawnPositionOffset = new Vector2(1f, 2.5f);
 
@@ -94,18 +88,13 @@ public static partial class Scenes
 		{
 			Level("Level_05_03");
 			Stage0503 stage = Add<Stage0503>("Stage 05-03");
-			stage.sfxrSynthController = stage.gameObject.AddComponent<SfxrSynthController>();
-			MiniBossRoom(stage, new Vector2(229f, -52f), -59f, 4f, out stage.miniBossEntryDoor, out stage.miniBossExitDoor);
+			MiniBossRoom(stage, new Vector2(229f, -52f), -59f, 4f, out stage.sfxrSynthController, out stage.miniBossEntryDoor, out stage.miniBossExitDoor);
 
 			// It comes down, teleports to the other side and kicks across, slams down the debris,
 			// sends its two clones charging and starts over.
 			EnemyMiniBoss0503 boss = MiniBoss<EnemyMiniBoss0503>("Mini Boss 05-03", new Vector3(239f, -52f, 0f));
 			stage.enemyMiniBoss0503 = boss;
-			boss.healthBar = MiniBossHealthBar();
-			boss.healthBar.gameObject.SetActive(false);
-			boss.sfxrSynthController = boss.gameObject.AddComponent<SfxrSynthController>();
-			boss.explosionEffectPrefab = Explosion("Mini Boss Explosion").GetComponent<ExplosionEffect>();
-			boss.explosionSpawner = DeathExplosions(boss, boss.explosionEffectPrefab);
+			MiniBossParts(boss, out boss.healthBar, out boss.sfxrSynthController, out boss.explosionEffectPrefab, out boss.explosionSpawner);
 			boss.rendererTransform = boss.spriteRenderer.transform;
 			boss.defaultCollider = boss.GetComponent<BoxCollider2D>();
 			// The kick's collider is on a child that hands its hits to the boss.
@@ -138,7 +127,7 @@ public static partial class Scenes
 			stage.whiteFader = WhiteFader();
 			stage.whiteFader.gameObject.SetActive(false);
 			GameObject explosion = Explosion("Explosion");
-			stage.screenExplosionSpawner = Explosions("Screen Explosion Spawner", Camera.main.transform, explosion, new Vector2(28f, 16f));
+			stage.screenExplosionSpawner = ScreenExplosions(explosion);
 			stage.miniBossExitDoor = Solid("Exit Door", null, 11f, 3.5f, 1f, 7f, LayerMask.NameToLayer("Ground")).transform;
 
 			// The wick runs over the players' heads and down to the TNT that holds the door.
@@ -181,12 +170,13 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// A mini-boss room around the camera point the stage holds: a floor at floorY, walls over the
+	/// A mini-boss room around the camera point the stage holds, with the stage's sound: a floor at floorY, walls over the
 	/// doors, the entry door (entryDoorHeight tall) and the 3-unit exit door where they close, and
 	/// the trigger past the entry door that sends CloseMiniBossDoors. The players start outside.
 	/// </summary>
-	static void MiniBossRoom(MonoBehaviour stage, Vector2 centre, float floorY, float entryDoorHeight, out Transform entryDoor, out Transform exitDoor)
+	static void MiniBossRoom(MonoBehaviour stage, Vector2 centre, float floorY, float entryDoorHeight, out SfxrSynthController sfxrSynthController, out Transform entryDoor, out Transform exitDoor)
 	{
+		sfxrSynthController = stage.gameObject.AddComponent<SfxrSynthController>();
 		SuperObject[] markers = PlayerMarkers();
 		for (int i = 0; i < markers.Length; i++)
 		{
@@ -220,14 +210,18 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The explosions around a dying mini-boss, off until its death switches them on.
+	/// A mini-boss's bar, off until its room closes, its sound, and its explosion with the spawner
+	/// around it that its death switches on.
 	/// </summary>
-	static ExplosionSpawner DeathExplosions(Enemy boss, ExplosionEffect explosion)
+	static void MiniBossParts(Enemy boss, out HealthBar healthBar, out SfxrSynthController sfxrSynthController, out ExplosionEffect explosion, out ExplosionSpawner explosionSpawner)
 	{
-		ExplosionSpawner spawner = Add<ExplosionSpawner>("Explosion Spawner", boss.transform);
-		spawner.explosionPrefab = explosion.gameObject;
-		spawner.enabled = false;
-		return spawner;
+		healthBar = BossHealthBar(true);
+		healthBar.gameObject.SetActive(false);
+		sfxrSynthController = boss.gameObject.AddComponent<SfxrSynthController>();
+		explosion = Explosion("Mini Boss Explosion").GetComponent<ExplosionEffect>();
+		explosionSpawner = Add<ExplosionSpawner>("Explosion Spawner", boss.transform);
+		explosionSpawner.explosionPrefab = explosion.gameObject;
+		explosionSpawner.enabled = false;
 	}
 
 	/// <summary>
@@ -235,35 +229,8 @@ public static partial class Scenes
 	/// </summary>
 	static T Hazard<T>(string name, float size) where T : Component
 	{
-		BoxCollider2D box = Solid(name, null, 0f, 0f, size, size, 0, "Enemy", true);
-		box.offset = new Vector2(0f, size / 2f);
-		box.gameObject.SetActive(false);
-		return box.gameObject.AddComponent<T>();
-	}
-
-	/// <summary>
-	/// The penguin: the level's player prefab, its settings and parts handed to a PlayerPenguim.
-	/// </summary>
-	static PlayerPenguim Penguin()
-	{
-		Player player = PlayerPrefab();
-		PlayerPenguim penguin = Prefab<PlayerPenguim>("Player - Penguin");
-		penguin.tag = player.tag;
-		penguin.gameObject.layer = player.gameObject.layer;
-		foreach (FieldInfo field in typeof(Player).GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			field.SetValue(penguin, field.GetValue(player));
-		}
-		penguin.gameObject.AddComponent<PlayerInput>();
-		BoxCollider2D box = penguin.gameObject.AddComponent<BoxCollider2D>();
-		box.size = player.GetComponent<BoxCollider2D>().size;
-		box.offset = player.GetComponent<BoxCollider2D>().offset;
-		penguin.gameObject.AddComponent<Controller2D>().collisionMask = player.GetComponent<Controller2D>().collisionMask;
-		penguin.spriteRenderer = penguin.gameObject.AddComponent<SpriteRenderer>();
-		penguin.animator = penguin.gameObject.AddComponent<Animator>();
-		player.upperBodySpriteRenderer.transform.SetParent(penguin.transform);
-		player.bubbleSpawner.transform.SetParent(penguin.transform);
-		Object.Destroy(player.gameObject);
-		return penguin;
+		T hazard = Body<T>(name, 0f, size, size, 0, "Enemy");
+		hazard.GetComponent<BoxCollider2D>().offset = new Vector2(0f, size / 2f);
+		return hazard;
 	}
 }

@@ -24,8 +24,8 @@ public static partial class Scenes
 			Menu menuMain = main.GetComponent<Menu>();
 			main.menuMain = menuMain;
 			main.menuMain2 = main;
-			main.highscore1P = TitleText("Highscore 1P", main.transform, -6f, 4f, "");
-			main.highscore2P = TitleText("Highscore 2P", main.transform, 6f, 4f, "");
+			main.highscore1P = Text("", main.transform, -6f, 4f, "Highscore 1P");
+			main.highscore2P = Text("", main.transform, 6f, 4f, "Highscore 2P");
 			TitleEntry(menuMain, "[PLAY_1P]", 0f, 0f, main.gameObject, "MenuPlay", "false");
 			TitleEntry(menuMain, "[PLAY_2P]", 0f, -1f, main.gameObject, "MenuPlay", "true");
 			TitleEntry(menuMain, "[OPTIONS]", 0f, -2f, main.gameObject, "MenuOptions");
@@ -115,8 +115,7 @@ public static partial class Scenes
 				{
 					portraits[i, part] = Add<SpriteRenderer>(names[i] + parts[part], characters.transform);
 					portraits[i, part].transform.localPosition = new Vector3(6f * (i - 1), 4f, 0f);
-					colorSwaps[i, part] = portraits[i, part].gameObject.AddComponent<ColorSwap>();
-					colorSwaps[i, part].spriteRenderers.Add(portraits[i, part]);
+					colorSwaps[i, part] = ColorSwapOn(portraits[i, part]);
 				}
 			}
 			characters.portraitJamesFull = portraits[0, 0];
@@ -159,7 +158,7 @@ public static partial class Scenes
 				}
 			}
 			stages.stageNameBanner = Add<SpriteRenderer>("Stage Name Banner", stages.transform);
-			stages.textStageName = TitleText("Stage Name", stages.transform, 0f, 3f, "");
+			stages.textStageName = Text("", stages.transform, 0f, 3f, "Stage Name");
 
 			difficulty.menuMain = menuMain;
 			difficulty.menuMain2 = main;
@@ -193,7 +192,7 @@ public static partial class Scenes
 	{
 		Menu menu = Add<Menu>(name);
 		menu.transform.position = new Vector3(x, y, 0f);
-		menu.menuIndicator = TitleText("Indicator", menu.transform, 0f, 0f, indicator).gameObject;
+		menu.menuIndicator = Text(indicator, menu.transform, 0f, 0f, "Indicator").gameObject;
 		T script = menu as T ?? menu.gameObject.AddComponent<T>();
 		menu.enabled = script.enabled = enabled;
 		return script;
@@ -216,12 +215,12 @@ public static partial class Scenes
 		List<TextMesh> texts = new List<TextMesh>();
 		if (label != "")
 		{
-			texts.Add(TitleText("Label", entry.transform, 0f, 0f, label));
+			texts.Add(Text(label, entry.transform, 0f, 0f, "Label"));
 			entry.updateIndicatorPositionOffset = true;
 		}
 		if (value != null)
 		{
-			texts.Add(TitleText("Value", entry.transform, 8f, 0f, value));
+			texts.Add(Text(value, entry.transform, 8f, 0f, "Value"));
 		}
 		entry.textMeshes = texts.ToArray();
 
@@ -249,17 +248,5 @@ public static partial class Scenes
 		entry.leftRightActionHolder = holder;
 		entry.leftActionName = leftActionName;
 		entry.rightActionName = rightActionName;
-	}
-
-	static TextMesh TitleText(string name, Transform parent, float x, float y, string text)
-	{
-		TextMesh textMesh = Add<TextMesh>(name, parent);
-		textMesh.transform.localPosition = new Vector3(x, y, 0f);
-		textMesh.text = text;
-		if (text.StartsWith("["))
-		{
-			textMesh.gameObject.AddComponent<StringLocalization>();
-		}
-		return textMesh;
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -29,12 +28,7 @@ public static partial class Scenes
 			stage.playerBroom01Prefab = stage.playerBroom02Prefab = stage.playerBroom03Prefab = Broom();
 			stage.player01SpawnPosition = new Vector2(-8f, 2f);
 			stage.player02SpawnPosition = new Vector2(-8f, -2f);
-			stage.itemWeapon2 = Item("Loot - Bullet Type 02 - Flyer", Collectable.CollectableType.BulletType02, 50, 4f);
-			stage.itemWeapon3 = Item("Loot - Bullet Type 03 - Flyer", Collectable.CollectableType.BulletType03, 50, 4f);
-			stage.itemWeapon4 = Item("Loot - Bullet Type 04 - Flyer", Collectable.CollectableType.BulletType04, 50, 4f);
-			stage.itemWeapon5 = Item("Loot - Bullet Type 05 - Flyer", Collectable.CollectableType.BulletType05, 50, 4f);
-			stage.itemHealth = Item("Loot - Heart - Flyer", Collectable.CollectableType.Health, 1, 4f);
-			stage.itemLife = Item("Loot - Extra Life - Flyer", Collectable.CollectableType.ExtraLife, 1, 4f);
+			FlyerItems(out stage.itemWeapon2, out stage.itemWeapon3, out stage.itemWeapon4, out stage.itemWeapon5, out stage.itemHealth, out stage.itemLife);
 			stage.itemSpecial = Item("Loot - Special - Flyer", Collectable.CollectableType.PlayerSubWeapon, 5, 4f);
 
 			stage.enemyFlyerPrefab = Flyer<EnemyFlyer>("Enemy - Flyer");
@@ -52,7 +46,7 @@ public static partial class Scenes
 			stage.enemyMiniBoss0105Prefab.shotsPerAttack = 3;
 			stage.enemyMiniBoss0105Prefab.timeBetweenShots = 0.5f;
 			stage.enemyMiniBoss0105Prefab.explosionEffectPrefab = Explosion("Mini Boss Explosion").GetComponent<ExplosionEffect>();
-			stage.miniBossHealthBar = MiniBossHealthBar();
+			stage.miniBossHealthBar = BossHealthBar(true);
 			// After the fight Boss 01 crosses the sky and the players follow it out.
 			stage.bossTransform = Add<SpriteRenderer>("Boss 01").transform;
 			stage.bossTransform.position = new Vector3(16f, 4f, 0f);
@@ -61,7 +55,7 @@ public static partial class Scenes
 
 		builders["Level_06_05"] = () =>
 		{
-			GameController gameController = Arena("Level_06_05");
+			GameController gameController = Arena("Level_06_05", PlayerPrefab<Player>("Player"));
 			// The pier the players stand on at -6.5, over the water the fish and the mini-boss come from:
 			// the mini-boss leaps up through it from the bed.
 			Solid("Pier", null, 0f, -7.5f, 32f, 2f, LayerMask.NameToLayer("Platform"), "Through");
@@ -70,21 +64,15 @@ public static partial class Scenes
 			Stage0605 stage = Add<Stage0605>("Stage 06-05");
 			stage.loadObjectsFromFile = true;
 			// The stage spawns the players; the GameController respawns them.
-			stage.player01Prefab = stage.player02Prefab = stage.player03Prefab = PlayerPrefab();
-			gameController.playerChar01Prefab = gameController.playerChar02Prefab = gameController.playerChar03Prefab = stage.player01Prefab;
+			stage.player01Prefab = stage.player02Prefab = stage.player03Prefab = gameController.playerChar01Prefab;
 			stage.player01SpawnPosition = new Vector2(-8f, 0f);
 			stage.player02SpawnPosition = new Vector2(-6f, 0f);
-			stage.itemWeapon2 = Item("Loot - Bullet Type 02 - Flyer", Collectable.CollectableType.BulletType02, 50, 4f);
-			stage.itemWeapon3 = Item("Loot - Bullet Type 03 - Flyer", Collectable.CollectableType.BulletType03, 50, 4f);
-			stage.itemWeapon4 = Item("Loot - Bullet Type 04 - Flyer", Collectable.CollectableType.BulletType04, 50, 4f);
-			stage.itemWeapon5 = Item("Loot - Bullet Type 05 - Flyer", Collectable.CollectableType.BulletType05, 50, 4f);
-			stage.itemHealth = Item("Loot - Heart - Flyer", Collectable.CollectableType.Health, 1, 4f);
-			stage.itemLife = Item("Loot - Extra Life - Flyer", Collectable.CollectableType.ExtraLife, 1, 4f);
+			FlyerItems(out stage.itemWeapon2, out stage.itemWeapon3, out stage.itemWeapon4, out stage.itemWeapon5, out stage.itemHealth, out stage.itemLife);
 
 			stage.enemyBaloonFlyerPrefab = Foe<EnemyBaloonFlyer>("Enemy - Baloon Flyer", 1f, 2f);
 			stage.enemyBaloonFlyerPrefab.baloonRendererTransform = Add<SpriteRenderer>("Baloon", stage.enemyBaloonFlyerPrefab.transform).transform;
 			stage.enemyBaloonFlyerPrefab.enemyRendererTransform = stage.enemyBaloonFlyerPrefab.spriteRenderer.transform;
-			stage.enemyBaloonFlyerPrefab.bulletPrefab = EnemyShot();
+			stage.enemyBaloonFlyerPrefab.bulletPrefab = EnemyShot(players);
 			stage.enemyBaloonFlyerPrefab.bulletFirePrefab = Prefab<Transform>("Enemy Bullet Fire").gameObject;
 			stage.enemyBaloonFlyerPrefab.shotsPerAttack = 3;
 			stage.enemyBaloonFlyerPrefab.timeBetweenShots = 0.25f;
@@ -96,7 +84,7 @@ public static partial class Scenes
 			stage.enemyCatfishPrefab.explosionEffectPrefab = Explosion("Catfish Explosion").GetComponent<ExplosionEffect>();
 
 			stage.enemyMiniBoss0605Prefab = FishMan();
-			MiniBossHealthBar();
+			BossHealthBar(true);
 		};
 
 		builders["Level_07_01"] = () =>
@@ -114,13 +102,13 @@ public static partial class Scenes
 
 			stage.enemyCar01Prefab = EnemyCar<EnemyCar01>("Enemy - Car 01");
 			stage.enemyCar01Prefab.explosionEffectPrefab = Explosion("Car Explosion").GetComponent<ExplosionEffect>();
-			stage.enemyCar01Prefab.explosionFragmentPrefab = Fragment();
+			stage.enemyCar01Prefab.explosionFragmentPrefab = Fragment("Explosion Fragment");
 			stage.enemyCar02Prefab = EnemyCar<EnemyCar02>("Enemy - Car 02");
 			stage.enemyCar02Prefab.explosionEffectPrefab = stage.enemyCar01Prefab.explosionEffectPrefab;
 			stage.enemyCar02Prefab.explosionFragmentPrefab = stage.enemyCar01Prefab.explosionFragmentPrefab;
 			stage.enemyCar03Prefab = EnemyCar<EnemyCar03>("Enemy - Car 03");
 			stage.enemyCar03Prefab.barrelPrefab = stage.obstacleBarrelPrefab;
-			stage.enemyCar03Prefab.myAnimatorDoors = Animations(Add<SpriteRenderer>("Doors", stage.enemyCar03Prefab.transform), "Closed", "Open");
+			stage.enemyCar03Prefab.myAnimatorDoors = Clips(Add<SpriteRenderer>("Doors", stage.enemyCar03Prefab.transform), null, Frames("Closed", 1, false), Frames("Open", 1, false));
 			stage.enemyCar03Prefab.explosionEffectPrefab = stage.enemyCar01Prefab.explosionEffectPrefab;
 			stage.enemyCar03Prefab.explosionFragmentPrefab = stage.enemyCar01Prefab.explosionFragmentPrefab;
 			stage.enemyCar04Prefab = EnemyCar<EnemyCar04>("Enemy - Car 04");
@@ -129,50 +117,24 @@ public static partial class Scenes
 
 			stage.enemyCarMiniBossPrefab = EnemyCar<EnemyCarMiniBoss>("Mini Boss - Car");
 			stage.enemyCarMiniBossPrefab.maxHealthCount = 40f;
-			stage.enemyCarMiniBossPrefab.bulletPrefab = EnemyShot();
+			stage.enemyCarMiniBossPrefab.bulletPrefab = EnemyShot(players);
 			stage.enemyCarMiniBossPrefab.bulletFirePrefab = Prefab<Transform>("Enemy Bullet Fire").gameObject;
 			stage.enemyCarMiniBossPrefab.barrelPrefab = stage.obstacleBarrelPrefab;
 			stage.enemyCarMiniBossPrefab.explosionEffectPrefab = stage.enemyCar01Prefab.explosionEffectPrefab;
-			stage.miniBossHealthBar = MiniBossHealthBar();
+			stage.miniBossHealthBar = BossHealthBar(true);
 		};
 	}
 
 	/// <summary>
-	/// A wave stage's frame: the user interface, the camera held at the origin with its Activator,
-	/// the HUD, the GameController and an ObjectSpawner with no markers (the stage spawns the players).
+	/// A wave stage's frame: the level's, with the camera held at the origin and an ObjectSpawner with
+	/// no markers (the stage spawns the players).
 	/// </summary>
-	static GameController Arena(string sceneName)
+	static GameController Arena(string sceneName, Player player = null)
 	{
-		UserInterface ui = Common();
-		ui.gameOverPrefab = GameOverScreen();
-		ui.gameOverContinuePrefab = ContinueScreen();
-		Transform camera = Camera.main.transform;
-		camera.gameObject.AddComponent<CameraFollow>().playerCanEnableCamera = false;
-		Solid("Activator", camera, 0f, 0f, 32f, 20f, 0, "Activator", true);
-		Hud(camera);
-		Add<ColorScheme>("Color Scheme");
+		GameController gameController = LevelFrame(sceneName, player);
+		Camera.main.GetComponent<CameraFollow>().playerCanEnableCamera = false;
 		Add<ObjectSpawner>("Object Spawner");
-
-		Globals.SceneName scene = (Globals.SceneName)Enum.Parse(typeof(Globals.SceneName), sceneName);
-		GameController gameController = Add<GameController>("Game Controller");
-		gameController.currentScene = scene;
-		gameController.sceneToLoad = scene + 1;
-		gameController.menuPausePrefab = PauseMenu();
 		return gameController;
-	}
-
-	/// <summary>
-	/// The witch's speech box: her name, the typed line and the next indicator.
-	/// </summary>
-	static Dialog DialogBox()
-	{
-		Dialog dialog = Prefab<Dialog>("Dialog");
-		dialog.textCharacterName = Add<TextMesh>("Character Name", dialog.transform);
-		dialog.textDialogMessage = Add<TextMesh>("Dialog Message", dialog.transform);
-		dialog.textDialogMessage.gameObject.AddComponent<TextMeshController>();
-		dialog.textNextIndicator = Add<TextMesh>("Next Indicator", dialog.transform);
-		dialog.textNextIndicator.text = ">";
-		return dialog;
 	}
 
 	/// <summary>
@@ -180,23 +142,12 @@ public static partial class Scenes
 	/// </summary>
 	static PlayerFlying Broom()
 	{
-		PlayerFlying player = Prefab<PlayerFlying>("Player - Broom");
-		player.tag = "Player";
-		player.gameObject.layer = LayerMask.NameToLayer("Player 01");
-		player.gameObject.AddComponent<PlayerInput>();
-		player.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1.5f);
-		player.spriteRenderer = player.gameObject.AddComponent<SpriteRenderer>();
+		PlayerFlying player = PlayerBody<PlayerFlying>("Player - Broom", 1f, 1.5f);
 		player.moveSpeed = 10f;
-		player.timeBetweenType01Shots = 0.125f;
-		player.timeBetweenType02Shots = 0.25f;
 		player.bulletSpawnPositionHorizontalRight = new Vector2(1f, 0.25f);
 		player.bulletSpawnPositionHorizontalLeft = new Vector2(-1f, 0.25f);
-		player.bulletType01Prefab = Bullet("Bullet", PlayerBullet.BulletType.Type01);
-		player.bulletType02Prefab = Bullet("Bullet Fan", PlayerBullet.BulletType.Type02);
-		player.bulletType03Prefab = Solid("Bullet Ghost", null, 0f, 0f, 0.5f, 0.5f, 0, "Player Bullet", true).gameObject.AddComponent<PlayerBulletGhost>();
-		player.bulletType03Prefab.gameObject.SetActive(false);
-		player.player02SpecialPrefab = Special("Piercing Shot");
-		player.player03SpecialPrefab = Special("Vampire Bat");
+		Arms(player);
+		player.bulletType03Prefab = Body<PlayerBulletGhost>("Bullet Ghost", 0f, 0.5f, 0.5f, 0, "Player Bullet");
 		player.playerDeathNormalPrefab = Wreck(PlayerDeath.DeathType.Flying);
 		return player;
 	}
@@ -206,21 +157,13 @@ public static partial class Scenes
 	/// </summary>
 	static PlayerCar Car()
 	{
-		PlayerCar player = Prefab<PlayerCar>("Player - Car");
-		player.tag = "Player";
-		player.gameObject.layer = LayerMask.NameToLayer("Player 01");
-		player.gameObject.AddComponent<PlayerInput>();
-		player.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(3f, 1.5f);
-		player.spriteRenderer = player.gameObject.AddComponent<SpriteRenderer>();
+		PlayerCar player = PlayerBody<PlayerCar>("Player - Car", 3f, 1.5f);
 		player.upperBodySpriteRenderer = Add<SpriteRenderer>("Driver", player.transform);
 		player.moveSpeed = 8f;
 		player.accelerationTimeGrounded = 60f;
-		player.timeBetweenType01Shots = 0.125f;
 		player.spawnPositionOffset1 = new Vector2(2f, 0.25f);
 		player.spawnPositionOffset2 = new Vector2(2f, -0.25f);
-		player.bulletType01Prefab = Bullet("Bullet", PlayerBullet.BulletType.Type01);
-		player.playerCarSpecialPrefab = Solid("Car Special", null, 0f, 0f, 1f, 1f, 0, "Player Bullet", true).gameObject.AddComponent<PlayerCarSpecial>();
-		player.playerCarSpecialPrefab.gameObject.SetActive(false);
+		player.playerCarSpecialPrefab = Body<PlayerCarSpecial>("Car Special", 0f, 1f, 1f, 0, "Player Bullet");
 		player.playerDeathNormalPrefab = Wreck(PlayerDeath.DeathType.Car);
 		return player;
 	}
@@ -251,23 +194,37 @@ public static partial class Scenes
 	}
 
 	/// <summary>
+	/// The drifting pickups of the flying stages: the four weapons, a heart and an extra life.
+	/// </summary>
+	static void FlyerItems(out Collectable weapon2, out Collectable weapon3, out Collectable weapon4, out Collectable weapon5, out Collectable health, out Collectable life)
+	{
+		weapon2 = Item("Loot - Bullet Type 02 - Flyer", Collectable.CollectableType.BulletType02, 50, 4f);
+		weapon3 = Item("Loot - Bullet Type 03 - Flyer", Collectable.CollectableType.BulletType03, 50, 4f);
+		weapon4 = Item("Loot - Bullet Type 04 - Flyer", Collectable.CollectableType.BulletType04, 50, 4f);
+		weapon5 = Item("Loot - Bullet Type 05 - Flyer", Collectable.CollectableType.BulletType05, 50, 4f);
+		health = Item("Loot - Heart - Flyer", Collectable.CollectableType.Health, 1, 4f);
+		life = Item("Loot - Extra Life - Flyer", Collectable.CollectableType.ExtraLife, 1, 4f);
+	}
+
+	/// <summary>
 	/// A barrel or easel on the road: it comes at the car and hurts on contact.
 	/// </summary>
 	static GameObject Obstacle(string name)
 	{
-		MoveGameObject obstacle = Solid(name, null, 0f, 0f, 1f, 1f, LayerMask.NameToLayer("Trap"), "Trap", true).gameObject.AddComponent<MoveGameObject>();
-		obstacle.gameObject.SetActive(false);
+		MoveGameObject obstacle = Body<MoveGameObject>(name, 0f, 1f, 1f, LayerMask.NameToLayer("Trap"), "Trap");
 		obstacle.direction = Vector2.left;
 		obstacle.speed = 8f;
 		obstacle.destroyWhenExitActivator = true;
 		return obstacle.gameObject;
 	}
 
-	static EnemyBullet EnemyShot()
+	/// <summary>
+	/// An enemy's bullet, stopped by what the mask holds.
+	/// </summary>
+	static EnemyBullet EnemyShot(int mask, string name = "Enemy Bullet", float size = 0.25f)
 	{
-		EnemyBullet bullet = Solid("Enemy Bullet", null, 0f, 0f, 0.25f, 0.25f, 0, "Enemy Bullet", true).gameObject.AddComponent<EnemyBullet>();
-		bullet.gameObject.SetActive(false);
-		bullet.mainCollisionMask = players;
+		EnemyBullet bullet = Body<EnemyBullet>(name, 0f, size, size, 0, "Enemy Bullet");
+		bullet.mainCollisionMask = mask;
 		return bullet;
 	}
 
@@ -277,9 +234,9 @@ public static partial class Scenes
 	static T Flyer<T>(string name) where T : EnemyFlyer
 	{
 		T flyer = Airborne<T>(name, 2f);
-		flyer.bulletPrefab = EnemyShot();
+		flyer.bulletPrefab = EnemyShot(players);
 		flyer.bulletFirePrefab = Prefab<Transform>("Enemy Bullet Fire").gameObject;
-		flyer.bulletCapsulePrefab = Fragment();
+		flyer.bulletCapsulePrefab = Fragment("Explosion Fragment");
 		return flyer;
 	}
 
@@ -315,9 +272,12 @@ public static partial class Scenes
 		return bomb;
 	}
 
-	static ExplosionFragment Fragment()
+	/// <summary>
+	/// A fragment or casing that flies off and is gone after a second.
+	/// </summary>
+	static ExplosionFragment Fragment(string name)
 	{
-		ExplosionFragment fragment = Prefab<ExplosionFragment>("Explosion Fragment");
+		ExplosionFragment fragment = Prefab<ExplosionFragment>(name);
 		fragment.gameObject.AddComponent<SpriteRenderer>();
 		fragment.moveWithController2D = false;
 		fragment.destroyTimer = true;
@@ -331,34 +291,6 @@ public static partial class Scenes
 		T car = Foe<T>(name, 3f, 1.5f);
 		car.useAreaActivators = false;
 		return car;
-	}
-
-	/// <summary>
-	/// The mini-boss health bar under the camera, hidden until a mini-boss shows it.
-	/// </summary>
-	static HealthBar MiniBossHealthBar()
-	{
-		HealthBar bar = Add<HealthBar>("Mini Boss Health Bar", Camera.main.transform);
-		bar.transform.localPosition = new Vector3(0f, -7f, 10f);
-		bar.bar = Add<SpriteRenderer>("Bar", bar.transform).transform;
-		bar.startHidden = true;
-		return bar;
-	}
-
-	/// <summary>
-	/// A MyAnimator with one single-frame clip for each name; a name of "Clip>Event" sends the event
-	/// when the clip shows.
-	/// </summary>
-	static MyAnimator Animations(SpriteRenderer renderer, params string[] names)
-	{
-		MyAnimator animator = renderer.gameObject.AddComponent<MyAnimator>();
-		animator.spriteRenderer = renderer;
-		foreach (string name in names)
-		{
-			string[] parts = name.Split('>');
-			animator.clips.Add(new MyAnimator.Clip { name = parts[0], frames = new Sprite[1], loop = false, frameEvents = parts.Length > 1 ? new[] { parts[1] } : new string[0] });
-		}
-		return animator;
 	}
 
 	/// <summary>
@@ -379,13 +311,14 @@ public static partial class Scenes
 		boss.controller = boss.gameObject.AddComponent<Controller2D>();
 		boss.controller.collisionMask = ground | LayerMask.GetMask("Platform");
 		boss.waterSplashPrefab = Prefab<Transform>("Water Splash").gameObject;
-		boss.myAnimator = Animations(boss.spriteRenderer, "Idle", "Attack 01 Start>Attack01", "Attack 01", "Jump", "Fall", "Attack 02 Start>Attack02", "Attack 02", "Death");
-		boss.landingEffect = Animations(Add<SpriteRenderer>("Landing Effect", boss.transform), "None", "Land");
+		boss.myAnimator = Clips(boss.spriteRenderer, null, Frames("Idle", 1, false), Frames("Attack 01 Start", 1, false, (0, "Attack01")), Frames("Attack 01", 1, false), Frames("Jump", 1, false),
+			Frames("Fall", 1, false), Frames("Attack 02 Start", 1, false, (0, "Attack02")), Frames("Attack 02", 1, false), Frames("Death", 1, false));
+		boss.landingEffect = Clips(Add<SpriteRenderer>("Landing Effect", boss.transform), null, Frames("None", 1, false), Frames("Land", 1, false));
 		boss.attack01Laser = Laser(boss, "Attack 01 Laser", new Vector3(8f, 1.5f, 0f), new Vector2(16f, 0.5f));
-		boss.attack01LaserImpactEffect = Animations(Add<SpriteRenderer>("Attack 01 Laser Impact", boss.transform), "Impact");
-		boss.attack01LaserShotEffect = Animations(Add<SpriteRenderer>("Attack 01 Laser Shot", boss.transform), "Shot");
+		boss.attack01LaserImpactEffect = Clips(Add<SpriteRenderer>("Attack 01 Laser Impact", boss.transform), null, Frames("Impact", 1, false));
+		boss.attack01LaserShotEffect = Clips(Add<SpriteRenderer>("Attack 01 Laser Shot", boss.transform), null, Frames("Shot", 1, false));
 		boss.attack02Laser = Laser(boss, "Attack 02 Laser", new Vector3(0f, 8f, 0f), new Vector2(1f, 16f));
-		boss.attack02LaserShotEffect = Animations(Add<SpriteRenderer>("Attack 02 Laser Shot", boss.transform), "Shot");
+		boss.attack02LaserShotEffect = Clips(Add<SpriteRenderer>("Attack 02 Laser Shot", boss.transform), null, Frames("Shot", 1, false));
 		boss.explosionSpawnerLoop = Add<ExplosionSpawner>("Explosions", boss.transform);
 		boss.explosionSpawnerLoop.explosionPrefab = Explosion("Mini Boss Explosion");
 		boss.explosionSpawnerLoop.enabled = false;
@@ -401,6 +334,6 @@ public static partial class Scenes
 	static MyAnimator Laser(Enemy boss, string name, Vector3 position, Vector2 size)
 	{
 		BoxCollider2D beam = Solid(name, boss.transform, position.x, position.y, size.x, size.y, 0, "Trap", true);
-		return Animations(beam.GetComponent<SpriteRenderer>(), "Laser");
+		return Clips(beam, null, Frames("Laser", 1, false));
 	}
 }
