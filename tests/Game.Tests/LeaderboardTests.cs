@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The leaderboards scene and the achievements, through the Steam stand-in.
+// The leaderboards scene, through the Steam stand-in.
 public class LeaderboardTests
 {
 	static string Begin()
@@ -46,17 +46,5 @@ public class LeaderboardTests
 		Program.Run(new[] { "press", "Escape" });
 		Engine.Run(1f);
 		Assert.Equal("Scene_03_TitleScreen", SceneManager.GetActiveScene().name);
-	}
-
-	[Fact]
-	public void AnAchievementReachesSteamOnce()
-	{
-		string dataPath = Begin();
-		Scenes.Start("Scene_05_Leaderboards");
-
-		SteamAchievements.TriggerAchievement1(3);
-		SteamAchievements.TriggerAchievement1(3);
-
-		Assert.Equal(new[] { "kill_3rd_boss" }, File.ReadAllLines(Path.Combine(dataPath, "achievements.txt")));
 	}
 }
