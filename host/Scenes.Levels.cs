@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// The plain levels: a floor with a pit of water and a pit of death, a few platforms, a ladder, a
 /// spring and the Tiled markers ObjectSpawner reads, with GameController, the HUD, the pause menu
-/// and the game over screens. Every Level_XX_YY without a stage script is built this way; a stage
-/// builder adds its script on top of Level(name).
+/// and the game over screens. Every Level_XX_YY is built this way unless a stage builder (the
+/// stage hooks, which run after this one) registers its own for it.
 /// </summary>
 public static partial class Scenes
 {
@@ -18,7 +18,7 @@ public static partial class Scenes
 	{
 		foreach (string name in Enum.GetNames(typeof(Globals.SceneName)))
 		{
-			if (name.StartsWith("Level_") && Type.GetType("Stage" + name.Substring(6, 2) + name.Substring(9, 2)) == null && !builders.ContainsKey(name))
+			if (name.StartsWith("Level_") && !builders.ContainsKey(name))
 			{
 				builders[name] = () => Level(name);
 			}
