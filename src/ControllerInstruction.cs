@@ -32,6 +32,7 @@ public class ControllerInstruction : MonoBehaviour
     public bool isDone;
     public ControllerInstruction waitForThisController;
     public Vector2 offSet;
+    float initialPositionY;
     /// <summary>
     /// Shared registry of every live instance, used to refresh all hints at once.
     /// </summary>
@@ -43,6 +44,8 @@ public class ControllerInstruction : MonoBehaviour
         controllerInstructions.Add(this);
         // This assigns the same list object, not a copy, so the field mirrors the static registry.
         controllerInstructions2 = controllerInstructions;
+        // Align adds offSet.y to this scene height, so realigning never moves the row further.
+        initialPositionY = transform.localPosition.y;
         UpdateControllerInstructions();
     }
 
@@ -123,10 +126,10 @@ public class ControllerInstruction : MonoBehaviour
         // Polled every frame until the preceding hint has finished its own layout.
         if (waitForThisController && waitForThisController.isDone)
         {
-            float distFromGlyphs = spriteRenderer ? waitForThisController.spriteRenderer.sprite.bounds.size.x + 0.25f : 0;
-            float distFromGlyphs2 = spriteRenderer2? waitForThisController.spriteRenderer2.sprite.bounds.size.x + 0.25f : 0;
+            float distFromGlyphs = waitForThisController.spriteRenderer ? waitForThisController.spriteRenderer.sprite.bounds.size.x + 0.25f : 0;
+            float distFromGlyphs2 = waitForThisController.spriteRenderer2 ? waitForThisController.spriteRenderer2.sprite.bounds.size.x + 0.25f : 0;
             float totalDistGlyphs = distFromGlyphs + distFromGlyphs2;
-            float distFromText = waitForThisController.textLabel.GetComponent<Renderer>().bounds.size.x;
+            float distFromText = waitForThisController.textLabel ? waitForThisController.textLabel.GetComponent<Renderer>().bounds.size.x : 0;
             // Example: preceding glyph 1 wide and label 2 wide gives 1.25+2+0.5=3.75, where 0.5 is
             // the gap between hints.
             float distCorrected = totalDistGlyphs + distFromText + 0.5f;
@@ -142,7 +145,7 @@ public class ControllerInstruction : MonoBehaviour
         float distFromGlyphs = spriteRenderer? spriteRenderer.sprite.bounds.size.x + 0.25f : 0;
         float distFromGlyphs2 = spriteRenderer2 ? spriteRenderer2.sprite.bounds.size.x + 0.25f : 0;
         float totalDistGlyphs = distFromGlyphs + distFromGlyphs2;
-        float distFromText = textLabel.GetComponent<Renderer>().bounds.size.x;
+        float distFromText = textLabel ? textLabel.GetComponent<Renderer>().bounds.size.x : 0;
         float distCorrected = totalDistGlyphs + distFromText + 0;
         float distToSetPos = 0;
 
@@ -153,13 +156,13 @@ public class ControllerInstruction : MonoBehaviour
             distToSetPos = PixelArtUtils.NearestPoint(XResolution.WIDTH / 45f);
             if (alignment == Alignment.Left)
             {
-                transform.localPosition = new Vector3(-distToSetPos + offSet.x + extraOffset.x, transform.localPosition.y + offSet.y, transform.localPosition.z);
+                transform.localPosition = new Vector3(-distToSetPos + offSet.x + extraOffset.x, initialPositionY + offSet.y, transform.localPosition.z);
             }
             else if (alignment == Alignment.Right)
             {
                 // Subtracts this row's own width so its right end sits at the inset, and following
                 // hints move leftwards.
-                transform.localPosition = new Vector3(distToSetPos + offSet.x - distCorrected - extraOffset.x, transform.localPosition.y + offSet.y, transform.localPosition.z);
+                transform.localPosition = new Vector3(distToSetPos + offSet.x - distCorrected - extraOffset.x, initialPositionY + offSet.y, transform.localPosition.z);
             }
 
             
@@ -170,11 +173,11 @@ public class ControllerInstruction : MonoBehaviour
             distToSetPos = PixelArtUtils.NearestPoint(XResolution.WIDTH / 45f) + offSet.x * PixelArtUtils.pixelSize;
             if (alignment == Alignment.Left)
             {
-                transform.localPosition = new Vector3(-distToSetPos, transform.localPosition.y + offSet.y, transform.localPosition.z);
+                transform.localPosition = new Vector3(-distToSetPos + extraOffset.x, initialPositionY + offSet.y, transform.localPosition.z);
             }
             else if (alignment == Alignment.Right)
             {
-                transform.localPosition = new Vector3(distToSetPos, transform.localPosition.y + offSet.y, transform.localPosition.z);
+                transform.localPosition = new Vector3(distToSetPos - distCorrected - extraOffset.x, initialPositionY + offSet.y, transform.localPosition.z);
             }
 
         }

@@ -103,6 +103,29 @@ public class CutsceneTests
 	}
 
 	[Fact]
+	public void TheNextHintShiftsPastTheSkipHintOnceAndAResetLaysItOutTheSameWay()
+	{
+		Begin("Scene_02_Prologue_Part1");
+		new GameObject("Glyphs").AddComponent<ShowControllerGlyphs>();
+		CutscenePrologueControllerPart1 part1 = UnityEngine.Object.FindObjectOfType<CutscenePrologueControllerPart1>();
+		ControllerInstruction skip = part1.controllerInstructionSkip, next = part1.controllerInstructionNext;
+		// Skip has neither glyph nor label; next has a one-unit glyph and sits one unit higher.
+		skip.textLabel = null;
+		next.spriteRenderer = next.textLabel.gameObject.AddComponent<SpriteRenderer>();
+		next.spriteRenderer.sprite = new Sprite();
+		next.offSet = new Vector2(0f, 1f);
+		Engine.Run(4f);
+		// The inset 7.125, less next's row (glyph and gap 1.25) and skip's row with the gap (0.5).
+		Assert.True(next.isDone);
+		Assert.Equal(new Vector3(5.375f, -6f, 10f), next.transform.localPosition);
+
+		next.alignBy = ControllerInstruction.AlignBy.Pixel;
+		next.ResetControllerInstruction();
+		Engine.Run(0.1f);
+		Assert.Equal(new Vector3(5.375f, -6f, 10f), next.transform.localPosition);
+	}
+
+	[Fact]
 	public void ThePrologueReadsInPortugueseWhenTheMachineDoes()
 	{
 		string lang = Environment.GetEnvironmentVariable("LANG");
