@@ -448,8 +448,11 @@ public class Menu : MonoBehaviour
 
     void OnDisable()
     {
-        // Only the counter drops, so a menu disabled out of order leaves another menu's menuIndex
-        // matching no slot, or two menus holding the same slot.
-        activeMenuIndex--;
+        // Only the menu on top gives its slot back, so a menu disabled below an open submenu leaves
+        // the submenu steering.
+        if (menuIndex == activeMenuIndex)
+        {
+            activeMenuIndex--;
+        }
     }
 }

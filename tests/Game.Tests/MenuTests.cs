@@ -88,6 +88,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AMenuDisabledBelowAnOpenSubmenuLeavesTheSubmenuSteering()
+	{
+		Begin();
+		Scenes.Start("Scene_03_TitleScreen");
+		Engine.Run(1.5f);
+		MenuMain main = Find<MenuMain>();
+		main.menuOptions.enabled = true;
+		main.menuMain.enabled = false;
+		Press(0.2f, "DownArrow");
+		Assert.Equal(1, main.menuOptions.GetActiveMenuEntryIndex());
+	}
+
+	[Fact]
 	public void HardcoreSetsTheGameModeAndEscapeGoesBack()
 	{
 		Begin();
