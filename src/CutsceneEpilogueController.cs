@@ -119,8 +119,8 @@ public class CutsceneEpilogueController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once the "next" prompt reports it is done, it stays hidden for the rest of the scene.
-        // The Dialog branch below can still turn it back on, though.
+        // Once the "next" prompt reports its layout done, it is hidden until the Dialog branch
+        // below shows it.
         if (!instructionsHidden && controllerInstructionNext.isDone)
         {
             instructionsHidden = true;
@@ -225,7 +225,8 @@ public class CutsceneEpilogueController : MonoBehaviour
                     else
                     {
                         cutsceneState = CutsceneState.Idle;
-                        FadeOut(Globals.SceneName.Scene_03_TitleScreen);
+                        // A fade begun by cancel already leads to the title screen.
+                        if (!Globals.fading) FadeOut(Globals.SceneName.Scene_03_TitleScreen);
                     }
                 }
             }
@@ -465,9 +466,8 @@ public class CutsceneEpilogueController : MonoBehaviour
             }
 
             activeTextMesh.text = textToShow.Substring(0, charIndex);
-            // This checks the text's last character, not the current one, so the blip plays on
-            // every step or on none.
-            if (textToShow.Substring(textToShow.Length - 1, 1) != " ")
+            // Blips for the character just shown, unless it is a space.
+            if (charIndex > 0 && textToShow.Substring(charIndex - 1, 1) != " ")
             {
                 Sound.instance.PlayBlipSound(false);
             }

@@ -175,8 +175,8 @@ public class CutscenePrologueControllerPart1 : MonoBehaviour
             }
 
             activeTextMesh.text = textToShow.Substring(0, charIndex);
-            // Tests the string's final character, so either every step blips or none does.
-            if (textToShow.Substring(textToShow.Length - 1, 1) != " ")
+            // Blips for the character just shown, unless it is a space.
+            if (charIndex > 0 && textToShow.Substring(charIndex - 1, 1) != " ")
             {
                 Sound.instance.PlayBlipSound(false);
             }

@@ -294,9 +294,8 @@ public class CutscenePrologueControllerPart2 : MonoBehaviour
 
 			activeTextMesh.text = textToShow.Substring(0, charIndex);
 
-			// textToShow must not be empty, because Length - 1 would then be -1 and Substring
-			// would throw.
-			if (textToShow.Substring(textToShow.Length - 1, 1) != " ")
+			// Blips for the character just shown, unless it is a space.
+			if (charIndex > 0 && textToShow.Substring(charIndex - 1, 1) != " ")
 				Sound.instance.PlayBlipSound(false);
 		}
 

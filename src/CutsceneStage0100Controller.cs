@@ -553,9 +553,8 @@ public class CutsceneStage0100Controller : MonoBehaviour {
 
             activeTextMesh.text = textToShow.Substring(0, charIndex);
 
-            // Tests the last character of the whole string, not the one just typed, so either
-            // every step blips or none does.
-            if (textToShow.Substring(textToShow.Length - 1, 1) != " ") {
+            // Blips for the character just shown, unless it is a space.
+            if (charIndex > 0 && textToShow.Substring(charIndex - 1, 1) != " ") {
                 Sound.instance.PlayBlipSound();
             }
         }
