@@ -807,7 +807,7 @@ public class MenuCharacterSelect : MonoBehaviour {
     /// </summary>
     public void ChangePlayer01ColorUp() {
 
-        if (player01SelectedChar == player02SelectedChar) {
+        if (GameController.twoPlayersGame && player01SelectedChar == player02SelectedChar) {
 
             if (player01SelectedColorScheme < 5) {
 
@@ -848,7 +848,7 @@ public class MenuCharacterSelect : MonoBehaviour {
     /// </summary>
     public void ChangePlayer01ColorDown() {
 
-        if (player01SelectedChar == player02SelectedChar) {
+        if (GameController.twoPlayersGame && player01SelectedChar == player02SelectedChar) {
 
             if (player01SelectedColorScheme > 1) {
 
@@ -866,9 +866,9 @@ public class MenuCharacterSelect : MonoBehaviour {
 
             } else {
 
-                // Wrapping from 1 goes to 5 unless player two holds 5, in which case 1.
+                // Wrapping from 1 goes to 5 unless player two holds 5, in which case 4.
                 if (player02SelectedColorScheme == 5)
-                    player01SelectedColorScheme = 1;
+                    player01SelectedColorScheme = 4;
                 else player01SelectedColorScheme = 5;
 
             }
@@ -947,7 +947,7 @@ public class MenuCharacterSelect : MonoBehaviour {
             } else {
 
                 if (player01SelectedColorScheme == 5)
-                    player02SelectedColorScheme = 1;
+                    player02SelectedColorScheme = 4;
                 else player02SelectedColorScheme = 5;
 
             }
