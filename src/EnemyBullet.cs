@@ -86,9 +86,9 @@ public class EnemyBullet : MonoBehaviour
             velocity.y += gravityForce.y * Time.deltaTime / 2;
         }
 
-        // The cast follows the launch direction, not the current velocity. Its length is one frame
-        // of moveSpeed plus 0.1, so contact is found before the bullet passes through.
-        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, direction, moveSpeed * Time.deltaTime + 0.1f, (int)mainCollisionMask);
+        // The cast follows the current velocity, so an arc under gravity is followed too. Its length
+        // is one frame of that speed plus 0.1, so contact is found before the bullet passes through.
+        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, velocity, velocity.magnitude * Time.deltaTime + 0.1f, (int)mainCollisionMask);
 
         Debug.DrawRay(transform.position, velocity * Time.deltaTime, Color.red);
 
@@ -98,11 +98,11 @@ public class EnemyBullet : MonoBehaviour
         }
         else
         {
-            // Extra casts run only when the main cast misses, and each list stops at its first
-            // hit.
+            // Extra casts run only when the main cast misses, each list stops at its first hit,
+            // and the second list runs only when the first misses.
             foreach (BulletExtraRaycast bulletExtraRaycast in enemyBulletExtraRaycasts)
             {
-                raycastHit2D = Physics2D.Raycast(transform.position + new Vector3(bulletExtraRaycast.originPositionOffset.x, bulletExtraRaycast.originPositionOffset.y, 0), direction, moveSpeed * Time.deltaTime + 0.1f, (int)bulletExtraRaycast.extraRaycastCollisionsMask);
+                raycastHit2D = Physics2D.Raycast(transform.position + new Vector3(bulletExtraRaycast.originPositionOffset.x, bulletExtraRaycast.originPositionOffset.y, 0), velocity, velocity.magnitude * Time.deltaTime + 0.1f, (int)bulletExtraRaycast.extraRaycastCollisionsMask);
 
                 Debug.DrawRay(transform.position + new Vector3(bulletExtraRaycast.originPositionOffset.x, bulletExtraRaycast.originPositionOffset.y, 0), velocity * Time.deltaTime, Color.red);
 
@@ -113,9 +113,10 @@ public class EnemyBullet : MonoBehaviour
                     break;
                 }
             }
+            if (!raycastHit2D)
             foreach (Transform bulletExtraRaycast in enemyBulletExtraRaycasts2)
             {
-                raycastHit2D = Physics2D.Raycast(bulletExtraRaycast.position, direction, moveSpeed * Time.deltaTime + 0.1f, (int)extraRaycastCollisionMask2);
+                raycastHit2D = Physics2D.Raycast(bulletExtraRaycast.position, velocity, velocity.magnitude * Time.deltaTime + 0.1f, (int)extraRaycastCollisionMask2);
 
                 Debug.DrawRay(bulletExtraRaycast.position, velocity * Time.deltaTime, Color.red);
 

@@ -79,7 +79,7 @@ public class EnemyFish : Enemy
           if (raycastHit2D.collider.CompareTag("Player"))
           {
             // An attack may start only while cooldownTimer is negative. The timer falls every
-            // frame, and a water trigger adds 2 seconds.
+            // frame, and a water trigger sets it to 2 seconds.
             if (cooldownTimer < 0)
             {
               state = State.Attack;
@@ -118,7 +118,9 @@ public class EnemyFish : Enemy
     else if (collision.CompareTag("Water Trigger"))
     {
       state = State.Patrol;
-      cooldownTimer += 2;
+      animator.speed = 1f;
+      targetPlayer = null;
+      cooldownTimer = 2;
     }
   }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -132,6 +133,64 @@ public class LevelTests
 		Do("press", "LeftArrow");
 		Do("hold", "X", "2");
 		Assert.Null(UnityEngine.Object.FindObjectOfType<Destructible>());
+	}
+
+	[Fact]
+	public void EnemyShotsArcOntoThinLedgesHitOnceAndTheSpiderShooterFansDownwardFacingLeft()
+	{
+		Player player = Begin();
+		EnemyBullet prefab = UnityEngine.Object.FindObjectOfType<EnemyWalker02>().bulletPrefab;
+		// Falling in an arc onto a thin ledge below its launch line.
+		BoxCollider2D ledge = Scenes.Add<BoxCollider2D>("Ledge");
+		ledge.size = new Vector2(10f, 0.0625f);
+		ledge.transform.position = new Vector3(12f, 3f, 0f);
+		ledge.gameObject.layer = LayerMask.NameToLayer("Ground");
+		EnemyBullet arc = UnityEngine.Object.Instantiate(prefab, new Vector3(6f, 5f, 0f), Quaternion.identity);
+		arc.SetBulletDirection(Vector2.right, Vector3.one);
+		arc.useGravity = true;
+		Engine.Run(0.8f);
+		Assert.False(arc);
+
+		// Over the player's head, with both kinds of extra ray reaching into it.
+		EnemyBullet shot = UnityEngine.Object.Instantiate(prefab, new Vector3(0.5f, 2.5f, 0f), Quaternion.identity);
+		shot.SetBulletDirection(Vector2.right, Vector3.one);
+		shot.bulletImpactPrefab = Scenes.Prefab<SpriteRenderer>("Impact").gameObject;
+		shot.enemyBulletExtraRaycasts.Add(new BulletExtraRaycast { originPositionOffset = Vector2.down, extraRaycastCollisionsMask = LayerMask.GetMask("Player 01") });
+		shot.enemyBulletExtraRaycasts2.Add(Scenes.Add<Transform>("Ray", shot.transform));
+		shot.enemyBulletExtraRaycasts2[0].localPosition = Vector3.down;
+		shot.extraRaycastCollisionMask2 = LayerMask.GetMask("Player 01");
+		Engine.Run(0.5f);
+		Assert.Equal(4f, player.healthCount);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<SpriteRenderer>(), renderer => renderer.name == "Impact(Clone)");
+
+		// Facing left, the spider's fan still points down.
+		EnemySpiderShooter spider = Scenes.Add<EnemySpiderShooter>("Spider Shooter");
+		spider.spriteRenderer = Scenes.Add<SpriteRenderer>("Sprite", spider.transform);
+		spider.enemyBulletPrefab = prefab;
+		spider.transform.position = new Vector3(6f, 6f, 0f);
+		spider.transform.localScale = new Vector3(-1f, 1f, 1f);
+		spider.gameObject.SendMessage("Attack");
+		Engine.Run(0.1f);
+		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<EnemyBullet>().Count(bullet => bullet.transform.position.y < 6f && Mathf.Abs(bullet.transform.position.x - 6f) < 2f));
+	}
+
+	[Fact]
+	public void AFishThatTouchesTheWaterWaitsTwoSecondsBeforeItAttacksAgain()
+	{
+		// By the pool, out of the patrolling fish's reach.
+		Player player = Begin();
+		Place(player, -8f, 0f);
+		Engine.Run(4f);
+		// It leaves the water and comes back in, then sees the player.
+		EnemyFish fish = UnityEngine.Object.FindObjectOfType<EnemyFish>();
+		fish.transform.position = new Vector3(-17f, 0f, 0f);
+		Engine.Step();
+		fish.transform.position = new Vector3(-17f, -4f, 0f);
+		player.transform.position = new Vector3(-15f, -4f, 0f);
+		Engine.Run(1f);
+		Assert.Equal(EnemyFish.State.Patrol, fish.state);
+		Engine.Run(2f);
+		Assert.Equal(EnemyFish.State.Attack, fish.state);
 	}
 
 	[Fact]
