@@ -165,6 +165,7 @@ public static partial class Scenes
 		Named<PlayerBulletFrog>(screen);
 		Named<PlayerGrenade>(screen);
 		Named<EnemyBullet>(screen);
+		Named<EnemyMiniBoss0205Attack02Grenade>(screen);
 		Named<Collectable>(screen);
 		Named<LootBox>(screen);
 		return screen.ToString();

@@ -17,10 +17,10 @@ public class EnemyMiniBoss0205Attack02Grenade : MonoBehaviour
     private float gravity = -2f * 9.81f;
     private int bouncesLeft;
 
-    private void Start()
+    private void Awake()
     {
-        // Start runs after SetBulletDirection when spawned via Instantiate, so this replaces that
-        // call's vertical speed: with speed 4, vy becomes -1.
+        // Awake runs inside Instantiate, before SetBulletDirection, which then replaces these
+        // defaults (with speed 4, vy -1) with its upward launch.
         velocity.x = moveSpeedX * direction.x;
         velocity.y = -Mathf.Abs(velocity.x / 4f);
     }

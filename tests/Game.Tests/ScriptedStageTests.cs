@@ -45,6 +45,12 @@ public class ScriptedStageTests
 		// It arrives, lands and opens fire.
 		Engine.Run(9f);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<EnemyBullet>());
+		// Its grenades are lobbed: they rise before they fall.
+		boss.gameObject.SendMessage("ShootAttack02Grenade");
+		Transform grenade = UnityEngine.Object.FindObjectOfType<EnemyMiniBoss0205Attack02Grenade>().transform;
+		float launchHeight = grenade.position.y;
+		Engine.Run(0.1f);
+		Assert.True(grenade.position.y > launchHeight);
 
 		Hurt(boss, boss.maxHealthCount);
 		Engine.Run(7f);
