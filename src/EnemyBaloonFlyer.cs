@@ -60,7 +60,7 @@ public class EnemyBaloonFlyer : Enemy
 
         // Height is recomputed from startYPosition every frame, so any vertical part of the
         // translation is overwritten.
-        transform.position = new Vector3(transform.position.x, startYPosition + Mathf.Sin(sin) * sinAmplitude, transform.position.y);
+        transform.position = new Vector3(transform.position.x, startYPosition + Mathf.Sin(sin) * sinAmplitude, transform.position.z);
 
         if (!enemyTransformFliped)
         {

@@ -261,7 +261,11 @@ public class EnemyCarMiniBoss : Enemy
 			}
 			else
 			{
-				Stage0701.instance.LoadNextLevel (2);
+				// Without loadNextLevel the stage, where there is one, ends the level.
+				if (!loadNextLevel && Stage0701.instance)
+				{
+					Stage0701.instance.LoadNextLevel (2);
+				}
 				InstantiateFinalExplosion ();
 				Destroy (gameObject);
 			}

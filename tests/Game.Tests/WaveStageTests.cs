@@ -55,6 +55,8 @@ public class WaveStageTests
 				enemy.SendMessage("Hit", new PlayerHit { damage = 100f, playerNumber = Player.PlayerNumber.One });
 			}
 			Engine.Step();
+			// The balloon flyers bob in height only.
+			Assert.All(UnityEngine.Object.FindObjectsOfType<EnemyBaloonFlyer>(), flyer => Assert.Equal(0f, flyer.transform.position.z));
 			bool shown = UnityEngine.Object.FindObjectsOfType<TextMesh>().Any(text => text.text == "Checkpoint!");
 			checkpoints += shown && !showing ? 1 : 0;
 			showing = shown;
@@ -63,5 +65,22 @@ public class WaveStageTests
 		Assert.Equal(nextSceneName, SceneManager.GetActiveScene().name);
 		Assert.Equal(2, checkpoints);
 		Assert.True(new Achievement(achievement).State);
+	}
+
+	[Fact]
+	public void TheCarMiniBossExplodesAndGoesAlsoWhereNoStageEndsTheLevel()
+	{
+		Begin("Level_07_01");
+		Engine.Run(1f);
+		EnemyCarMiniBoss prefab = Stage0701.instance.enemyCarMiniBossPrefab;
+		// As in a scene that has no stage.
+		UnityEngine.Object.Destroy(Stage0701.instance);
+		Stage0701.instance = null;
+		EnemyCarMiniBoss boss = UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+		Engine.Step();
+		boss.Die(new EnemyDeathArgs { countScore = true }, Player.PlayerNumber.One);
+		Engine.Run(5f);
+		Assert.True(boss == null);
+		Assert.Equal("Level_07_01", SceneManager.GetActiveScene().name);
 	}
 }
