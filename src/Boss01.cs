@@ -571,7 +571,7 @@ public class Boss01 : Enemy
             if (timeLeftAfterAttack03 == 0)
             {
                 state = State.PreAttack02;
-                timeBeforePreAttack02 = 0;
+                timeLeftBeforePreAttack02 = 0;
 
                 myAnimator.ChangeAnimationClip("Idle");
             }

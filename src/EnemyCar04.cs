@@ -126,7 +126,7 @@ public class EnemyCar04 : Enemy
 	{
 		base.OnTriggerEnter2D (collision);
 
-		if (collision.CompareTag ("Enemy") || collision.CompareTag ("Player"))
+		if (isAlive && (collision.CompareTag ("Enemy") || collision.CompareTag ("Player")))
 		{
 			// Must be set before Die, which branches on it.
 			deathType = DeathType.Exploded;

@@ -380,6 +380,7 @@ public class EnemyMiniBoss0205 : Enemy
             if (grounded)
             {
                 state = State.Idle;
+                idleTimeLeft = idleTime;
                 input.x = 0f;
                 // Turn to face back toward the side it came from.
                 FlipX();
