@@ -28,9 +28,9 @@ public class Explosion : MonoBehaviour
 
 	private void Start()
 	{
+		this.explosionArea = base.GetComponent<CircleCollider2D>();
 		if (this.timer > 0.0)
 		{
-			this.explosionArea = base.GetComponent<CircleCollider2D>();
 			this.explosionArea.enabled = false;
 		}
 		if (this.blinkDuringTimerCountdown)

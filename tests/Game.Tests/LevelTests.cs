@@ -194,6 +194,20 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AnExplosionWithNoFuseGoesOffAtOnceWhereItLandsAndKillsTheEnemyThere()
+	{
+		Begin();
+		EnemyWalker01 walker = UnityEngine.Object.FindObjectOfType<EnemyWalker01>();
+		Explosion explosion = Scenes.Prefab<Explosion>("Explosion");
+		explosion.timer = 0f;
+		explosion.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+		explosion = UnityEngine.Object.Instantiate(explosion, walker.transform.position, Quaternion.identity, walker.transform);
+		Engine.Run(0.1f);
+		Assert.True(explosion && explosion.transform.parent == null);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<EnemyWalker01>());
+	}
+
+	[Fact]
 	public void TheHudFollowsLivesAmmoSubWeaponAndHealth()
 	{
 		Player player = Begin();
