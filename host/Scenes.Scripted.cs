@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The scripted stages: the mini-boss rooms of 02-05 and 05-03, whose doors close behind the player
 /// and hold the camera on the arena until the mini-boss dies; the penguins of 02-03; the wick of
-/// 05-02 burning towards the TNT that holds the door shut; the DJ of 07-06 rising before the boss.
+/// 05-02 burning towards the TNT that holds the door shut; the DJ of 07-06 rising before the boss;
+/// the respawn search of 04-05.
 /// Each is a plain level with its stage script and the pieces the script moves.
 /// </summary>
 public static partial class Scenes
@@ -117,6 +118,13 @@ public static partial class Scenes
 			clone.colliders[0].enabled = false;
 			clone.myAnimator = Clips(clone, clone.GetComponent<SpriteRenderer>(), Frames("Teleport", 6, false, (5, "Attack")), Frames("PreAttack", 6, false, (5, "SetMovePermission true")), Frames("Attack", 2, true));
 			boss.enemyMiniBoss0503ClonePrefab = clone;
+		};
+
+		// The stage that finds where a fallen player comes back.
+		builders["Level_04_05"] = () =>
+		{
+			Level("Level_04_05");
+			Add<Stage0405>("Stage 04-05");
 		};
 
 		builders["Level_05_02"] = () =>

@@ -31,7 +31,7 @@ public class Stage0405 : MonoBehaviour {
             rayOrigin.x -= 1.0f;
 
             RaycastHit2D hit = Physics2D.Raycast(rayOrigin, Vector2.down, rayDistance, LayerMask.GetMask("Destructible") + LayerMask.GetMask("Ground") + LayerMask.GetMask("Trap"));
-            if (hit.collider.CompareTag("Destructible") || hit.collider.CompareTag("Trap"))
+            if (!hit || hit.collider.CompareTag("Destructible") || hit.collider.CompareTag("Trap"))
                 Debug.DrawRay(rayOrigin, Vector2.down * hit.distance, Color.red);
             else
             {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The scripted stages, built by the host's scenes: the mini-boss rooms, the penguins, the TNT wick and the DJ.
+// The scripted stages, built by the host's scenes: the mini-boss rooms, the penguins, the respawn search, the TNT wick and the DJ.
 public class ScriptedStageTests
 {
 	static void Begin(string sceneName)
@@ -98,6 +98,17 @@ public class ScriptedStageTests
 		Engine.Run(2.5f);
 		Assert.Equal(EnemyGiantPenguin.State.Idle, giant.state);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<EnemyBullet>());
+	}
+
+	[Fact]
+	public void APlayerWhoFallsIn0405WhereNoColumnAheadHoldsGroundComesBackAtTheOrigin()
+	{
+		Begin("Level_04_05");
+		Engine.Run(3f);
+		Player.player01Instance.transform.position = new Vector3(31f, 0f, 0f);
+		Engine.Run(5f);
+		Assert.True(Player.player01Instance && Player.player01Instance.isAlive);
+		Assert.Equal(0f, Player.player01Instance.transform.position.x, 2);
 	}
 
 	[Fact]
