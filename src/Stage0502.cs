@@ -182,13 +182,15 @@ public class Stage0502 : MonoBehaviour
             else if (GameController.player01Stats.lifeCount == 0 && GameController.player02Stats.lifeCount == 0)
             {
                 // Both out of lives: a continue prompt is offered for whichever players still have
-                // continues. The flag is false only when both can continue.
+                // continues, else the game is over. The flag is false only when both can continue.
                 if (GameController.player01Stats.continueCount > 0 && GameController.player02Stats.continueCount > 0)
                     UserInterface.instance.InstantiateGameOverContinue(2.0f, false, Player.PlayerNumber.Both, true);
                 else if (GameController.player01Stats.continueCount > 0 && GameController.player02Stats.continueCount == 0)
                     UserInterface.instance.InstantiateGameOverContinue(2.0f, true, Player.PlayerNumber.One, true);
                 else if (GameController.player01Stats.continueCount == 0 && GameController.player02Stats.continueCount > 0)
                     UserInterface.instance.InstantiateGameOverContinue(2.0f, true, Player.PlayerNumber.Two, true);
+                else
+                    UserInterface.instance.InstantiateGameOver(2.0f);
             }
         }
         else

@@ -6,13 +6,13 @@ using Xunit;
 // The scripted stages, built by the host's scenes: the mini-boss rooms, the penguins, the respawn search, the TNT wick and the DJ.
 public class ScriptedStageTests
 {
-	static void Begin(string sceneName)
+	static void Begin(string sceneName, bool twoPlayers = false)
 	{
 		Engine.Reset();
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
-		GameController.twoPlayersGame = false;
-		GameController.player01SelectedChar = 1;
-		GameController.player01Stats = null;
+		GameController.twoPlayersGame = twoPlayers;
+		GameController.player01SelectedChar = GameController.player02SelectedChar = 1;
+		GameController.player01Stats = GameController.player02Stats = null;
 		GameController.restartingScene = false;
 		Scenes.Start(sceneName);
 	}
@@ -134,6 +134,20 @@ public class ScriptedStageTests
 		Assert.False(Player.player01Instance && Player.player01Instance.isAlive);
 		Assert.Equal(lives - 1, GameController.player01Stats.lifeCount);
 		Assert.True(Stage0502.instance.miniBossExitDoor.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheWickOf0502KillingTwoPlayersWithNoLivesOrContinuesLeftEndsTheGame()
+	{
+		Begin("Level_05_02", true);
+		Engine.Run(0.5f);
+		foreach (Player player in new[] { Player.player01Instance, Player.player02Instance })
+		{
+			player.lifeCount = 1;
+			player.continueCount = 0;
+		}
+		Engine.Run(13f);
+		Assert.NotNull(GameOver.instance);
 	}
 
 	[Fact]
