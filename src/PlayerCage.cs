@@ -304,8 +304,7 @@ public class PlayerCage : MonoBehaviour
     }
     /// <summary>
     /// Entering an Activator trigger decides which player to cage. Player one is checked first.
-    /// When player one has no instance and player01Stats exists, player two is not checked on this
-    /// entry, even if player one has no lives left.
+    /// When player one has no instance and lives left, player two is not checked on this entry.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)                                                                                                             //called when this component comes in contact with another component with a trigger attached to it.
     {
@@ -313,12 +312,12 @@ public class PlayerCage : MonoBehaviour
         {
             isInsideActivator = true;                                                                                                                               //set isInsideActivator flag to true.
             if (!Player.player01Instance &&                                                                                                                         //check if player01Instance is inactive.
-                GameController.player01Stats != null)                                                                                                               //check if player01Stats exists.
+                GameController.player01Stats != null &&                                                                                                             //check if player01Stats exists.
+                GameController.player01Stats.lifeCount > 0)                                                                                                         //check if player still has lives left.
             {
                 // A player with no lives left is never caged, and nothing is shown while another
                 // cage is visible.
-                if (GameController.player01Stats.lifeCount > 0 &&                                                                                                   //check if player still has lives left.
-                    playerCagesVisible == 0)                                                                                                                        //check if cage is not visible.
+                if (playerCagesVisible == 0)                                                                                                                        //check if cage is not visible.
                 {
                     // Hit later reads this to decide which player to spawn, so it must be set
                     // before the cage can be damaged.
@@ -340,7 +339,8 @@ public class PlayerCage : MonoBehaviour
             }
             else                                                                                                                                                    //player objects are not created.
             {
-                // Reached when each player either has a live instance or has null stats. Only
+                // Reached when neither player can be caged: player one has a live instance, null
+                // stats or no lives, and player two a live instance or null stats. Only
                 // cagedPlayerNumber changes; the cage's visibility is left as it was.
                 cagedPlayerNumber = Player.PlayerNumber.None;                                                                                                       //update cagedPlayerNumber to Player.PlayerNumber.None.
             }

@@ -305,6 +305,27 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void ACageThatComesIntoViewHoldsTheFallenPlayerWhoHasLivesLeft()
+	{
+		Begin(true);
+		Player.player01Instance.lifeCount = 1;
+		Place(Player.player01Instance, Player.player01Instance.transform.position.x, -13f);
+		Place(Player.player02Instance, Player.player02Instance.transform.position.x, -13f);
+		Assert.Equal(0, GameController.player01Stats.lifeCount);
+		Assert.False(Player.player02Instance);
+
+		PlayerCage cage = Scenes.Prefab<PlayerCage>("Player Cage");
+		cage.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+		cage.spriteRenderer = cage.gameObject.AddComponent<SpriteRenderer>();
+		cage.indicatorRenderer = Scenes.Add<SpriteRenderer>("Indicator", cage.transform);
+		cage.player01Caged = cage.player02Caged = cage.player03Caged = Scenes.Add<ColorSwap>("Caged", cage.transform);
+		cage = UnityEngine.Object.Instantiate(cage, Camera.main.transform.position, Quaternion.identity);
+		Engine.Step();
+		Assert.Equal(Player.PlayerNumber.Two, cage.cagedPlayerNumber);
+		Assert.True(cage.spriteRenderer.enabled);
+	}
+
+	[Fact]
 	public void AnInfoSignShowsItsTextAndTheExitLoadsTheNextLevelKeepingTheScore()
 	{
 		Player player = Begin();
