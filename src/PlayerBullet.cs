@@ -84,7 +84,7 @@ public class PlayerBullet : MonoBehaviour
                 if (extraRaycast)
                 {
                     ProcessHit(extraRaycast);
-                    break;
+                    return;
                 }
             }
 

@@ -194,6 +194,25 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AShotWhoseTwoKindsOfExtraRaysBothReachAnEnemyHitsItOnce()
+	{
+		Player player = Begin();
+		PlayerBullet bullet = player.bulletType01Prefab;
+		bullet.playerBulletExtraRaycasts.Add(new BulletExtraRaycast { originPositionOffset = new Vector2(0f, -4f), extraRaycastCollisionsMask = LayerMask.GetMask("Enemy") });
+		bullet.playerBulletExtraRaycasts2.Add(Scenes.Add<Transform>("Extra Ray", bullet.transform));
+		bullet.playerBulletExtraRaycasts2[0].localPosition = new Vector3(0f, -4.5f, 0f);
+		bullet.extraRaycastCollisionMask2 = LayerMask.GetMask("Enemy");
+		EnemyWalker01 walker = UnityEngine.Object.FindObjectOfType<EnemyWalker01>();
+		walker.canMove = false;
+		// From the platform the shot itself flies over the enemy.
+		Place(player, 16f, 4.5f);
+		walker.transform.position = new Vector3(20f, 0f, 0f);
+		Do("press", "X");
+		Engine.Run(0.5f);
+		Assert.Equal(walker.maxHealthCount - 1f, walker.healthCount);
+	}
+
+	[Fact]
 	public void AnExplosionWithNoFuseGoesOffAtOnceWhereItLandsAndKillsTheEnemyThere()
 	{
 		Begin();
