@@ -3,21 +3,28 @@ using UnityEngine;
 /// <summary>
 /// Moves a body by a given amount, stopping it at what its rays hit on collisionMask: horizontal
 /// rays first, then vertical rays from where the horizontal move ends. Colliders tagged "Through"
-/// are passed from below and dropped through while down is held.
+/// are passed from below and dropped through with down and a jump press.
 /// </summary>
 public class Controller2D : RaycastController {
     public CollisionInfo collisions;
 
     private Vector2 playerInput;
+    private bool jumpKeyDown;
 
     public void Move(Vector2 moveAmount, bool standingOnPlatform = false) {
-        Move(moveAmount, Vector2.zero, standingOnPlatform);
+        Move(moveAmount, Vector2.zero);
+
+        // A platform carrying the body counts as ground, even where the body's own rays missed it.
+        if (standingOnPlatform) {
+            collisions.below = true;
+        }
     }
 
-    public void Move(Vector2 moveAmount, Vector2 input, bool standingOnPlatform = false) {
+    public void Move(Vector2 moveAmount, Vector2 input, bool jumpKeyDown = false) {
         UpdateRaycastOrigins();
         collisions.Reset();
         playerInput = input;
+        this.jumpKeyDown = jumpKeyDown;
 
         if (moveAmount.x != 0) {
             HorizontalCollisions(ref moveAmount);
@@ -27,11 +34,6 @@ public class Controller2D : RaycastController {
         }
 
         transform.Translate(moveAmount);
-
-        // A platform carrying the body counts as ground, even where the body's own rays missed it.
-        if (standingOnPlatform) {
-            collisions.below = true;
-        }
     }
 
     private void HorizontalCollisions(ref Vector2 moveAmount) {
@@ -72,8 +74,8 @@ public class Controller2D : RaycastController {
                     if (directionY == 1 || hit.distance == 0 || collisions.fallingThroughPlatform) {
                         continue;
                     }
-                    // Holding down drops through it for half a second, long enough to clear it.
-                    if (playerInput.y == -1) {
+                    // Down with a jump press drops through it for half a second, long enough to clear it.
+                    if (playerInput.y == -1 && jumpKeyDown) {
                         collisions.fallingThroughPlatform = true;
                         Invoke("ResetFallingThroughPlatform", 0.5f);
                         continue;

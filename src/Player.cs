@@ -744,7 +744,7 @@ public class Player : MonoBehaviour
 					// jumpKeyDown is passed into Move and the controller.
 					if (playerNumber == PlayerNumber.One && GameController.player01CompletedLevel == false || playerNumber == PlayerNumber.Two && GameController.player02CompletedLevel == false)
 						if (MyInputManager.instance.GetJumpButtonDown(playerNumber))
-							jumpKeyDown = false;
+							jumpKeyDown = true;
 
 					Move(velocity * Time.deltaTime, directionalInput, jumpKeyDown);
 

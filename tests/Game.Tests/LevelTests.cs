@@ -54,6 +54,16 @@ public class LevelTests
 		Assert.Equal(4, player.playerSubWeaponAmount);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<PlayerGrenade>());
 
+		// Down crouches on a platform that can be passed from below, and down with jump drops through it.
+		Place(player, 16f, 4.5f);
+		Engine.SetKey(KeyCode.DownArrow, true);
+		Engine.Run(0.3f);
+		Assert.Equal(4f, player.transform.position.y, 2);
+		Do("press", "C");
+		Engine.Run(0.3f);
+		Engine.SetKey(KeyCode.DownArrow, false);
+		Assert.True(player.transform.position.y < 3f);
+
 		// The loot box breaks under fire and drops fan ammo, which A and D switch from and to.
 		Place(player, -2f, 0f);
 		Do("press", "LeftArrow");

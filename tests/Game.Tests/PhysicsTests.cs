@@ -58,7 +58,7 @@ public class PhysicsTests
 	}
 
 	[Fact]
-	public void ThroughPlatformIsPassedFromBelowHoldsFromAboveAndIsDroppedThroughWithDown()
+	public void ThroughPlatformIsPassedFromBelowHoldsFromAboveAndIsDroppedThroughWithDownAndJump()
 	{
 		Engine.Reset();
 		Box("Platform", new Vector2(0, 2), new Vector2(4, 0.5f), "Ground").tag = "Through";
@@ -72,6 +72,10 @@ public class PhysicsTests
 		Assert.True(body.collisions.below);
 		Assert.Equal(2.75f, body.transform.position.y, 2);
 
+		MoveFrames(body, 10, Vector2.down * 0.25f, Vector2.down);
+		Assert.Equal(2.75f, body.transform.position.y, 2);
+
+		body.Move(Vector2.down * 0.25f, Vector2.down, true);
 		MoveFrames(body, 10, Vector2.down * 0.25f, Vector2.down);
 		Assert.True(body.collisions.fallingThroughPlatform);
 		Assert.True(body.transform.position.y < 1.5f);
