@@ -136,6 +136,8 @@ public class LevelTests
 		shooter.bulletPrefab = null;
 		Assert.Equal(3f, player.healthCount);
 		Engine.Run(3.5f);
+		// The spike trap's marker "0;1;1" gives its start delay, then its show and hide times.
+		Assert.Equal(1f, UnityEngine.Object.FindObjectOfType<TrapSpike>().timeToHide);
 		Place(player, 24f, 3f);
 		Assert.Equal(2f, player.healthCount);
 
