@@ -55,10 +55,8 @@ public class PlayerBullet : MonoBehaviour
 
     void Update()
     {
-        transform.Translate(velocity * Time.deltaTime);
-
         // The ray covers this frame's travel plus 0.1 units of margin. At moveSpeed 25 and 60 fps
-        // that is about 0.417 + 0.1 = 0.517 units, cast from the position after Translate.
+        // that is about 0.417 + 0.1 = 0.517 units, cast from the position before Translate.
         RaycastHit2D raycast = Physics2D.Raycast(transform.position, direction, moveSpeed * Time.deltaTime + 0.1f, mainCollisionMaskCopy);
         Debug.DrawRay(transform.position, velocity * Time.deltaTime, Color.red);
 
@@ -103,6 +101,8 @@ public class PlayerBullet : MonoBehaviour
                 }
             }
         }
+
+        transform.Translate(velocity * Time.deltaTime);
     }
 
     /// <summary>
