@@ -30,7 +30,7 @@ public class TrapSpike : MonoBehaviour {
     /// therefore fires once, and nothing counts while Idle.
     /// </summary>
     private void Update() {
-        if (Time.time >= activationTime + timeToActivate) {
+        if (Time.time >= activationTime) {
             switch (trapState) {
                 case TrapState.Hidden:
                     time += Time.deltaTime;
