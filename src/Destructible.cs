@@ -39,6 +39,11 @@ public class Destructible : MonoBehaviour {
     }
 
     public void Hit(float damage) {
+        // A block already broken this frame, waiting for its Destroy, breaks only once.
+        if (healthCount == 0) {
+            return;
+        }
+
         // Clamped at zero so the equality check below catches overkill damage.
         healthCount = Mathf.Max(0, healthCount - damage);
 

@@ -38,6 +38,12 @@ public class LootBox : MonoBehaviour
 
     public void Hit(float damage)
     {
+        // A box already broken this frame, waiting for its Destroy, breaks only once.
+        if (healthCount == 0)
+        {
+            return;
+        }
+
         // Clamped so exactly zero marks the break and extra damage doesn't carry past it.
         healthCount = Mathf.Max(0, healthCount - damage);
 
