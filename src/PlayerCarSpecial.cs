@@ -33,7 +33,7 @@ public class PlayerCarSpecial : MonoBehaviour
         // 0.625 it sits 0.625 above the root, and the root itself only moves along its local
         // right.
         rendererTransform.localPosition = new Vector3(                                                                                                              //update renderer's transform's localPosition to create sinusoidal movement.
-            rendererTransform.localPosition.x, Mathf.Sin(sin) * sinAmplitude, rendererTransform.localPosition.y);
+            rendererTransform.localPosition.x, Mathf.Sin(sin) * sinAmplitude, rendererTransform.localPosition.z);
     }
     private void OnTriggerEnter2D(Collider2D collision)                                                                                                             //called when this component comes in contact with another component with a trigger attached to it.
     {
