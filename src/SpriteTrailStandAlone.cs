@@ -44,11 +44,11 @@ public class SpriteTrailStandAlone : MonoBehaviour {
     }
 
     /// <summary>
-    /// Calling this while a trail is already running starts a second coroutine, which doubles the
-    /// spawn rate.
+    /// Calling this while a trail is already running restarts it, so only one coroutine spawns.
     /// </summary>
     public void ActivateTrail() {
         active = true;
+        StopCoroutine("DrawTrail");
         StartCoroutine("DrawTrail");
     }
 
