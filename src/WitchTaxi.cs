@@ -122,7 +122,7 @@ public class WitchTaxi : MonoBehaviour
                 {
                     controllerInstructionSkip.gameObject.SetActive(true);
                 }
-                if (!controllerInstructionNext.gameObject.activeSelf)
+                if (!controllerInstructionNext.gameObject.activeSelf && dialogIndex < dialogMessages.Count)
                 {
                     controllerInstructionNext.gameObject.SetActive(true);
                 }
@@ -189,7 +189,7 @@ public class WitchTaxi : MonoBehaviour
 
                 if (dialogIndex >= dialogMessages.Count)
                 {
-                    if (displayNext && controllerInstructionNext)
+                    if (controllerInstructionNext)
                     {
                         controllerInstructionNext.gameObject.SetActive(false);
                     }
