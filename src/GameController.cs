@@ -108,21 +108,21 @@ public class GameController : MonoBehaviour
             {
                 if (player01SelectedChar == 1 && playerChar01Prefab)
                 {
-                    Player p1 = (Player) Instantiate(playerChar01Prefab, player01SpawnPosition, Quaternion.identity);
-                    p1.playerNumber = Player.PlayerNumber.One;
-                    p1.checkForSmash = checkForSmash;
+                    Player player = Instantiate(playerChar01Prefab, player01SpawnPosition, Quaternion.identity);
+                    player.playerNumber = Player.PlayerNumber.One;
+                    player.checkForSmash = checkForSmash;
                 }
                 else if (player01SelectedChar == 2 && playerChar02Prefab)
                 {
-                    Player p2 = (Player) Instantiate(playerChar02Prefab, player01SpawnPosition, Quaternion.identity);
-                    p2.playerNumber = Player.PlayerNumber.One;
-                    p2.checkForSmash = checkForSmash;
+                    Player player = Instantiate(playerChar02Prefab, player01SpawnPosition, Quaternion.identity);
+                    player.playerNumber = Player.PlayerNumber.One;
+                    player.checkForSmash = checkForSmash;
                 }
                 else if (player01SelectedChar == 3 && playerChar03Prefab)
                 {
-                    Player p3 = (Player) Instantiate(playerChar03Prefab, player01SpawnPosition, Quaternion.identity);
-                    p3.playerNumber = Player.PlayerNumber.One;
-                    p3.checkForSmash = checkForSmash;
+                    Player player = Instantiate(playerChar03Prefab, player01SpawnPosition, Quaternion.identity);
+                    player.playerNumber = Player.PlayerNumber.One;
+                    player.checkForSmash = checkForSmash;
                 }
             }
 
@@ -133,21 +133,21 @@ public class GameController : MonoBehaviour
                 {
                     if (player02SelectedChar == 1 && playerChar01Prefab)
                     {
-                        Player p1 = (Player) Instantiate(playerChar01Prefab, player02SpawnPosition, Quaternion.identity);
-                        p1.playerNumber = Player.PlayerNumber.Two;
-                        p1.checkForSmash = checkForSmash;
+                        Player player = Instantiate(playerChar01Prefab, player02SpawnPosition, Quaternion.identity);
+                        player.playerNumber = Player.PlayerNumber.Two;
+                        player.checkForSmash = checkForSmash;
                     }
                     else if (player02SelectedChar == 2 && playerChar02Prefab)
                     {
-                        Player p2 = (Player) Instantiate(playerChar02Prefab, player02SpawnPosition, Quaternion.identity);
-                        p2.playerNumber = Player.PlayerNumber.Two;
-                        p2.checkForSmash = checkForSmash;
+                        Player player = Instantiate(playerChar02Prefab, player02SpawnPosition, Quaternion.identity);
+                        player.playerNumber = Player.PlayerNumber.Two;
+                        player.checkForSmash = checkForSmash;
                     }
                     else if (player02SelectedChar == 3 && playerChar03Prefab)
                     {
-                        Player p3 = (Player) Instantiate(playerChar03Prefab, player02SpawnPosition, Quaternion.identity);
-                        p3.playerNumber = Player.PlayerNumber.Two;
-                        p3.checkForSmash = checkForSmash;
+                        Player player = Instantiate(playerChar03Prefab, player02SpawnPosition, Quaternion.identity);
+                        player.playerNumber = Player.PlayerNumber.Two;
+                        player.checkForSmash = checkForSmash;
                     }
                 }
             }
@@ -917,15 +917,15 @@ public class GameController : MonoBehaviour
         // Create player
         if (player01SelectedChar == 1)
         {
-            player = (Player) Instantiate(playerChar01Prefab, spawnPosition, Quaternion.identity);
+            player = Instantiate(playerChar01Prefab, spawnPosition, Quaternion.identity);
         }
         else if (player01SelectedChar == 2)
         {
-            player = (Player) Instantiate(playerChar02Prefab, spawnPosition, Quaternion.identity);
+            player = Instantiate(playerChar02Prefab, spawnPosition, Quaternion.identity);
         }
         else if (player01SelectedChar == 3)
         {
-            player = (Player) Instantiate(playerChar03Prefab, spawnPosition, Quaternion.identity);
+            player = Instantiate(playerChar03Prefab, spawnPosition, Quaternion.identity);
         }
 
         // Initialize player values..
@@ -970,15 +970,15 @@ public class GameController : MonoBehaviour
         // Create player
         if (player02SelectedChar == 1)
         {
-            player = (Player) Instantiate(playerChar01Prefab, spawnPosition, Quaternion.identity);
+            player = Instantiate(playerChar01Prefab, spawnPosition, Quaternion.identity);
         }
         else if (player02SelectedChar == 2)
         {
-            player = (Player) Instantiate(playerChar02Prefab, spawnPosition, Quaternion.identity);
+            player = Instantiate(playerChar02Prefab, spawnPosition, Quaternion.identity);
         }
         else if (player02SelectedChar == 3)
         {
-            player = (Player) Instantiate(playerChar03Prefab, spawnPosition, Quaternion.identity);
+            player = Instantiate(playerChar03Prefab, spawnPosition, Quaternion.identity);
         }
 
         // Initialize player values..
