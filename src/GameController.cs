@@ -1017,10 +1017,10 @@ public class GameController : MonoBehaviour
 
     private bool IsSpawnPositionVisible(Vector2 spawnPosition)
     {
-        return spawnPosition.x > CameraFollow.instance.transform.position.x - 14.222222f &&
-               spawnPosition.x < CameraFollow.instance.transform.position.x + 14.222222f &&
-               spawnPosition.y < CameraFollow.instance.transform.position.y + 8f &&
-               spawnPosition.y > CameraFollow.instance.transform.position.y - 8f;
+        return spawnPosition.x > CameraFollow.instance.transform.position.x - Globals.MAIN_CAMERA_WIDTH &&
+               spawnPosition.x < CameraFollow.instance.transform.position.x + Globals.MAIN_CAMERA_WIDTH &&
+               spawnPosition.y < CameraFollow.instance.transform.position.y + Globals.MAIN_CAMERA_HEIGHT &&
+               spawnPosition.y > CameraFollow.instance.transform.position.y - Globals.MAIN_CAMERA_HEIGHT;
     }
 
     public void ReleaseCameraFollowTarget(int targetTransformId)
