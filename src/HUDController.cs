@@ -313,18 +313,18 @@ public class HUDController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pads a number to totalLenght digits and greys out the leading zeros. For value 42 and length
+	/// Pads a number to totalLength digits and greys out the leading zeros. For value 42 and length
 	/// 8, valueLength is 2 and the result is "&lt;color=#808080&gt;000000&lt;/color&gt;42". Zero
 	/// gives eight grey zeros. A value that already has 8 or more digits is returned plain and is
 	/// not truncated.
 	/// </summary>
-	public static string GetRichTextValue (int value, int totalLenght, string leftPartColor = "#808080") {
+	public static string GetRichTextValue (int value, int totalLength, string leftPartColor = "#808080") {
 		string richText = "";
 
 		//How many zeros must been placed on the left part.
 		int valueLength = value.ToString ().Length;
-		int leftZeroesLength = totalLenght - valueLength;
-		// leftZeroesLength is negative when the value has more digits than totalLenght, and new
+		int leftZeroesLength = totalLength - valueLength;
+		// leftZeroesLength is negative when the value has more digits than totalLength, and new
 		// string throws on a negative count. It is built before the branch that would skip it, so
 		// the clamp must stay.
 		string leftZeroes = new string ('0', Mathf.Max (0, leftZeroesLength));
@@ -335,15 +335,15 @@ public class HUDController : MonoBehaviour {
 		//If value is zero, all paddint value must been placed on the left part.
 		if (value == 0) {
 			//Only left part.
-			richText = "<color=" + leftPartColor + ">" + new string ('0', totalLenght) + "</color>";
+			richText = "<color=" + leftPartColor + ">" + new string ('0', totalLength) + "</color>";
 		} else {
 			//If value length is less than max allowed value.
-			if (valueLength < totalLenght) {
+			if (valueLength < totalLength) {
 				//Both, left and right parts of the text value.
 				richText = "<color=" + leftPartColor + ">" + leftZeroes + "</color>" + endingValue;
 			} else {
 				//Without zeroes, only the value.
-				richText = value.ToString (new string ('0', totalLenght));
+				richText = value.ToString (new string ('0', totalLength));
 			}
 		}
 
