@@ -141,7 +141,7 @@ public class CutscenePrologueControllerPart1 : MonoBehaviour
         {
             // Lerping by speed × deltaTime each frame closes a fixed share of the remaining gap,
             // so the panel slows as it nears the target and never quite lands on it.
-            MoveCartonSquare(0, cartoonSquareCenterTargetLocalPosition);
+            MoveCartoonSquare(0, cartoonSquareCenterTargetLocalPosition);
         }
 
         // Back to title screen.
@@ -151,7 +151,7 @@ public class CutscenePrologueControllerPart1 : MonoBehaviour
         }
     }
 
-    void MoveCartonSquare(int cartoonSquareIndex, Vector3 targetLocalPosition)
+    void MoveCartoonSquare(int cartoonSquareIndex, Vector3 targetLocalPosition)
     {
         cartoonSquares[cartoonSquareIndex].transform.localPosition = Vector3.Lerp(cartoonSquares[cartoonSquareIndex].transform.localPosition, targetLocalPosition, cartoonSquareMoveSpeed * Time.deltaTime);
     }

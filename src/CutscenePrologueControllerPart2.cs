@@ -215,42 +215,42 @@ public class CutscenePrologueControllerPart2 : MonoBehaviour
 		// six entries once State06 is reached. Even indices go left and odd indices go right.
 		if (cartoonSquaresState == CartoonSquaresState.State01)
 		{
-			MoveCartonSquare(0, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(0, cartoonSquareLeftTargetLocalPosition);
 		}
 		else if (cartoonSquaresState == CartoonSquaresState.State02)
 		{
-			MoveCartonSquare(0, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(1, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(0, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(1, cartoonSquareRightTargetLocalPosition);
 		}
 		else if (cartoonSquaresState == CartoonSquaresState.State03)
 		{
-			MoveCartonSquare(0, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(1, cartoonSquareRightTargetLocalPosition);
-			MoveCartonSquare(2, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(0, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(1, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(2, cartoonSquareLeftTargetLocalPosition);
 		}
 		else if (cartoonSquaresState == CartoonSquaresState.State04)
 		{
-			MoveCartonSquare(0, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(1, cartoonSquareRightTargetLocalPosition);
-			MoveCartonSquare(2, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(3, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(0, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(1, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(2, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(3, cartoonSquareRightTargetLocalPosition);
 		}
 		else if (cartoonSquaresState == CartoonSquaresState.State05)
 		{
-			MoveCartonSquare(0, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(1, cartoonSquareRightTargetLocalPosition);
-			MoveCartonSquare(2, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(3, cartoonSquareRightTargetLocalPosition);
-			MoveCartonSquare(4, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(0, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(1, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(2, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(3, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(4, cartoonSquareLeftTargetLocalPosition);
 		}
 		else if (cartoonSquaresState == CartoonSquaresState.State06)
 		{
-			MoveCartonSquare(0, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(1, cartoonSquareRightTargetLocalPosition);
-			MoveCartonSquare(2, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(3, cartoonSquareRightTargetLocalPosition);
-			MoveCartonSquare(4, cartoonSquareLeftTargetLocalPosition);
-			MoveCartonSquare(5, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(0, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(1, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(2, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(3, cartoonSquareRightTargetLocalPosition);
+			MoveCartoonSquare(4, cartoonSquareLeftTargetLocalPosition);
+			MoveCartoonSquare(5, cartoonSquareRightTargetLocalPosition);
 		}
 
 
@@ -262,7 +262,7 @@ public class CutscenePrologueControllerPart2 : MonoBehaviour
 		}
 	}
 
-	private void MoveCartonSquare(int cartoonSquareIndex, Vector3 targetLocalPosition)
+	private void MoveCartoonSquare(int cartoonSquareIndex, Vector3 targetLocalPosition)
 	{
 		cartoonSquares[cartoonSquareIndex].transform.localPosition = Vector3.Lerp(cartoonSquares[cartoonSquareIndex].transform.localPosition, targetLocalPosition, cartoonSquareMoveSpeed * Time.deltaTime);
 	}
