@@ -21,7 +21,7 @@ public class StringLocalization : MonoBehaviour
 	public float sizeOffset = 2;
 
 	private TextMesh textMesh;
-	private TextMesh[] extraTextMeshs;
+	private TextMesh[] extraTextMeshes;
 
 	/// <summary>
 	/// Shared by all instances, so the files are read once and the language is fixed at that time.
@@ -61,10 +61,10 @@ public class StringLocalization : MonoBehaviour
 			}
 
 			// Assign To Sprite
-			extraTextMeshs = GetComponentsInChildren<TextMesh>();
+			extraTextMeshes = GetComponentsInChildren<TextMesh>();
 			// GetComponentsInChildren also returns this object's own TextMesh, so it is updated
 			// here too.
-			foreach (TextMesh extraTextMesh in extraTextMeshs)
+			foreach (TextMesh extraTextMesh in extraTextMeshes)
 			{
 				if (extraTextMesh) extraTextMesh.text = localizedText;
 			}
