@@ -115,7 +115,7 @@ public class UserInterface : MonoBehaviour
 		// threshold.
 		if (PlayerPrefs.GetInt("pixelPerfect", 1) == 1 && Globals.mainCameraAspect >= 1.7708334f)
 		{
-			PixelPerfectCamera pixelPerfectCamera = Instantiate(pixelPerfectCameraPrefab, new Vector3(-100f, 100f, 0f), Quaternion.identity);
+			Instantiate(pixelPerfectCameraPrefab, new Vector3(-100f, 100f, 0f), Quaternion.identity);
 		}
 	}
 
