@@ -832,7 +832,7 @@ public class GameController : MonoBehaviour
         // If it's a 2 players game AND player 02 has lives...
         if (twoPlayersGame && player02Stats.lifeCount > 0)
         {
-            Vector3 spawnPosition2 = GetLastSafePosition(Player.PlayerNumber.Two);
+            Vector3 otherPlayerSpawnPosition = GetLastSafePosition(Player.PlayerNumber.Two);
             
             // If spawn position is visible..
             if (IsSpawnPositionVisible(spawnPosition))
@@ -840,7 +840,7 @@ public class GameController : MonoBehaviour
                 SpawnPlayer01(spawnPosition, playerSafePosition, Vector2.zero);
                 player01Respawning = false;
             }
-            else if (IsSpawnPositionVisible(spawnPosition2))
+            else if (IsSpawnPositionVisible(otherPlayerSpawnPosition))
             {
                 StartCoroutine(RespawnPlayer1(0, player02SafePosition));
             }
@@ -879,7 +879,7 @@ public class GameController : MonoBehaviour
         // If it's a 2 players game AND player 01 has lives...
         if (twoPlayersGame && player01Stats.lifeCount > 0)
         {
-            Vector3 spawnPosition2 = GetLastSafePosition(Player.PlayerNumber.One);
+            Vector3 otherPlayerSpawnPosition = GetLastSafePosition(Player.PlayerNumber.One);
             
             // If spawn position is visible..
             if (IsSpawnPositionVisible(spawnPosition))
@@ -887,7 +887,7 @@ public class GameController : MonoBehaviour
                 SpawnPlayer02(spawnPosition, playerSafePosition, Vector2.zero);
                 player02Respawning = false;
             }
-            else if (IsSpawnPositionVisible(spawnPosition2))
+            else if (IsSpawnPositionVisible(otherPlayerSpawnPosition))
             {
                 StartCoroutine(RespawnPlayer2(0, player01SafePosition));
             }
