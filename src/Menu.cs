@@ -431,10 +431,10 @@ public class Menu : MonoBehaviour
     /// <summary>
     /// Plays no move sound; the given index is not range checked.
     /// </summary>
-    public void SetActiveMenuEntryIndex(int activeMenuEntryIndex, bool execureOnSelectAction = true)
+    public void SetActiveMenuEntryIndex(int activeMenuEntryIndex, bool executeOnSelectAction = true)
     {
         this.activeMenuEntryIndex = activeMenuEntryIndex;
-        UpdateMenu(execureOnSelectAction, false);
+        UpdateMenu(executeOnSelectAction, false);
     }
 
     void OnEnable()
