@@ -47,14 +47,14 @@ public class ShowControllerGlyphs : MonoBehaviour {
         if (controller.type != ControllerType.Joystick)
             return null;
 
-        return GetGlyph2((controller as Joystick).hardwareTypeGuid, actionElementMap.elementIdentifierId, actionElementMap.axisRange);
+        return GetJoystickGlyph((controller as Joystick).hardwareTypeGuid, actionElementMap.elementIdentifierId, actionElementMap.axisRange);
     }
 
     /// <summary>
     /// Picks the first entry whose joystick Guid matches the hardware type; entries that are null
     /// or lack a joystick are skipped, and later duplicates are never reached.
     /// </summary>
-    Sprite GetGlyph2(System.Guid joystickGuid, int elementIdentifierId, AxisRange axisRange) {
+    Sprite GetJoystickGlyph(System.Guid joystickGuid, int elementIdentifierId, AxisRange axisRange) {
         for (int i = 0; i < controllerGlyphData.Count; i++) {
             if (controllerGlyphData[i] == null)
                 continue;
