@@ -308,11 +308,11 @@ public class MenuOptionsSetJoystick : MonoBehaviour
     /// </summary>
     private void GetKeyDown(ref KeyCode keyCode)
     {
-        foreach (KeyCode valueTemp in Enum.GetValues(typeof(KeyCode)))
+        foreach (KeyCode candidate in Enum.GetValues(typeof(KeyCode)))
         {
-            if (Input.GetKeyDown(valueTemp))
+            if (Input.GetKeyDown(candidate))
             {
-                keyCode = valueTemp;
+                keyCode = candidate;
             }
         }
     }
@@ -571,9 +571,9 @@ public class MenuOptionsSetJoystick : MonoBehaviour
     /// </summary>
     private string LoadAxisButtonMapping(string axisButtonName, InputAction inputAction)
     {
-        InputAction inputActionTemp = InputType.LoadInputAction(axisButtonName, inputAction);
+        InputAction loadedInputAction = InputType.LoadInputAction(axisButtonName, inputAction);
 
-        return Regex.Replace(FormatAxisButtonName(inputActionTemp.actionType == InputAction.ActionType.Axis ? (inputActionTemp.axisSignal < 0f ? "-" : "+") + inputActionTemp.axisName : inputActionTemp.keyCode.ToString()), "[A-Z]", " $0");
+        return Regex.Replace(FormatAxisButtonName(loadedInputAction.actionType == InputAction.ActionType.Axis ? (loadedInputAction.axisSignal < 0f ? "-" : "+") + loadedInputAction.axisName : loadedInputAction.keyCode.ToString()), "[A-Z]", " $0");
     }
 
     /// <summary>
