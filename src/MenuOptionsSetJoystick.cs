@@ -219,7 +219,7 @@ public class MenuOptionsSetJoystick : MonoBehaviour
 
                 // Zero means no press. The name filter accepts only joystick button codes, so
                 // keyboard keys and mouse buttons never become a controller binding.
-                if (keyCode != (KeyCode)0 && keyCode.ToString().Contains("Joystick"))
+                if (keyCode != KeyCode.None && keyCode.ToString().Contains("Joystick"))
                 {
                     // The same hand-off as for axes: capture ends now, and the menu waits for all
                     // keys to be released.
