@@ -174,11 +174,11 @@ public class MenuOptionsSetKeyboard : MonoBehaviour
     {
         // Enum.GetValues lists aliased values more than once, which only repeats the check and
         // does not change the result.
-        foreach (KeyCode tempKeyCode in Enum.GetValues(typeof(KeyCode)))
+        foreach (KeyCode candidate in Enum.GetValues(typeof(KeyCode)))
         {
-            if (Input.GetKeyDown(tempKeyCode))
+            if (Input.GetKeyDown(candidate))
             {
-                keyCode = tempKeyCode;
+                keyCode = candidate;
             }
         }
     }
