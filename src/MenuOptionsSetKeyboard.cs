@@ -370,9 +370,7 @@ public class MenuOptionsSetKeyboard : MonoBehaviour
 
     private string LoadKeyMapping(string axisButtonName, InputAction inputAction)
     {
-        InputAction inputActionTemp = InputType.LoadInputAction(axisButtonName, inputAction);
-
-        return Regex.Replace(inputActionTemp.keyCode.ToString(), "[A-Z]", " $0");       
+        return Regex.Replace(InputType.LoadInputAction(axisButtonName, inputAction).keyCode.ToString(), "[A-Z]", " $0");       
     }
 
     private string SaveKeyMapping(string player01ParamName, string player02ParamName, KeyCode keyCode)
