@@ -248,10 +248,10 @@ public class MenuCharacterSelect : MonoBehaviour {
     public void SelectChar(string playerCharInfo) {
 
         char[] separators = new char[] { '|' };
-        string[] tempInfo = playerCharInfo.Split(separators);
+        string[] playerAndChar = playerCharInfo.Split(separators);
 
-        int playerNum = int.Parse(tempInfo[0]);
-        int charIndex = int.Parse(tempInfo[1]);
+        int playerNum = int.Parse(playerAndChar[0]);
+        int charIndex = int.Parse(playerAndChar[1]);
 
         if (playerNum == 1) {
             GameController.player01SelectedChar = charIndex;
