@@ -241,7 +241,7 @@ public class Player : MonoBehaviour
 	[HideInInspector]
 	public Vector2 velocity;
 	Vector3 oldPosition;
-	Vector2 velocityAux;
+	Vector2 frameDisplacement;
 
 	[HideInInspector]
 	public PlayerBullet.BulletType bulletType = PlayerBullet.BulletType.Type01;
@@ -812,7 +812,7 @@ public class Player : MonoBehaviour
 						// Smash only counts after the player has been grounded for
 						// timeBeforeCheckForSmash and is still being pushed upward. A ceiling
 						// within smashRaycastLength above either top corner then kills.
-						if (timeLeftBeforeCheckForSmash == 0f && velocityAux.y > 0.00001f)
+						if (timeLeftBeforeCheckForSmash == 0f && frameDisplacement.y > 0.00001f)
 						{
 							RaycastHit2D hit01 = Physics2D.Raycast(controller.raycastOrigins.topLeft, Vector2.up, smashRaycastLength, smashCollisionMask);
 							RaycastHit2D hit02 = Physics2D.Raycast(controller.raycastOrigins.topRight, Vector2.up, smashRaycastLength, smashCollisionMask);
@@ -971,7 +971,7 @@ public class Player : MonoBehaviour
 	{
 		// Per-frame displacement measured after all movement. This includes being carried by
 		// platforms, which the player's own velocity does not show. The smash check reads it.
-		velocityAux = transform.position - oldPosition;
+		frameDisplacement = transform.position - oldPosition;
 		oldPosition = transform.position;
 	}
 
@@ -1145,7 +1145,7 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	void StoreSafePosisitionOnMovingPlatform(RaycastHit2D hit)
+	void StoreSafePositionOnMovingPlatform(RaycastHit2D hit)
     {
 		if (playerNumber == PlayerNumber.One)
 		{
@@ -1212,7 +1212,7 @@ public class Player : MonoBehaviour
 				// moving-platform safe position.
 				if ((hitLeft.collider.gameObject.layer == 12))
 					if (hitLeft.collider.CompareTag("Platform Elevator") || hitLeft.collider.CompareTag("Through"))
-						StoreSafePosisitionOnMovingPlatform(hitLeft);
+						StoreSafePositionOnMovingPlatform(hitLeft);
 
 				if (hitLeft.collider.CompareTag("Trap"))
 				{
@@ -1237,7 +1237,7 @@ public class Player : MonoBehaviour
 			{
 				if ((hitRight.collider.gameObject.layer == 12))
 					if (hitRight.collider.CompareTag("Platform Elevator") || hitRight.collider.CompareTag("Through"))
-						StoreSafePosisitionOnMovingPlatform(hitRight);
+						StoreSafePositionOnMovingPlatform(hitRight);
 
 				if (hitRight.collider.CompareTag("Trap"))
 				{
@@ -1324,20 +1324,20 @@ public class Player : MonoBehaviour
                 {
 					if (spriteRenderer.isVisible)
 					{
-						float boxColliderSizeX2 = (controller.boxCollider.size.x / 2);
+						float halfColliderWidth = (controller.boxCollider.size.x / 2);
 
 						// In a two-player game a visible player is clamped to 14.222222 units
 						// either side of the camera x, inset by half the collider width. This
 						// keeps one player from walking off screen.
-						if (transform.position.x <= CameraFollow.instance.transform.position.x - 14.222222f + boxColliderSizeX2)
+						if (transform.position.x <= CameraFollow.instance.transform.position.x - 14.222222f + halfColliderWidth)
 						{
-							transform.position = new Vector3(CameraFollow.instance.transform.position.x - 14.222222f + boxColliderSizeX2, transform.position.y, transform.position.z);
+							transform.position = new Vector3(CameraFollow.instance.transform.position.x - 14.222222f + halfColliderWidth, transform.position.y, transform.position.z);
 						}
 						else
 						{
-							if (transform.position.x >= CameraFollow.instance.transform.position.x + 14.222222f - boxColliderSizeX2)
+							if (transform.position.x >= CameraFollow.instance.transform.position.x + 14.222222f - halfColliderWidth)
 							{
-								transform.position = new Vector3(CameraFollow.instance.transform.position.x + 14.222222f - boxColliderSizeX2, transform.position.y, transform.position.z);
+								transform.position = new Vector3(CameraFollow.instance.transform.position.x + 14.222222f - halfColliderWidth, transform.position.y, transform.position.z);
 							}
 						}
 					}
