@@ -2195,7 +2195,7 @@ public class Player : MonoBehaviour
 				}
 				else
 				{
-					PlayerBullet playerBulletInstance = (PlayerBullet)Instantiate(playerBulletPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
+					PlayerBullet playerBulletInstance = Instantiate(playerBulletPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
 					playerBulletInstance.SetBulletDirection((Quaternion.AngleAxis(angle, Vector3.forward) * direction), localScale);
 					playerBulletInstance.playerNumber = playerNumber;
 				}
@@ -2227,7 +2227,7 @@ public class Player : MonoBehaviour
 		}
 		else
 		{
-			PlayerBulletGhost playerBulletInstanceGhost = (PlayerBulletGhost)Instantiate(playerBulletPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
+			PlayerBulletGhost playerBulletInstanceGhost = Instantiate(playerBulletPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
 			playerBulletInstanceGhost.ResetBullet(transform.position + (Vector3)shootPositionOffset, directionalInputFire);
 			playerBulletInstanceGhost.playerNumber = playerNumber;
 		}
@@ -2262,7 +2262,7 @@ public class Player : MonoBehaviour
 		}
 		else
 		{
-			PlayerBulletFrog playerBulletInstance = (PlayerBulletFrog)Instantiate(playerBulletPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
+			PlayerBulletFrog playerBulletInstance = Instantiate(playerBulletPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
 			playerBulletInstance.ResetBullet(directionalInputFire, localScale, grounded);
 			playerBulletInstance.playerNumber = playerNumber;
 		}
@@ -2282,7 +2282,7 @@ public class Player : MonoBehaviour
     {
 		if (bulletFirePrefab)
 		{
-			GameObject bulletFireInstance = (GameObject)Instantiate(bulletFirePrefab, transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
+			GameObject bulletFireInstance = Instantiate(bulletFirePrefab, transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
 
 			// Calculate bullet fire rotation
 			float rotationZ = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
@@ -2358,7 +2358,7 @@ public class Player : MonoBehaviour
 					Vector2 shootPositionOffset = bulletSpawnPositionOffset;
 					shootPositionOffset.x *= Mathf.Sign(transform.localScale.x);
 
-					PlayerGrenade playerSpecial = (PlayerGrenade)Instantiate(player01SpecialPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
+					PlayerGrenade playerSpecial = Instantiate(player01SpecialPrefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
 					playerSpecial.underwater = isSwimming;
 					// Normalized so diagonal throws have the same speed as straight ones.
 					playerSpecial.direction = directionalInputFire.normalized;
@@ -2393,7 +2393,7 @@ public class Player : MonoBehaviour
 					Vector2 shootPositionOffset = bulletSpawnPositionOffset;
 					shootPositionOffset.x *= Mathf.Sign(localScale.x);
 
-					PlayerBullet2 playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
+					PlayerBullet2 playerSpecial = Instantiate(playerBullet2Prefab, transform.position + (Vector3)shootPositionOffset, Quaternion.identity);
 					playerSpecial.SetBulletDirection(directionalInputFire, localScale);
 					playerSpecial.playerNumber = playerNumber;
 
@@ -2420,32 +2420,32 @@ public class Player : MonoBehaviour
 					PlayerBullet2 playerSpecial;
 
 					// Six bats fire at 60° steps from one unit above the player's position.
-					playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
+					playerSpecial = Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
 					playerSpecial.SetBulletDirection(120f, transform.localScale);
 					playerSpecial.playerNumber = playerNumber;
 
 					// Left
-					playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
+					playerSpecial = Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
 					playerSpecial.SetBulletDirection(180f, transform.localScale);
 					playerSpecial.playerNumber = playerNumber;
 
 					// Down_Left
-					playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
+					playerSpecial = Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
 					playerSpecial.SetBulletDirection(240f, transform.localScale);
 					playerSpecial.playerNumber = playerNumber;
 
 					// Up_Right
-					playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
+					playerSpecial = Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
 					playerSpecial.SetBulletDirection(60f, transform.localScale);
 					playerSpecial.playerNumber = playerNumber;
 
 					// Right
-					playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
+					playerSpecial = Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
 					playerSpecial.SetBulletDirection(0f, transform.localScale);
 					playerSpecial.playerNumber = playerNumber;
 
 					// Down_Right
-					playerSpecial = (PlayerBullet2)Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
+					playerSpecial = Instantiate(playerBullet2Prefab, transform.position + Vector3.up, Quaternion.identity);
 					playerSpecial.SetBulletDirection(300f, transform.localScale);
 					playerSpecial.playerNumber = playerNumber;
 
