@@ -194,7 +194,7 @@ public class PlayerDeath : MonoBehaviour {
                                     // explosions drifting up-left, one sound and a camera shake.
                                     CameraFollow.Shake(0.5f);
                                     for (int i = 0; i < 4; i++) {
-                                        ExplosionEffect explosion = Instantiate(explosionEffectPrefab, transform.position + new Vector3(Random.Range(minExplosionPosition.x, maxExplosionPosition.x), Random.Range(minExplosionPosition.y, maxExplosionPosition.y)), Quaternion.identity) as ExplosionEffect;
+                                        ExplosionEffect explosion = Instantiate(explosionEffectPrefab, transform.position + new Vector3(Random.Range(minExplosionPosition.x, maxExplosionPosition.x), Random.Range(minExplosionPosition.y, maxExplosionPosition.y)), Quaternion.identity);
                                         explosion.animationMoveSpeed = 6f * 4f;
                                         explosion.animationMoveDirection = (Vector2.left + (Vector2.up * 0.25f)).normalized;
                                     }
@@ -220,7 +220,7 @@ public class PlayerDeath : MonoBehaviour {
                                     if (timeToDestroyCar <= 0f) {
                                         CameraFollow.Shake(0.5f);
                                         for (int i = 0; i < 4; i++) {
-                                            ExplosionEffect explosion = Instantiate(explosionEffectPrefab, transform.position + new Vector3(Random.Range(minExplosionPosition.x, maxExplosionPosition.x), Random.Range(minExplosionPosition.y, maxExplosionPosition.y)), Quaternion.identity) as ExplosionEffect;
+                                            ExplosionEffect explosion = Instantiate(explosionEffectPrefab, transform.position + new Vector3(Random.Range(minExplosionPosition.x, maxExplosionPosition.x), Random.Range(minExplosionPosition.y, maxExplosionPosition.y)), Quaternion.identity);
                                             explosion.animationMoveSpeed = 6f * 4f;
                                             explosion.animationMoveDirection = (Vector2.left + (Vector2.up * 0.25f)).normalized;
                                         }
@@ -262,7 +262,7 @@ public class PlayerDeath : MonoBehaviour {
             timeForNextExplosion -= Time.deltaTime;
         } else {
             timeForNextExplosion += timeBetweenExplosions;
-            ExplosionEffect explosion = Instantiate(explosionEffectPrefab, transform.position + new Vector3(Random.Range(minExplosionPosition.x, maxExplosionPosition.x), Random.Range(minExplosionPosition.y, maxExplosionPosition.y)), Quaternion.identity) as ExplosionEffect;
+            ExplosionEffect explosion = Instantiate(explosionEffectPrefab, transform.position + new Vector3(Random.Range(minExplosionPosition.x, maxExplosionPosition.x), Random.Range(minExplosionPosition.y, maxExplosionPosition.y)), Quaternion.identity);
             explosion.animationMoveSpeed = 6f * 4f;
             explosion.animationMoveDirection = Vector2.left;
             if (Sound.instance && Sound.instance.sfxrSynthController) {

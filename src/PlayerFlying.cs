@@ -278,7 +278,7 @@ public class PlayerFlying : Player {
     /// </summary>
     private void InstantiateBulletCapsule (Vector2 spawnPositionOffset) {
         if (bulletCapsulePrefab) {
-            ExplosionFragment explosionFragment = Instantiate(bulletCapsulePrefab, transform.position + (Vector3)spawnPositionOffset, Quaternion.identity) as ExplosionFragment;
+            ExplosionFragment explosionFragment = Instantiate(bulletCapsulePrefab, transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
             explosionFragment.moveWithController2D = false;
         }
     }

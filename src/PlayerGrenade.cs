@@ -161,12 +161,12 @@ public class PlayerGrenade : MonoBehaviour {
             // water state and owner, and the prefab's own fragment reference decides whether the
             // chain continues.
             if (playerGrenadePrefab) {
-                PlayerGrenade fragment1 = Instantiate(playerGrenadePrefab, transform.position + Vector3.left * 0.25f + Vector3.up * 0.25f, Quaternion.identity) as PlayerGrenade;
+                PlayerGrenade fragment1 = Instantiate(playerGrenadePrefab, transform.position + Vector3.left * 0.25f + Vector3.up * 0.25f, Quaternion.identity);
                 fragment1.underwater = underwater;
                 fragment1.direction = new Vector2(-1f, 1f).normalized;
                 fragment1.playerNumber = playerNumber;
 
-                PlayerGrenade fragment2 = Instantiate(playerGrenadePrefab, transform.position + Vector3.right * 0.25f + Vector3.up * 0.25f, Quaternion.identity) as PlayerGrenade;
+                PlayerGrenade fragment2 = Instantiate(playerGrenadePrefab, transform.position + Vector3.right * 0.25f + Vector3.up * 0.25f, Quaternion.identity);
                 fragment2.underwater = underwater;
                 fragment2.direction = new Vector2(1f, 1f).normalized;
                 fragment2.playerNumber = playerNumber;
