@@ -180,7 +180,7 @@ public class PlayerDeath : MonoBehaviour {
                                 // The trail is unparented before the object is destroyed so
                                 // particles already emitted can finish instead of vanishing with
                                 // it.
-                                DettachParticleSystem(myParticleSystem);
+                                DetachParticleSystem(myParticleSystem);
                                 Destroy(gameObject);
                             }
                             HandleExplosions();
@@ -274,7 +274,7 @@ public class PlayerDeath : MonoBehaviour {
     /// <summary>
     /// Stops new emission and lets the system outlive this object; a null system is ignored.
     /// </summary>
-    private void DettachParticleSystem(ParticleSystem _particleSystem) {
+    private void DetachParticleSystem(ParticleSystem _particleSystem) {
         if (_particleSystem) {
             ParticleSystem.MainModule main = _particleSystem.main;
             main.loop = false;
