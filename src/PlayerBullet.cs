@@ -179,27 +179,27 @@ public class PlayerBullet : MonoBehaviour
 
             // The effect position is snapped to the pixel grid with PixelArtUtils.NearestPoint.
             impactPosition = new Vector3(PixelArtUtils.NearestPoint(impactPosition.x), PixelArtUtils.NearestPoint(impactPosition.y), 0f);
-            GameObject obj = Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
+            GameObject bulletImpact = Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
 
             if (rotateBulletImpact)
             {
                 // Turns the effect's left-facing side onto the surface normal.
-                obj.transform.rotation = Quaternion.FromToRotation(Vector3.left, hit.normal);
+                bulletImpact.transform.rotation = Quaternion.FromToRotation(Vector3.left, hit.normal);
             }
             else
             {
-                obj.transform.localScale = transform.localScale;
+                bulletImpact.transform.localScale = transform.localScale;
             }
 
             // Explosion Type
             if (bulletType == BulletType.Type05)
             {
-                Explosion explosion = obj.GetComponent<Explosion>();
+                Explosion explosion = bulletImpact.GetComponent<Explosion>();
                 explosion.playerNumber = playerNumber;
                 explosion.attackType = PlayerHit.AttackType.Explosion;
-                obj.transform.localScale = transform.localScale;
-                obj.transform.rotation = spriteRenderer.transform.rotation;
-                obj.transform.SetParent(hit.collider.transform);
+                bulletImpact.transform.localScale = transform.localScale;
+                bulletImpact.transform.rotation = spriteRenderer.transform.rotation;
+                bulletImpact.transform.SetParent(hit.collider.transform);
             }
         }
 

@@ -222,9 +222,9 @@ public class PlayerBulletFrog : MonoBehaviour
             Vector2 impactPosition = transform.position;
 
             impactPosition = new Vector3(PixelArtUtils.NearestPoint(impactPosition.x), PixelArtUtils.NearestPoint(impactPosition.y), 0f);
-            GameObject obj = Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
+            GameObject bulletImpact = Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
             // The impact is mirrored against the bullet's facing.
-            obj.transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
+            bulletImpact.transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
         }
     }
 

@@ -113,11 +113,11 @@ public class PlayerBulletGhost : MonoBehaviour
             Vector2 impactPosition = transform.position;
 
             impactPosition = new Vector3(PixelArtUtils.NearestPoint(impactPosition.x), PixelArtUtils.NearestPoint(impactPosition.y), 0f);
-            GameObject obj = Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
-            obj.transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
+            GameObject bulletImpact = Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
+            bulletImpact.transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 
             // Turns the impact's left side along the firing direction.
-            obj.transform.rotation = Quaternion.FromToRotation(Vector3.left, direction);
+            bulletImpact.transform.rotation = Quaternion.FromToRotation(Vector3.left, direction);
         }
     }
 
