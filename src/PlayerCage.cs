@@ -210,63 +210,63 @@ public class PlayerCage : MonoBehaviour
             playerCaged = false;                                                                                                                                    //cage no longer activated.
             if (cagedPlayerNumber == Player.PlayerNumber.One)                                                                                                       //check if player one cage.
             {
-                Player playerValue;                                                                                                                                 //instantiate and initialize player.
+                Player freedPlayer;                                                                                                                                 //instantiate and initialize player.
                 // Selected character maps to a prefab: 1 uses player01Prefab, 2 uses
                 // player02Prefab, and any other value falls through to player03Prefab. The spawn
                 // point is the matching caged figure's position.
                 if (GameController.player01SelectedChar == 1)                                                                                                       //check if player 01 selected character 01.
                 {
-                    playerValue = Instantiate(original: player01Prefab,                                                                                             //instantiate player 01 prefab.
+                    freedPlayer = Instantiate(original: player01Prefab,                                                                                             //instantiate player 01 prefab.
                         position: player01Caged.transform.position,                                                                                                 //use caged player position.
                         rotation: Quaternion.identity);                                                                                                             //reset rotation.
                 }
                 else if (GameController.player01SelectedChar == 2)                                                                                                  //check if player 01 selected character 02.
                 {
-                    playerValue = Instantiate(original: player02Prefab,                                                                                             //instantiate player 01 prefab.
+                    freedPlayer = Instantiate(original: player02Prefab,                                                                                             //instantiate player 01 prefab.
                         position: player02Caged.transform.position,                                                                                                 //use caged player position.
                         rotation: Quaternion.identity);                                                                                                             //reset rotation.
                 }
                 else                                                                                                                                                //player 01 selected character 03.
                 {
-                    playerValue = Instantiate(original: player03Prefab,                                                                                             //instantiate player 01 prefab.
+                    freedPlayer = Instantiate(original: player03Prefab,                                                                                             //instantiate player 01 prefab.
                         position: player03Caged.transform.position,                                                                                                 //use caged player position.
                         rotation: Quaternion.identity);                                                                                                             //reset rotation.
                 }
                 // True only in scene Level_03_03; in every other scene the freed player spawns
                 // with checkForSmash false.
-                playerValue.checkForSmash = GameController.instance.currentScene == Globals.SceneName.Level_03_03;                                                  //enable this flag in the fight against smashmothers, which will cause the player to be hurt if hit by a smashmother.
-                playerValue.isSwimming = underWater;                                                                                                                //put player into swimming mode on play-mode if the cage is under water.
-                playerValue.playerNumber = cagedPlayerNumber;                                                                                                       //set player number.
+                freedPlayer.checkForSmash = GameController.instance.currentScene == Globals.SceneName.Level_03_03;                                                  //enable this flag in the fight against smashmothers, which will cause the player to be hurt if hit by a smashmother.
+                freedPlayer.isSwimming = underWater;                                                                                                                //put player into swimming mode on play-mode if the cage is under water.
+                freedPlayer.playerNumber = cagedPlayerNumber;                                                                                                       //set player number.
                 // The freed player starts recovering with the full recoveringTime.
-                playerValue.recovering = true;                                                                                                                      //set player as recovering.
-                playerValue.recoveringTimeLeft = playerValue.recoveringTime;                                                                                        //initialize recoveringTimeLeft.
+                freedPlayer.recovering = true;                                                                                                                      //set player as recovering.
+                freedPlayer.recoveringTimeLeft = freedPlayer.recoveringTime;                                                                                        //initialize recoveringTimeLeft.
             }
             else if (cagedPlayerNumber == Player.PlayerNumber.Two)                                                                                                  //check if player two cage.
             {
-                Player playerValue;                                                                                                                                 //instantiate and initialize player.
+                Player freedPlayer;                                                                                                                                 //instantiate and initialize player.
                 if (GameController.player02SelectedChar == 1)                                                                                                       //check if player 02 selected character 01.
                 {
-                    playerValue = Instantiate(original: player01Prefab,                                                                                             //instantiate player 02 prefab.
+                    freedPlayer = Instantiate(original: player01Prefab,                                                                                             //instantiate player 02 prefab.
                         position: player01Caged.transform.position,                                                                                                 //use caged player position.
                         rotation: Quaternion.identity);                                                                                                             //reset rotation.
                 }
                 else if (GameController.player02SelectedChar == 2)                                                                                                  //check if player 02 selected character 02.
                 {
-                    playerValue = Instantiate(original: player02Prefab,                                                                                             //instantiate player 02 prefab.
+                    freedPlayer = Instantiate(original: player02Prefab,                                                                                             //instantiate player 02 prefab.
                         position: player02Caged.transform.position,                                                                                                 //use caged player position.
                         rotation: Quaternion.identity);                                                                                                             //reset rotation.
                 }
                 else                                                                                                                                                //player 02 selected character 03.
                 {
-                    playerValue = Instantiate(original: player03Prefab,                                                                                             //instantiate player 02 prefab.
+                    freedPlayer = Instantiate(original: player03Prefab,                                                                                             //instantiate player 02 prefab.
                         position: player03Caged.transform.position,                                                                                                 //use caged player position.
                         rotation: Quaternion.identity);                                                                                                             //reset rotation.
                 }
-                playerValue.checkForSmash = GameController.instance.currentScene == Globals.SceneName.Level_03_03;                                                  //enable this flag in the fight against smashmothers, which will cause the player to be hurt if hit by a smashmother.
-                playerValue.isSwimming = underWater;                                                                                                                //put player into swimming mode on play-mode if the cage is under water.
-                playerValue.playerNumber = cagedPlayerNumber;                                                                                                       //set player number.
-                playerValue.recovering = true;                                                                                                                      //set player as recovering.
-                playerValue.recoveringTimeLeft = playerValue.recoveringTime;                                                                                        //initialize recoveringTimeLeft.
+                freedPlayer.checkForSmash = GameController.instance.currentScene == Globals.SceneName.Level_03_03;                                                  //enable this flag in the fight against smashmothers, which will cause the player to be hurt if hit by a smashmother.
+                freedPlayer.isSwimming = underWater;                                                                                                                //put player into swimming mode on play-mode if the cage is under water.
+                freedPlayer.playerNumber = cagedPlayerNumber;                                                                                                       //set player number.
+                freedPlayer.recovering = true;                                                                                                                      //set player as recovering.
+                freedPlayer.recoveringTimeLeft = freedPlayer.recoveringTime;                                                                                        //initialize recoveringTimeLeft.
             }
             CameraFollow.Shake(0.25f);                                                                                                                              //shake camera a little (like an explosion).
             // Decrementing here drops the shared visible count, so a cage can be shown again on
