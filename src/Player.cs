@@ -1329,15 +1329,15 @@ public class Player : MonoBehaviour
 						// In a two-player game a visible player is clamped to 14.222222 units
 						// either side of the camera x, inset by half the collider width. This
 						// keeps one player from walking off screen.
-						if (transform.position.x <= CameraFollow.instance.transform.position.x - 14.222222f + halfColliderWidth)
+						if (transform.position.x <= CameraFollow.instance.transform.position.x - Globals.MAIN_CAMERA_WIDTH + halfColliderWidth)
 						{
-							transform.position = new Vector3(CameraFollow.instance.transform.position.x - 14.222222f + halfColliderWidth, transform.position.y, transform.position.z);
+							transform.position = new Vector3(CameraFollow.instance.transform.position.x - Globals.MAIN_CAMERA_WIDTH + halfColliderWidth, transform.position.y, transform.position.z);
 						}
 						else
 						{
-							if (transform.position.x >= CameraFollow.instance.transform.position.x + 14.222222f - halfColliderWidth)
+							if (transform.position.x >= CameraFollow.instance.transform.position.x + Globals.MAIN_CAMERA_WIDTH - halfColliderWidth)
 							{
-								transform.position = new Vector3(CameraFollow.instance.transform.position.x + 14.222222f - halfColliderWidth, transform.position.y, transform.position.z);
+								transform.position = new Vector3(CameraFollow.instance.transform.position.x + Globals.MAIN_CAMERA_WIDTH - halfColliderWidth, transform.position.y, transform.position.z);
 							}
 						}
 					}

@@ -114,26 +114,26 @@ public class PlayerCar : Player
             // The limits are fixed world coordinates around the origin, not relative to the
             // camera. The top limit is 8 minus screenOffsetTop, so an offset of 1.5 gives 6.5.
             // Velocity on the clamped axis is zeroed so that reversing starts from rest.
-            if (transform.position.y > (8f - screenOffsetTop))                                                                                                      //check if top limit has been reached.
+            if (transform.position.y > (Globals.MAIN_CAMERA_HEIGHT - screenOffsetTop))                                                                              //check if top limit has been reached.
             {
-                transform.position = new Vector3(transform.position.x, (8f - screenOffsetTop), transform.position.z);                                               //reset to top limit.
+                transform.position = new Vector3(transform.position.x, (Globals.MAIN_CAMERA_HEIGHT - screenOffsetTop), transform.position.z);                       //reset to top limit.
                 velocity.y = 0f;                                                                                                                                    //reset velocity to inhibit further translation.
             }
-            else if (transform.position.y < (-8f + screenOffsetBottom))                                                                                             //check if bottom limit has been reached.
+            else if (transform.position.y < (-Globals.MAIN_CAMERA_HEIGHT + screenOffsetBottom))                                                                     //check if bottom limit has been reached.
             {
-                transform.position = new Vector3(transform.position.x, (-8f + screenOffsetBottom), transform.position.z);                                          //reset to bottom limit.
+                transform.position = new Vector3(transform.position.x, (-Globals.MAIN_CAMERA_HEIGHT + screenOffsetBottom), transform.position.z);                  //reset to bottom limit.
                 velocity.y = 0f;                                                                                                                                    //reset velocity to inhibit further translation.
             }
             // The horizontal limits are ±14.222222 minus the side offsets. With screenOffsetLeft 2
             // the car stops at x = -12.222222.
-            if (transform.position.x < (-14.222222f + screenOffsetLeft))                                                                                            //check if left limit has been reached.
+            if (transform.position.x < (-Globals.MAIN_CAMERA_WIDTH + screenOffsetLeft))                                                                             //check if left limit has been reached.
             {
-                transform.position = new Vector3((-14.222222f + screenOffsetLeft), transform.position.y, transform.position.z);                                     //reset to left limit.
+                transform.position = new Vector3((-Globals.MAIN_CAMERA_WIDTH + screenOffsetLeft), transform.position.y, transform.position.z);                      //reset to left limit.
                 velocity.x = 0f;                                                                                                                                    //reset velocity to inhibit further translation.
             }
-            else if (transform.position.x > (14.222222f - screenOffsetRight))                                                                                       //check if right limit has been reached.
+            else if (transform.position.x > (Globals.MAIN_CAMERA_WIDTH - screenOffsetRight))                                                                        //check if right limit has been reached.
             {
-                transform.position = new Vector3((14.222222f - screenOffsetRight), transform.position.y, transform.position.z);                                     //reset to right limit.
+                transform.position = new Vector3((Globals.MAIN_CAMERA_WIDTH - screenOffsetRight), transform.position.y, transform.position.z);                      //reset to right limit.
                 velocity.x = 0f;                                                                                                                                    //reset velocity to inhibit further translation.
             }
             // takingDamage is used up here and always restarts the full recovering period.

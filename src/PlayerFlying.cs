@@ -87,21 +87,21 @@ public class PlayerFlying : Player {
 
                 if (checkCameraLimits) {
                     // Camera limits
-                    if (transform.position.x < -14.222222f + screenOffsetLeft) {
-                        transform.position = new Vector3(-14.222222f + screenOffsetLeft, transform.position.y, transform.position.z);
+                    if (transform.position.x < -Globals.MAIN_CAMERA_WIDTH + screenOffsetLeft) {
+                        transform.position = new Vector3(-Globals.MAIN_CAMERA_WIDTH + screenOffsetLeft, transform.position.y, transform.position.z);
                     } else {
-                        if (transform.position.x > 14.222222f - screenOffsetRight) {
-                            transform.position = new Vector3(14.222222f - screenOffsetRight, transform.position.y, transform.position.z);
+                        if (transform.position.x > Globals.MAIN_CAMERA_WIDTH - screenOffsetRight) {
+                            transform.position = new Vector3(Globals.MAIN_CAMERA_WIDTH - screenOffsetRight, transform.position.y, transform.position.z);
                         }
                     }
 
                     // screenOffsetTop raises the lower bound and screenOffsetBottom lowers the
                     // upper bound, so each offset applies to the side opposite its name.
-                    if (transform.position.y < -8f + screenOffsetTop) {
-                        transform.position = new Vector3(transform.position.x, -8f + screenOffsetTop, transform.position.z);
+                    if (transform.position.y < -Globals.MAIN_CAMERA_HEIGHT + screenOffsetTop) {
+                        transform.position = new Vector3(transform.position.x, -Globals.MAIN_CAMERA_HEIGHT + screenOffsetTop, transform.position.z);
                     } else {
-                        if (transform.position.y > 8f - screenOffsetBottom) {
-                            transform.position = new Vector3(transform.position.x, 8f - screenOffsetBottom, transform.position.z);
+                        if (transform.position.y > Globals.MAIN_CAMERA_HEIGHT - screenOffsetBottom) {
+                            transform.position = new Vector3(transform.position.x, Globals.MAIN_CAMERA_HEIGHT - screenOffsetBottom, transform.position.z);
                         }
                     }
                 }
