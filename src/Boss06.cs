@@ -132,10 +132,10 @@ public class Boss06 : Enemy
       this.canHurt = false;
       // While falling in, the boss is snapped to the landing spot as soon as it passes it, so
       // overshoot within one frame is discarded.
-      if ((double) this.transform.position.y <= (double) this.targetPositionArrive.y)
+      if (this.transform.position.y <= this.targetPositionArrive.y)
       {
         this.transform.position = this.targetPositionArrive;
-        if ((double) this.arriveTime > 0.0)
+        if (this.arriveTime > 0.0f)
         {
           this.arriveTime -= Time.deltaTime;
           CameraFollow.Shake(0.5f);
@@ -143,10 +143,10 @@ public class Boss06 : Enemy
           {
             this.playLandSound = false;
             this.PlayLandSound();
-            if ((bool) (UnityEngine.Object) this.fragmentSpawnerPrefab)
+            if (this.fragmentSpawnerPrefab)
               UnityEngine.Object.Instantiate<DebrisSpawner>(this.fragmentSpawnerPrefab, this.transform.position, Quaternion.identity);
           }
-          if ((double) this.timeForNextExplosionEffectSpawn > 0.0)
+          if (this.timeForNextExplosionEffectSpawn > 0.0f)
           {
             this.timeForNextExplosionEffectSpawn -= Time.deltaTime;
           }
@@ -157,7 +157,7 @@ public class Boss06 : Enemy
             // of frame rate.
             this.timeForNextExplosionEffectSpawn += this.timeBetweenExplosionEffectSpawns;
             UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, this.transform.position + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-0.5f, 0.5f), 0.0f), Quaternion.identity);
-            if ((bool) (UnityEngine.Object) Sound.instance && (bool) (UnityEngine.Object) Sound.instance.sfxrSynthController)
+            if (Sound.instance && Sound.instance.sfxrSynthController)
               Sound.instance.sfxrSynthController.PlayAudioClip("ShortExplosion01");
           }
         }
@@ -168,7 +168,7 @@ public class Boss06 : Enemy
           // in Start, both stay at 1 second.
           this.idleTime = this.idleTimeLeft;
           this.canHurt = true;
-          if ((bool) (UnityEngine.Object) this.healthBar)
+          if (this.healthBar)
           {
             this.healthBar.enabled = true;
             // If health fields are integers this division truncates, so the bar shows 0 until
@@ -192,7 +192,7 @@ public class Boss06 : Enemy
     }
     else if (this.state == Boss06.State.Idle)
     {
-      if ((double) this.idleTimeLeft > 0.0)
+      if (this.idleTimeLeft > 0.0f)
       {
         this.idleTimeLeft -= Time.deltaTime;
       }
@@ -221,17 +221,17 @@ public class Boss06 : Enemy
           this.spriteTrail.DeactivateTrail();
           // Face toward the centre. On the right side scale x is -1, and that sign sets the jump
           // direction below.
-          this.transform.localScale = new Vector3((double) this.transform.position.x >= 0.0 ? -1f : 1f, 1f, 1f);
+          this.transform.localScale = new Vector3(this.transform.position.x >= 0.0f ? -1f : 1f, 1f, 1f);
         }
         else
           this.transform.position = Vector3.SmoothDamp(this.transform.position, this.targetPositionAttack01, ref this.currentVelocity, 0.5f, this.attack01MoveSpeed);
       }
       else if (this.state == Boss06.State.Attack02A)
       {
-        if ((double) this.timeLeftBeforeAttack02 > 0.0)
+        if (this.timeLeftBeforeAttack02 > 0.0f)
         {
           this.timeLeftBeforeAttack02 -= Time.deltaTime;
-          if ((double) this.timeLeftBeforeAttack02 <= 0.0)
+          if (this.timeLeftBeforeAttack02 <= 0.0f)
           {
             this.myAnimator.ChangeAnimationClip("Jump");
             this.PlayJumpSound();
@@ -241,7 +241,7 @@ public class Boss06 : Enemy
             this.velocity.y = this.jumpVelocity;
           }
         }
-        else if ((double) this.transform.position.y >= (double) this.targetPositionAttack02A.y)
+        else if (this.transform.position.y >= this.targetPositionAttack02A.y)
         {
           this.state = Boss06.State.Attack02B;
           this.playLandSound = true;
@@ -262,13 +262,13 @@ public class Boss06 : Enemy
       }
       else if (this.state == Boss06.State.Attack02B)
       {
-        if ((double) this.timeLeftBeforeAttack02 > 0.0)
+        if (this.timeLeftBeforeAttack02 > 0.0f)
         {
           this.timeLeftBeforeAttack02 -= Time.deltaTime;
         }
         else if (this.transform.position == this.targetPositionAttack02B)
         {
-          if ((double) this.timeLeftAfterAttack02 > 0.0)
+          if (this.timeLeftAfterAttack02 > 0.0f)
           {
             // This is set on every frame of the landing shake. Setting it again does no harm while
             // the bags are descending, and it starts their drop.
@@ -280,11 +280,11 @@ public class Boss06 : Enemy
             {
               this.playLandSound = false;
               this.PlayLandSound();
-              if ((bool) (UnityEngine.Object) this.fragmentSpawnerPrefab)
+              if (this.fragmentSpawnerPrefab)
                 UnityEngine.Object.Instantiate<DebrisSpawner>(this.fragmentSpawnerPrefab, this.transform.position, Quaternion.identity);
               this.spriteTrail.DeactivateTrail();
             }
-            if ((double) this.timeForNextExplosionEffectSpawn > 0.0)
+            if (this.timeForNextExplosionEffectSpawn > 0.0f)
             {
               this.timeForNextExplosionEffectSpawn -= Time.deltaTime;
             }
@@ -292,7 +292,7 @@ public class Boss06 : Enemy
             {
               this.timeForNextExplosionEffectSpawn += this.timeBetweenExplosionEffectSpawns;
               UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, this.transform.position + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-0.5f, 0.5f), 0.0f), Quaternion.identity);
-              if ((bool) (UnityEngine.Object) Sound.instance && (bool) (UnityEngine.Object) Sound.instance.sfxrSynthController)
+              if (Sound.instance && Sound.instance.sfxrSynthController)
                 Sound.instance.sfxrSynthController.PlayAudioClip("ShortExplosion01");
             }
           }
@@ -312,7 +312,7 @@ public class Boss06 : Enemy
       {
         if (this.state == Boss06.State.Attack03A)
         {
-          if ((double) this.timeLeftBeforeAttack03 > 0.0)
+          if (this.timeLeftBeforeAttack03 > 0.0f)
           {
             this.timeLeftBeforeAttack03 -= Time.deltaTime;
           }
@@ -327,7 +327,7 @@ public class Boss06 : Enemy
         }
         else if (this.state == Boss06.State.Attack03B)
         {
-          if ((double) this.timeLeftBeforeAttack03 > 0.0)
+          if (this.timeLeftBeforeAttack03 > 0.0f)
           {
             this.timeLeftBeforeAttack03 -= Time.deltaTime;
           }
@@ -343,7 +343,7 @@ public class Boss06 : Enemy
         }
         else if (this.state == Boss06.State.PosAttack03)
         {
-          if ((double) this.timeLeftAfterAttack03 > 0.0)
+          if (this.timeLeftAfterAttack03 > 0.0f)
           {
             this.timeLeftAfterAttack03 -= Time.deltaTime;
           }
@@ -355,16 +355,16 @@ public class Boss06 : Enemy
         }
         else if (this.state == Boss06.State.Attack04A)
         {
-          if ((double) this.timeLeftBeforeAttack04 > 0.0)
+          if (this.timeLeftBeforeAttack04 > 0.0f)
           {
             this.timeLeftBeforeAttack04 -= Time.deltaTime;
-            if ((double) this.timeLeftBeforeAttack04 <= 0.0)
+            if (this.timeLeftBeforeAttack04 <= 0.0f)
             {
               this.myAnimator.ChangeAnimationClip("Jump");
               this.PlayJumpSound();
               // The jump heads opposite to the current facing, which after the FlipX in Attack03B
               // points back toward the side the boss came from.
-              this.velocity.x = (float) (-(double) this.transform.localScale.x * 12.0);
+              this.velocity.x = -this.transform.localScale.x * 12f;
               this.velocity.y = this.jumpVelocity;
               this.startPositionAttack04 = new Vector3(-this.startPositionAttack04.x, this.startPositionAttack04.y, this.startPositionAttack04.z);
               // The slam lands at the mirrored x of the new start, so the punch crosses the arena
@@ -373,7 +373,7 @@ public class Boss06 : Enemy
               this.FlipX();
             }
           }
-          else if ((double) this.transform.position.y >= (double) this.startPositionAttack04.y)
+          else if (this.transform.position.y >= this.startPositionAttack04.y)
           {
             this.state = Boss06.State.Attack04B;
             this.playLandSound = true;
@@ -382,11 +382,11 @@ public class Boss06 : Enemy
             this.timeLeftAfterAttack04 = this.timeAfterAttack04;
             this.transform.position = this.startPositionAttack04;
             // The animation is chosen by which side the dive starts from.
-            if ((double) this.transform.position.x < 0.0)
+            if (this.transform.position.x < 0.0f)
               this.myAnimator.ChangeAnimationClip("Attack 04 Right");
             else
               this.myAnimator.ChangeAnimationClip("Attack 04 Left");
-            if ((bool) (UnityEngine.Object) this.attack04Arm)
+            if (this.attack04Arm)
               this.attack04Arm.SetActive(true);
           }
           else
@@ -398,10 +398,10 @@ public class Boss06 : Enemy
         }
         else if (this.state == Boss06.State.Attack04B)
         {
-          if ((double) this.timeLeftBeforeAttack04 > 0.0)
+          if (this.timeLeftBeforeAttack04 > 0.0f)
           {
             this.timeLeftBeforeAttack04 -= Time.deltaTime;
-            if ((double) this.timeLeftBeforeAttack04 <= 0.0)
+            if (this.timeLeftBeforeAttack04 <= 0.0f)
             {
               this.PlayDescendPunchSound();
               this.spriteTrail.ActivateTrail();
@@ -409,7 +409,7 @@ public class Boss06 : Enemy
           }
           else if (this.transform.position == this.targetPositionAttack04)
           {
-            if ((double) this.timeLeftAfterAttack04 > 0.0)
+            if (this.timeLeftAfterAttack04 > 0.0f)
             {
               this.timeLeftAfterAttack04 -= Time.deltaTime;
               CameraFollow.Shake(0.5f);
@@ -417,11 +417,11 @@ public class Boss06 : Enemy
               {
                 this.playLandSound = false;
                 this.PlayLandSound();
-                if ((bool) (UnityEngine.Object) this.fragmentSpawnerPrefab)
+                if (this.fragmentSpawnerPrefab)
                   UnityEngine.Object.Instantiate<DebrisSpawner>(this.fragmentSpawnerPrefab, this.handPositionTransform.position, Quaternion.identity);
                 this.spriteTrail.DeactivateTrail();
               }
-              if ((double) this.timeForNextExplosionEffectSpawn > 0.0)
+              if (this.timeForNextExplosionEffectSpawn > 0.0f)
               {
                 this.timeForNextExplosionEffectSpawn -= Time.deltaTime;
               }
@@ -429,7 +429,7 @@ public class Boss06 : Enemy
               {
                 this.timeForNextExplosionEffectSpawn += this.timeBetweenExplosionEffectSpawns;
                 UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, this.handPositionTransform.position + new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-0.5f, 0.5f), 0.0f), Quaternion.identity);
-                if ((bool) (UnityEngine.Object) Sound.instance && (bool) (UnityEngine.Object) Sound.instance.sfxrSynthController)
+                if (Sound.instance && Sound.instance.sfxrSynthController)
                   Sound.instance.sfxrSynthController.PlayAudioClip("ShortExplosion01");
               }
             }
@@ -438,7 +438,7 @@ public class Boss06 : Enemy
               this.state = Boss06.State.Idle;
               this.idleTimeLeft = this.idleTime;
               this.myAnimator.ChangeAnimationClip(0, -1);
-              if ((bool) (UnityEngine.Object) this.attack04Arm)
+              if (this.attack04Arm)
                 this.attack04Arm.SetActive(false);
             }
           }
@@ -459,16 +459,16 @@ public class Boss06 : Enemy
           }
           // The ground is at y = -6. Each floor hit keeps 75% of the speed on both axes, so the
           // bounces decay.
-          if ((double) this.velocity.y < 0.0 && (double) this.transform.position.y <= -6.0)
+          if (this.velocity.y < 0.0f && this.transform.position.y <= -6.0f)
           {
             this.velocity.x *= 0.75f;
             this.velocity.y *= -0.75f;
           }
-          if ((double) this.transform.position.y < -6.0)
+          if (this.transform.position.y < -6.0f)
             this.transform.position = new Vector3(this.transform.position.x, -6f, this.transform.position.z);
           // About 2 seconds after death the screen fades to white, and about 4 seconds after that
           // the results run and the boss destroys itself.
-          if ((double) this.timeBeforeWhiteFadeIn > 0.0)
+          if (this.timeBeforeWhiteFadeIn > 0.0f)
           {
             this.timeBeforeWhiteFadeIn -= Time.deltaTime;
           }
@@ -477,10 +477,10 @@ public class Boss06 : Enemy
             if (!this.whiteFadedIn)
             {
               this.whiteFadedIn = true;
-              if ((bool) (UnityEngine.Object) Stage0606.instance)
+              if (Stage0606.instance)
                 Stage0606.instance.WhiteFadeIn();
             }
-            if ((double) this.timeBeforeWhiteFadeOut > 0.0)
+            if (this.timeBeforeWhiteFadeOut > 0.0f)
             {
               this.timeBeforeWhiteFadeOut -= Time.deltaTime;
             }
@@ -488,25 +488,25 @@ public class Boss06 : Enemy
             {
               this.whiteFadedOut = true;
               CameraFollow.Shake(0.5f);
-              if ((bool) (UnityEngine.Object) this.healthBar)
+              if (this.healthBar)
                 this.healthBar.Hide(1f, false);
-              if ((bool) (UnityEngine.Object) Stage0606.instance)
+              if (Stage0606.instance)
                 Stage0606.instance.WhiteFadeOut();
-              if ((bool) (UnityEngine.Object) Music.instance && Music.instance.IsPlaying())
+              if (Music.instance && Music.instance.IsPlaying())
                 Music.instance.FadeOut(2f);
-              if ((bool) (UnityEngine.Object) UserInterface.instance)
+              if (UserInterface.instance)
                 UserInterface.instance.InstantiateSummary(2f);
-              if ((bool) (UnityEngine.Object) this.screenExplosionSpawner)
+              if (this.screenExplosionSpawner)
                 this.screenExplosionSpawner.gameObject.SetActive(false);
               SteamAchievements.TriggerAchievement1(6);
               // Everything that must happen at the end of the fight runs just before this Destroy,
               // so the steps above it have to stay in this order.
-              UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+              UnityEngine.Object.Destroy(this.gameObject);
             }
           }
           // Explosion sounds and small shakes keep repeating every 0.125 seconds until the object
           // is destroyed.
-          if ((double) this.timeForNextExplosionSound > 0.0)
+          if (this.timeForNextExplosionSound > 0.0f)
           {
             this.timeForNextExplosionSound -= Time.deltaTime;
           }
@@ -565,7 +565,7 @@ public class Boss06 : Enemy
 
   private void EnableAttack01Effect()
   {
-    if (!(bool) (UnityEngine.Object) this.myAnimatorAttack01Effect)
+    if (!this.myAnimatorAttack01Effect)
       return;
     this.myAnimatorAttack01Effect.gameObject.SetActive(true);
     this.myAnimatorAttack01Effect.ChangeAnimationClip(0, -1);
@@ -573,7 +573,7 @@ public class Boss06 : Enemy
 
   private void DisableAttack01Effect()
   {
-    if (!(bool) (UnityEngine.Object) this.myAnimatorAttack01Effect)
+    if (!this.myAnimatorAttack01Effect)
       return;
     this.myAnimatorAttack01Effect.gameObject.SetActive(false);
   }
@@ -582,17 +582,17 @@ public class Boss06 : Enemy
   {
     // A negative scale means the boss faces left, so the left bag is consumed. The bag snaps back
     // up and a projectile is launched at the bag's lowest position.
-    if ((double) this.transform.localScale.x < 0.0)
+    if (this.transform.localScale.x < 0.0f)
     {
       this.DetonateExplosions(this.punchingBagLeft.gameObject);
       this.punchingBagLeftState = Boss06.PunchingBagState.Idle;
       this.punchingBagLeft.position = this.punchingBagLeftStartPosition;
-      if ((bool) (UnityEngine.Object) this.punchingBagPrefab)
+      if (this.punchingBagPrefab)
       {
         // The projectile's direction must be set right after Instantiate, before its Start runs
         // next frame, because Start reads direction only once.
         UnityEngine.Object.Instantiate<Boss06PunchingBag>(this.punchingBagPrefab, this.punchingBagLeftTargetPosition + Vector3.down * 0.5f, Quaternion.identity).direction = (Vector2) Vector3.left;
-        if ((bool) (UnityEngine.Object) this.punchingBagHopePrefab)
+        if (this.punchingBagHopePrefab)
           UnityEngine.Object.Instantiate<MoveGameObject>(this.punchingBagHopePrefab, this.punchingBagLeftTargetPosition + Vector3.down * 0.5f, Quaternion.identity);
       }
       UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, this.punchingBagLeftTargetPosition + Vector3.down * 5f, Quaternion.identity);
@@ -602,10 +602,10 @@ public class Boss06 : Enemy
       this.DetonateExplosions(this.punchingBagRight.gameObject);
       this.punchingBagRightState = Boss06.PunchingBagState.Idle;
       this.punchingBagRight.position = this.punchingBagRightStartPosition;
-      if ((bool) (UnityEngine.Object) this.punchingBagPrefab)
+      if (this.punchingBagPrefab)
       {
         UnityEngine.Object.Instantiate<Boss06PunchingBag>(this.punchingBagPrefab, this.punchingBagRightTargetPosition + Vector3.down * 0.5f, Quaternion.identity).direction = (Vector2) Vector3.right;
-        if ((bool) (UnityEngine.Object) this.punchingBagHopePrefab)
+        if (this.punchingBagHopePrefab)
           UnityEngine.Object.Instantiate<MoveGameObject>(this.punchingBagHopePrefab, this.punchingBagRightTargetPosition + Vector3.down * 0.5f, Quaternion.identity);
       }
       UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, this.punchingBagRightTargetPosition + Vector3.down * 5f, Quaternion.identity);
@@ -629,9 +629,9 @@ public class Boss06 : Enemy
     base.Hit(playerHit);
     this.lastHitPlayerNumber = playerHit.playerNumber;
     this.lastHitDirection = playerHit.direction;
-    if ((bool) (UnityEngine.Object) this.healthBar)
+    if (this.healthBar)
       this.healthBar.SetHealth(this.healthCount / maxHealthCount, false);
-    if ((double) this.healthCount > 0.0 || playerHit.attackType != PlayerHit.AttackType.Special)
+    if (this.healthCount > 0.0f || playerHit.attackType != PlayerHit.AttackType.Special)
       return;
     SteamAchievements.TriggerAchievement0(2);
   }
@@ -642,24 +642,24 @@ public class Boss06 : Enemy
     enemyDeathArgs.destroyGameObject = false;
     base.Die(enemyDeathArgs, playerNumber);
     this.state = Boss06.State.Die;
-    if ((bool) (UnityEngine.Object) this.bossExplosionSpawner16x16)
+    if (this.bossExplosionSpawner16x16)
       this.bossExplosionSpawner16x16.gameObject.SetActive(true);
-    if ((bool) (UnityEngine.Object) this.bossExplosionSpawner32x32)
+    if (this.bossExplosionSpawner32x32)
       this.bossExplosionSpawner32x32.gameObject.SetActive(true);
-    if ((bool) (UnityEngine.Object) this.screenExplosionSpawner)
+    if (this.screenExplosionSpawner)
       this.screenExplosionSpawner.gameObject.SetActive(true);
     this.gravity = -19.62f;
     // The boss is knocked away from the last hit direction. Failing that, it moves away from the
     // player who hit it, then away from the camera centre. This sets the sign and the next line
     // scales it.
-    if ((double) this.lastHitDirection.x != 0.0)
+    if (this.lastHitDirection.x != 0.0f)
       this.velocity.x = Mathf.Sign(this.lastHitDirection.x);
-    else if (this.lastHitPlayerNumber == Player.PlayerNumber.One && (bool) (UnityEngine.Object) Player.player01Instance)
-      this.velocity.x = (double) this.transform.position.x < (double) Player.player01Instance.transform.position.x ? -1f : 1f;
-    else if (this.lastHitPlayerNumber == Player.PlayerNumber.Two && (bool) (UnityEngine.Object) Player.player02Instance)
-      this.velocity.x = (double) this.transform.position.x < (double) Player.player02Instance.transform.position.x ? -1f : 1f;
+    else if (this.lastHitPlayerNumber == Player.PlayerNumber.One && Player.player01Instance)
+      this.velocity.x = this.transform.position.x < Player.player01Instance.transform.position.x ? -1f : 1f;
+    else if (this.lastHitPlayerNumber == Player.PlayerNumber.Two && Player.player02Instance)
+      this.velocity.x = this.transform.position.x < Player.player02Instance.transform.position.x ? -1f : 1f;
     else
-      this.velocity.x = (double) this.transform.position.x < (double) CameraFollow.instance.transform.position.x ? -1f : 1f;
+      this.velocity.x = this.transform.position.x < CameraFollow.instance.transform.position.x ? -1f : 1f;
     this.velocity.x *= 8f;
     this.velocity.y = 16f;
     // The sprite faces opposite to its travel, as elsewhere, where scale -1 means facing left.
@@ -682,28 +682,28 @@ public class Boss06 : Enemy
 
   public void PlayGroundPunchSound()
   {
-    if (!(bool) (UnityEngine.Object) this.sfxrSynthController)
+    if (!this.sfxrSynthController)
       return;
     this.sfxrSynthController.PlayAudioClip("GroundPunch");
   }
 
   public void PlayBagPunchSound()
   {
-    if (!(bool) (UnityEngine.Object) this.sfxrSynthController)
+    if (!this.sfxrSynthController)
       return;
     this.sfxrSynthController.PlayAudioClip("BagPunch");
   }
 
   public void PlayJumpSound()
   {
-    if (!(bool) (UnityEngine.Object) this.sfxrSynthController)
+    if (!this.sfxrSynthController)
       return;
     this.sfxrSynthController.PlayAudioClip("Jump");
   }
 
   public void PlayDescendPunchSound()
   {
-    if (!(bool) (UnityEngine.Object) this.sfxrSynthController)
+    if (!this.sfxrSynthController)
       return;
     this.sfxrSynthController.PlayAudioClip("DescendPunch");
   }
