@@ -13,7 +13,7 @@ public class Boss06PunchingBag : MonoBehaviour
   private void Start()
   {
     this.velocity = this.direction * this.speed;
-    if ((double) this.velocity.x >= 0.0)
+    if (this.velocity.x >= 0f)
       return;
     this.transform.localScale = new Vector3(-this.transform.localScale.x, this.transform.localScale.y, this.transform.localScale.z);
   }
@@ -23,8 +23,8 @@ public class Boss06PunchingBag : MonoBehaviour
     this.transform.Translate((Vector3) (this.velocity * Time.deltaTime));
     // The bag is destroyed once it leaves the fixed band of x from -15 to 15. It has no other
     // lifetime limit.
-    if ((double) this.transform.position.x >= -15.0 && (double) this.transform.position.x <= 15.0)
+    if (this.transform.position.x >= -15f && this.transform.position.x <= 15f)
       return;
-    UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+    UnityEngine.Object.Destroy(this.gameObject);
   }
 }
