@@ -613,10 +613,10 @@ public class Boss06 : Enemy
     this.PlayBagPunchSound();
   }
 
-  private void DetonateExplosions(GameObject _gameObject)
+  private void DetonateExplosions(GameObject punchingBag)
   {
-    foreach (Explosion componentsInChild in _gameObject.GetComponentsInChildren<Explosion>())
-      componentsInChild.Explode();
+    foreach (Explosion explosion in punchingBag.GetComponentsInChildren<Explosion>())
+      explosion.Explode();
   }
 
   private void FlipX()
