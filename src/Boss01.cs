@@ -158,12 +158,12 @@ public class Boss01 : Enemy
 
         // Left (0) lands at x -8 and Right lands at x 8. The first entrance always drops from (8,
         // 16).
-        targetPositionArrive = new Vector3((int)bossCurrentSide == 0 ? -8 : 8, 0);
+        targetPositionArrive = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -8 : 8, 0);
         transform.localPosition = new Vector3(8, 16);
 
         // A scale x of 1 keeps the sprite as drawn, and -1 mirrors it for the right side. Shoot
         // reads this sign to aim.
-        transform.localScale = new Vector3((int)bossCurrentSide == 0 ? 1 : -1, 1);
+        transform.localScale = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 1 : -1, 1);
     }
 
     private void Update()
@@ -237,7 +237,7 @@ public class Boss01 : Enemy
                 circleColliderTop.offset = circleColliderTopOffset;
                 circleColliderBottom.offset = circleColliderBottomOffset;
 
-                transform.localScale = new Vector3((int)bossCurrentSide == 0 ? 1 : -1, 1);
+                transform.localScale = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 1 : -1, 1);
 
                 // Only the first arrival shows the health bar, starts the minions and the music.
                 // Later arrivals after the charge skip this.
@@ -292,7 +292,7 @@ public class Boss01 : Enemy
 
 				// This sets the exit point above the arena (y 16) on the current side, before the
 				// charge.
-				targetPositionPreAttack02 = new Vector3((int)bossCurrentSide == 0 ? -8 : 8, 16);
+				targetPositionPreAttack02 = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -8 : 8, 16);
 			}
 			else
 			{
@@ -376,7 +376,7 @@ public class Boss01 : Enemy
             circleColliderTop.offset = circleColliderTopOffset;
             circleColliderBottom.offset = circleColliderBottomOffset;
 
-            transform.localScale = new Vector3((int)bossCurrentSide == 0 ? 1 : -1, 1);
+            transform.localScale = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 1 : -1, 1);
         }
 
 		ShowGroundDust();
@@ -416,10 +416,10 @@ public class Boss01 : Enemy
                 // The boss teleports off-screen at x ±22 on its own side, facing inward, and the
                 // charge target is the opposite edge. At 16 units per second, the 44 units take
                 // about 2.75 s.
-                transform.localPosition = new Vector3((int)bossCurrentSide == 0 ? -22 : 22, -4);
-				transform.localScale = new Vector3((int)bossCurrentSide == 0 ? 1 : -1, 1);
+                transform.localPosition = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -22 : 22, -4);
+				transform.localScale = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 1 : -1, 1);
 
-				targetPosition = new Vector3((int)bossCurrentSide == 0 ? 22 : -22, -4);
+				targetPosition = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 22 : -22, -4);
             }
 
 			HideGroundDust();
@@ -465,10 +465,10 @@ public class Boss01 : Enemy
 
                 // The return pass starts at the far edge one unit higher and faces back the other
                 // way.
-                transform.localPosition = new Vector3((int)bossCurrentSide == 0 ? 22 : -22, -3);
-                transform.localScale = new Vector3((int)bossCurrentSide == 0 ? -1 : 1, 1);
+                transform.localPosition = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 22 : -22, -3);
+                transform.localScale = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -1 : 1, 1);
 
-                targetPosition = new Vector3((int)bossCurrentSide == 0 ? -22 : 22, -3);
+                targetPosition = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -22 : 22, -3);
             }
         }
 
@@ -513,10 +513,10 @@ public class Boss01 : Enemy
                     pingPong.enabled = true;
                 }
 
-                targetPositionArrive = new Vector3((int)bossCurrentSide == 0 ? -8 : 8, 0);
-                transform.localPosition = new Vector3((int)bossCurrentSide == 0 ? -8 : 8, 16);
+                targetPositionArrive = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -8 : 8, 0);
+                transform.localPosition = new Vector3(bossCurrentSide == BossCurrentSide.Left ? -8 : 8, 16);
 
-                transform.localScale = new Vector3((int)bossCurrentSide == 0 ? 1 : -1, 1);
+                transform.localScale = new Vector3(bossCurrentSide == BossCurrentSide.Left ? 1 : -1, 1);
             }
         }
 
