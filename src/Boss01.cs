@@ -784,8 +784,8 @@ public class Boss01 : Enemy
 
             // The explosion lands at a random point within x ±2 and y -4..3 around the pingPong
             // child.
-            GameObject explosion16x16Fragment04 = Instantiate(explosion16x16Prefab, pingPong.transform.position + new Vector3(Random.Range(-2f, 2f), Random.Range(-4f, 3f)), Quaternion.identity);
-			ObjectSpawner.instance.InstantiateExplosion16x16Fragment01(explosion16x16Fragment04.transform.position);
+            GameObject explosion16x16 = Instantiate(explosion16x16Prefab, pingPong.transform.position + new Vector3(Random.Range(-2f, 2f), Random.Range(-4f, 3f)), Quaternion.identity);
+			ObjectSpawner.instance.InstantiateExplosion16x16Fragment01(explosion16x16.transform.position);
 		}
 
 		if (timeForNextExplosion32x32 > 0)
