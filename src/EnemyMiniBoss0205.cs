@@ -75,7 +75,7 @@ public class EnemyMiniBoss0205 : Enemy
     private float timeBetweenAttack03Shots = 0.15f;
     private float timeForNextAttack03Shot;
     [Header("Changing Side Settings")]
-    private float timeBeforeChangindSide = 0.5f;
+    private float timeBeforeChangingSide = 0.5f;
     private float timeLeftBeforeChangingSide;
     [Header("Death Settings")]
     public ExplosionSpawner explosionSpawner;
@@ -346,7 +346,7 @@ public class EnemyMiniBoss0205 : Enemy
             else
             {
                 state = State.ChangingSideA;
-                timeLeftBeforeChangingSide = timeBeforeChangindSide;
+                timeLeftBeforeChangingSide = timeBeforeChangingSide;
                 myAnimator.ChangeAnimationClip(
                     (int) MiniBoss0205Animations.Idle);
             }
