@@ -36,13 +36,13 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 			maxHealthCount += (int)(maxHealthCount * percentIncreaseHealth2PlayersGame / 100f);
 		}
 		base.Start();
-		if ((bool)healthBar)
+		if (healthBar)
 		{
 			healthBar.enabled = true;
 			healthBar.SetHealth(healthCount / maxHealthCount);
 			healthBar.Show();
 		}
-		if ((bool)Music.instance && Globals.musicMasterVolume > 0f)
+		if (Music.instance && Globals.musicMasterVolume > 0f)
 		{
 			Music.instance.Play(Music.AudioClipType.BossFight, loop: true);
 		}
@@ -83,7 +83,7 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 		}
 		// The explosion sound repeats every 0.0625 s, 16 per second, until the object is gone.
 		timeForNextExplosion += timeBetweenExplosions;
-		if ((bool)Sound.instance)
+		if (Sound.instance)
 		{
 			Sound.instance.PlayShortExplosion01Sound();
 		}
@@ -117,7 +117,7 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 	public override void Hit(PlayerHit playerHit)
 	{
 		base.Hit(playerHit);
-		if ((bool)healthBar)
+		if (healthBar)
 		{
 			healthBar.SetHealth(healthCount / maxHealthCount);
 		}
@@ -128,17 +128,17 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 		// Keeps the object alive after base.Die so the blink and explosion sequence can run.
 		enemyDeathArgs.destroyGameObject = false;
 		base.Die(enemyDeathArgs, playerNumber);
-		if ((bool)healthBar)
+		if (healthBar)
 		{
 			healthBar.Hide(1f);
 		}
 		// Set after base.Die, so this is the state Update sees.
 		enemyState = EnemyState.Dying;
-		if ((bool)explosionSpawner)
+		if (explosionSpawner)
 		{
 			explosionSpawner.enabled = true;
 		}
-		if ((bool)Music.instance)
+		if (Music.instance)
 		{
 			Music.instance.FadeOut(2f);
 		}
@@ -151,22 +151,22 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 		{
 			GameController.instance.LoadNextLevel(2f);
 		}
-		if ((bool)Music.instance && Globals.musicMasterVolume > 0f)
+		if (Music.instance && Globals.musicMasterVolume > 0f)
 		{
 			Music.instance.Play(Music.AudioClipType.Stage01, loop: true);
 		}
 		// Without a level load, the stage moves to PosBossFight. Each living player is marked as
 		// having completed the level, aims right and is no longer held by the camera limits.
-		if (!loadNextLevel && (bool)Stage0105.instance)
+		if (!loadNextLevel && Stage0105.instance)
 		{
 			Stage0105.instance.state = Stage0105.State.PosBossFight;
-			if ((bool)Player.player01Instance && Player.player01Instance.isAlive)
+			if (Player.player01Instance && Player.player01Instance.isAlive)
 			{
 				GameController.player01CompletedLevel = true;
 				Player.player01Instance.directionalInputFire = Vector2.right;
 				Player.player01Instance.GetComponent<PlayerFlying>().checkCameraLimits = false;
 			}
-			if (GameController.twoPlayersGame && (bool)Player.player02Instance && Player.player02Instance.isAlive)
+			if (GameController.twoPlayersGame && Player.player02Instance && Player.player02Instance.isAlive)
 			{
 				GameController.player02CompletedLevel = true;
 				Player.player02Instance.directionalInputFire = Vector2.right;
@@ -180,7 +180,7 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 
 	private void InstantiateFinalExplosion()
 	{
-		if ((bool)explosionEffectPrefab)
+		if (explosionEffectPrefab)
 		{
 			// A 3×3 grid without its centre gives 8 fragments. Normalising makes the diagonals
 			// move at the same speed of 16 as the straight ones.
