@@ -95,22 +95,22 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 		{
 			return;
 		}
-		Vector2 b = bulletSpawnPositionOffset;
-		b.x *= Mathf.Sign(base.transform.localScale.x);
+		Vector2 spawnPositionOffset = bulletSpawnPositionOffset;
+		spawnPositionOffset.x *= Mathf.Sign(base.transform.localScale.x);
 		// Bullets spawn from the sprite's position, not from the root transform.
-		EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)b, Quaternion.identity);
+		EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
 		// A five-bullet fan at 25, 12.5, 0, -12.5 and -25 degrees, mirrored by scale.x.
 		enemyBullet.SetBulletDirection((Quaternion.AngleAxis(25f, Vector3.forward) * Vector2.right).normalized * base.transform.localScale.x, base.transform.localScale);
-		EnemyBullet enemyBullet2 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)b, Quaternion.identity);
+		EnemyBullet enemyBullet2 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
 		enemyBullet2.SetBulletDirection((Quaternion.AngleAxis(12.5f, Vector3.forward) * Vector2.right).normalized * base.transform.localScale.x, base.transform.localScale);
-		EnemyBullet enemyBullet3 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)b, Quaternion.identity);
+		EnemyBullet enemyBullet3 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
 		enemyBullet3.SetBulletDirection((Quaternion.AngleAxis(0f, Vector3.forward) * Vector2.right).normalized * base.transform.localScale.x, base.transform.localScale);
-		EnemyBullet enemyBullet4 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)b, Quaternion.identity);
+		EnemyBullet enemyBullet4 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
 		enemyBullet4.SetBulletDirection((Quaternion.AngleAxis(-12.5f, Vector3.forward) * Vector2.right).normalized * base.transform.localScale.x, base.transform.localScale);
-		EnemyBullet enemyBullet5 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)b, Quaternion.identity);
+		EnemyBullet enemyBullet5 = Object.Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
 		enemyBullet5.SetBulletDirection((Quaternion.AngleAxis(-25f, Vector3.forward) * Vector2.right).normalized * base.transform.localScale.x, base.transform.localScale);
-		GameObject gameObject = Object.Instantiate(bulletFirePrefab, spriteRenderer.transform.position + (Vector3)b, Quaternion.identity);
-		gameObject.transform.localScale = base.transform.localScale;
+		GameObject bulletFire = Object.Instantiate(bulletFirePrefab, spriteRenderer.transform.position + (Vector3)spawnPositionOffset, Quaternion.identity);
+		bulletFire.transform.localScale = base.transform.localScale;
 		Sound.instance.PlayEnemyWalker02ShotSound();
 	}
 
@@ -184,14 +184,14 @@ public class EnemyMiniBoss0105 : EnemyFlyer
 		{
 			// A 3×3 grid without its centre gives 8 fragments. Normalising makes the diagonals
 			// move at the same speed of 16 as the straight ones.
-			for (float num = -1f; num <= 1f; num += 1f)
+			for (float x = -1f; x <= 1f; x += 1f)
 			{
-				for (float num2 = -1f; num2 <= 1f; num2 += 1f)
+				for (float y = -1f; y <= 1f; y += 1f)
 				{
-					if (num != 0f || num2 != 0f)
+					if (x != 0f || y != 0f)
 					{
 						ExplosionEffect explosionEffect = Object.Instantiate(explosionEffectPrefab, base.transform.position, Quaternion.identity);
-						explosionEffect.baseMoveDirection = new Vector2(num, num2).normalized;
+						explosionEffect.baseMoveDirection = new Vector2(x, y).normalized;
 						explosionEffect.baseMoveSpeed = 16f;
 						explosionEffect.SetBaseMovement();
 					}
