@@ -187,7 +187,7 @@ public class EnemyBullet : MonoBehaviour
             }
         }
 
-        DettachParticleSystem();
+        DetachParticleSystem();
         Destroy(gameObject);
     }
 
@@ -209,7 +209,7 @@ public class EnemyBullet : MonoBehaviour
             Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
         }
 
-        DettachParticleSystem();
+        DetachParticleSystem();
         Destroy(gameObject);
     }
 
@@ -239,7 +239,7 @@ public class EnemyBullet : MonoBehaviour
                     Instantiate(bulletImpactPrefab, impactPosition, Quaternion.identity);
                 }
 
-                DettachParticleSystem();
+                DetachParticleSystem();
                 Destroy(gameObject);
             }
         }
@@ -251,7 +251,7 @@ public class EnemyBullet : MonoBehaviour
         {
                 if (destroyOnExitActivator)
                 {
-                    DettachParticleSystem();
+                    DetachParticleSystem();
                     Destroy(gameObject);
                 }
         }
@@ -261,7 +261,7 @@ public class EnemyBullet : MonoBehaviour
     /// Stops looping and emission, then unparents, so particles already alive finish after the
     /// bullet is destroyed.
     /// </summary>
-    void DettachParticleSystem()
+    void DetachParticleSystem()
     {
         if (myParticleSystem)
         {

@@ -61,13 +61,13 @@ public class EnemyFlyingSkull : Enemy
 				// Despawns only once past the camera on the side it is moving towards.
 				if (base.transform.position.x < CameraFollow.instance.transform.position.x - 15.222222f)
 				{
-					DettachParticleSystem();
+					DetachParticleSystem();
 					Object.Destroy(base.gameObject);
 				}
 			}
 			else if (localScale.x > 0f && base.transform.position.x > CameraFollow.instance.transform.position.x + 15.222222f)
 			{
-				DettachParticleSystem();
+				DetachParticleSystem();
 				Object.Destroy(base.gameObject);
 			}
 		}
@@ -92,12 +92,12 @@ public class EnemyFlyingSkull : Enemy
 		// Only a skull tied to a spawner destroys that spawner when it dies.
 		if ((bool)enemySpawner)
 		{
-			DettachParticleSystem();
+			DetachParticleSystem();
 			Object.Destroy(enemySpawner.gameObject);
 		}
 	}
 
-	private void DettachParticleSystem()
+	private void DetachParticleSystem()
 	{
 		// Loop and emission are turned off and the system is unparented, so existing particles
 		// finish instead of vanishing with the skull.
