@@ -23,7 +23,7 @@ public class EnemyFlyingSkull : Enemy
 		localScale = base.transform.localScale;
 		if (GameController.twoPlayersGame)
 		{
-			if ((bool)Player.player01Instance && (bool)Player.player02Instance)
+			if (Player.player01Instance && Player.player02Instance)
 			{
 				if (Vector3.Distance(Player.player01Instance.transform.position, base.transform.position) < Vector3.Distance(Player.player02Instance.transform.position, base.transform.position))
 				{
@@ -34,16 +34,16 @@ public class EnemyFlyingSkull : Enemy
 					CheckPlayerPosition(Player.player02Instance);
 				}
 			}
-			else if ((bool)Player.player01Instance)
+			else if (Player.player01Instance)
 			{
 				CheckPlayerPosition(Player.player01Instance);
 			}
-			else if ((bool)Player.player02Instance)
+			else if (Player.player02Instance)
 			{
 				CheckPlayerPosition(Player.player02Instance);
 			}
 		}
-		else if ((bool)Player.player01Instance)
+		else if (Player.player01Instance)
 		{
 			CheckPlayerPosition(Player.player01Instance);
 		}
@@ -90,7 +90,7 @@ public class EnemyFlyingSkull : Enemy
 	{
 		base.Die(enemyDeathArgs, playerNumber);
 		// Only a skull tied to a spawner destroys that spawner when it dies.
-		if ((bool)enemySpawner)
+		if (enemySpawner)
 		{
 			DetachParticleSystem();
 			Object.Destroy(enemySpawner.gameObject);
@@ -101,7 +101,7 @@ public class EnemyFlyingSkull : Enemy
 	{
 		// Loop and emission are turned off and the system is unparented, so existing particles
 		// finish instead of vanishing with the skull.
-		if ((bool)myParticleSystem)
+		if (myParticleSystem)
 		{
 			ParticleSystem.MainModule main = myParticleSystem.main;
 			main.loop = false;

@@ -23,7 +23,7 @@ public class EnemyFrank : EnemyWalker01
 	{
 		// Phase two is spawned before base.Die, while this transform's position and scale can
 		// still be read.
-		if ((bool)enemyFrankPhase02Prefab)
+		if (enemyFrankPhase02Prefab)
 		{
 			EnemyFrank enemyFrank = Object.Instantiate(enemyFrankPhase02Prefab, base.transform.position, Quaternion.identity);
 			enemyFrank.transform.localScale = base.transform.localScale;
@@ -34,7 +34,7 @@ public class EnemyFrank : EnemyWalker01
 	private void PlayFootstepSound()
 	{
 		// No footsteps while the enemy can't hurt or during a fade.
-		if (canHurt && !Globals.fading && (bool)Sound.instance && (bool)Sound.instance.sfxrFootstepSounds)
+		if (canHurt && !Globals.fading && Sound.instance && Sound.instance.sfxrFootstepSounds)
 		{
 			Sound.instance.sfxrFootstepSounds.PlayAudioClip("Footstep02");
 		}

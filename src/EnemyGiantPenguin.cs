@@ -120,14 +120,14 @@ public class EnemyGiantPenguin : Enemy
 
 	private void Shoot()
 	{
-		if ((bool)bulletPrefab)
+		if (bulletPrefab)
 		{
 			Vector2 b = bulletSpawnPositionOffset;
 			// The offset's x is mirrored to match the facing.
 			b.x *= Mathf.Sign(base.transform.localScale.x);
 			EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)b, Quaternion.identity);
 			enemyBullet.SetBulletDirection(Vector2.right * base.transform.localScale.x, base.transform.localScale);
-			if ((bool)sfxrSynthController)
+			if (sfxrSynthController)
 			{
 				sfxrSynthController.PlayAudioClip("Attack");
 			}

@@ -118,7 +118,7 @@ public class EnemyKillerSanta : Enemy
 					// layers in the mask block sight.
 					RaycastHit2D raycastHit2D = Physics2D.Raycast((Vector2)base.transform.position + Vector2.up * 1.875f, Vector2.right * base.transform.localScale.x, distance, targetMask);
 					RaycastHit2D raycastHit2D2 = Physics2D.Raycast((Vector2)base.transform.position + Vector2.up * 0.5f, Vector2.right * base.transform.localScale.x, distance, targetMask);
-					if ((bool)raycastHit2D && raycastHit2D.collider.CompareTag("Player") || ((bool)raycastHit2D2 && raycastHit2D2.collider.CompareTag("Player")))
+					if (raycastHit2D && raycastHit2D.collider.CompareTag("Player") || (raycastHit2D2 && raycastHit2D2.collider.CompareTag("Player")))
 					{
 						Attack();
 					}
@@ -133,7 +133,7 @@ public class EnemyKillerSanta : Enemy
 				timeForNextPlayerPositionCheck += timeBetweenPlayerPositionChecks;
 				if (GameController.twoPlayersGame)
 				{
-					if ((bool)Player.player01Instance && (bool)Player.player02Instance)
+					if (Player.player01Instance && Player.player02Instance)
 					{
 						if (Vector3.Distance(Player.player01Instance.transform.position, base.transform.position) < Vector3.Distance(Player.player02Instance.transform.position, base.transform.position))
 						{
@@ -144,16 +144,16 @@ public class EnemyKillerSanta : Enemy
 							CheckPlayerPosition(Player.player02Instance);
 						}
 					}
-					else if ((bool)Player.player01Instance)
+					else if (Player.player01Instance)
 					{
 						CheckPlayerPosition(Player.player01Instance);
 					}
-					else if ((bool)Player.player02Instance)
+					else if (Player.player02Instance)
 					{
 						CheckPlayerPosition(Player.player02Instance);
 					}
 				}
-				else if ((bool)Player.player01Instance)
+				else if (Player.player01Instance)
 				{
 					CheckPlayerPosition(Player.player01Instance);
 				}
@@ -177,7 +177,7 @@ public class EnemyKillerSanta : Enemy
 
 	private void Shoot()
 	{
-		if ((bool)bulletPrefab)
+		if (bulletPrefab)
 		{
 			Vector2 b = bulletSpawnPositionOffset;
 			b.x *= Mathf.Sign(base.transform.localScale.x);
@@ -194,12 +194,12 @@ public class EnemyKillerSanta : Enemy
 			Object.Instantiate(bulletCapsulePrefab, base.transform.position + (Vector3)b2, Quaternion.identity);
 			if (shotSound == ShotSound.MachineGun)
 			{
-				if ((bool)Sound.instance)
+				if (Sound.instance)
 				{
 					Sound.instance.PlayEnemyFlyer01ShotSound();
 				}
 			}
-			else if (shotSound == ShotSound.Revolver && (bool)Sound.instance && (bool)Sound.instance.sfxrSynthController)
+			else if (shotSound == ShotSound.Revolver && Sound.instance && Sound.instance.sfxrSynthController)
 			{
 				Sound.instance.sfxrSynthController.PlayAudioClip("RevolverShotSound");
 			}
