@@ -122,10 +122,10 @@ public class EnemyGiantPenguin : Enemy
 	{
 		if (bulletPrefab)
 		{
-			Vector2 b = bulletSpawnPositionOffset;
+			Vector2 spawnOffset = bulletSpawnPositionOffset;
 			// The offset's x is mirrored to match the facing.
-			b.x *= Mathf.Sign(base.transform.localScale.x);
-			EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)b, Quaternion.identity);
+			spawnOffset.x *= Mathf.Sign(base.transform.localScale.x);
+			EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)spawnOffset, Quaternion.identity);
 			enemyBullet.SetBulletDirection(Vector2.right * base.transform.localScale.x, base.transform.localScale);
 			if (sfxrSynthController)
 			{
