@@ -116,9 +116,9 @@ public class EnemyKillerSanta : Enemy
 					// Two rays, 1.875 and 0.5 units above the pivot. Either one hitting a Player
 					// starts an attack. A ray stops at the first collider in targetMask, so other
 					// layers in the mask block sight.
-					RaycastHit2D raycastHit2D = Physics2D.Raycast((Vector2)base.transform.position + Vector2.up * 1.875f, Vector2.right * base.transform.localScale.x, distance, targetMask);
-					RaycastHit2D raycastHit2D2 = Physics2D.Raycast((Vector2)base.transform.position + Vector2.up * 0.5f, Vector2.right * base.transform.localScale.x, distance, targetMask);
-					if (raycastHit2D && raycastHit2D.collider.CompareTag("Player") || (raycastHit2D2 && raycastHit2D2.collider.CompareTag("Player")))
+					RaycastHit2D upperHit = Physics2D.Raycast((Vector2)base.transform.position + Vector2.up * 1.875f, Vector2.right * base.transform.localScale.x, distance, targetMask);
+					RaycastHit2D lowerHit = Physics2D.Raycast((Vector2)base.transform.position + Vector2.up * 0.5f, Vector2.right * base.transform.localScale.x, distance, targetMask);
+					if (upperHit && upperHit.collider.CompareTag("Player") || (lowerHit && lowerHit.collider.CompareTag("Player")))
 					{
 						Attack();
 					}
@@ -179,19 +179,19 @@ public class EnemyKillerSanta : Enemy
 	{
 		if (bulletPrefab)
 		{
-			Vector2 b = bulletSpawnPositionOffset;
-			b.x *= Mathf.Sign(base.transform.localScale.x);
-			Vector2 b2 = bulletCapsuleSpawnPositionOffset;
-			b2.x *= Mathf.Sign(base.transform.localScale.x);
-			EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)b, Quaternion.identity);
+			Vector2 bulletOffset = bulletSpawnPositionOffset;
+			bulletOffset.x *= Mathf.Sign(base.transform.localScale.x);
+			Vector2 capsuleOffset = bulletCapsuleSpawnPositionOffset;
+			capsuleOffset.x *= Mathf.Sign(base.transform.localScale.x);
+			EnemyBullet enemyBullet = Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)bulletOffset, Quaternion.identity);
 			// Each shot deviates randomly by up to angleVariation degrees, e.g. 5 gives -5..+5°.
 			// It is then mirrored by scale.x.
 			enemyBullet.SetBulletDirection((Quaternion.AngleAxis(Random.Range(0f - angleVariation, angleVariation), Vector3.forward) * Vector2.right).normalized * base.transform.localScale.x, base.transform.localScale);
 			// A bulletDamage of 0 or less keeps the prefab's damage.
 			enemyBullet.damage = ((bulletDamage > 0f) ? bulletDamage : enemyBullet.damage);
-			GameObject gameObject = Object.Instantiate(bulletFirePrefab, base.transform.position + (Vector3)b, Quaternion.identity);
-			gameObject.transform.localScale = base.transform.localScale;
-			Object.Instantiate(bulletCapsulePrefab, base.transform.position + (Vector3)b2, Quaternion.identity);
+			GameObject bulletFire = Object.Instantiate(bulletFirePrefab, base.transform.position + (Vector3)bulletOffset, Quaternion.identity);
+			bulletFire.transform.localScale = base.transform.localScale;
+			Object.Instantiate(bulletCapsulePrefab, base.transform.position + (Vector3)capsuleOffset, Quaternion.identity);
 			if (shotSound == ShotSound.MachineGun)
 			{
 				if (Sound.instance)
