@@ -67,10 +67,10 @@ public class EnemySpider : Enemy
 	{
 		if (bulletPrefab != null)
 		{
-			Vector2 vector = bulletSpawnPositionOffset;
+			Vector2 spawnOffset = bulletSpawnPositionOffset;
 			// Mirrors the horizontal offset when the sprite is flipped by negative X scale.
-			vector.x *= Mathf.Sign(base.transform.localScale.x);
-			ExplosionFragment explosionFragment = UnityEngine.Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)vector, Quaternion.identity);
+			spawnOffset.x *= Mathf.Sign(base.transform.localScale.x);
+			ExplosionFragment explosionFragment = UnityEngine.Object.Instantiate(bulletPrefab, base.transform.position + (Vector3)spawnOffset, Quaternion.identity);
 			// Equal min and max make every fragment fall at exactly bulletFallSpeed.
 			explosionFragment.minVelocity.y = bulletFallSpeed;
 			explosionFragment.maxVelocity.y = bulletFallSpeed;
