@@ -83,17 +83,17 @@ public class EnemyWalker02 : Enemy
 				// The timer still advances when no bullet prefab is set, and then nothing spawns.
 				if (this.bulletPrefab)
 				{
-					Vector2 vector = this.bulletSpawnPositionOffset;
+					Vector2 spawnOffset = this.bulletSpawnPositionOffset;
 					// Mirrors the offset with facing. For example, offset (0.5, 0.25) spawns at
 					// (-0.5, 0.25) when facing left.
-					vector.x *= Mathf.Sign(base.transform.localScale.x);
-					EnemyBullet enemyBullet = UnityEngine.Object.Instantiate<EnemyBullet>(this.bulletPrefab, base.transform.position + (Vector3)vector, Quaternion.identity);
+					spawnOffset.x *= Mathf.Sign(base.transform.localScale.x);
+					EnemyBullet enemyBullet = UnityEngine.Object.Instantiate<EnemyBullet>(this.bulletPrefab, base.transform.position + (Vector3)spawnOffset, Quaternion.identity);
 					enemyBullet.SetBulletDirection(Vector2.right * base.transform.localScale.x, base.transform.localScale);
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.bulletFirePrefab, base.transform.position + (Vector3)vector, Quaternion.identity);
-					gameObject.transform.localScale = base.transform.localScale;
+					GameObject bulletFire = UnityEngine.Object.Instantiate<GameObject>(this.bulletFirePrefab, base.transform.position + (Vector3)spawnOffset, Quaternion.identity);
+					bulletFire.transform.localScale = base.transform.localScale;
 					// Parenting the muzzle flash to the walker makes it follow the walker as it
 					// moves.
-					gameObject.transform.SetParent(base.transform);
+					bulletFire.transform.SetParent(base.transform);
 					if (Sound.instance)
 					{
 						Sound.instance.PlayEnemyWalker02ShotSound(false);
