@@ -83,8 +83,7 @@ public class EnemyTnt : Enemy
 				}
 				// Skips this crate, because Die here calls DestroyTnt, which would switch the
 				// death type to Destroyed. Other enemies are removed without scoring.
-				Enemy[] array = UnityEngine.Object.FindObjectsOfType<Enemy>();
-				foreach (Enemy enemy in array)
+				foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy>())
 				{
 					if (enemy && enemy != this)
 					{
@@ -150,10 +149,10 @@ public class EnemyTnt : Enemy
 			explosionEffect.baseMoveDirection = this.explosionDirections[this.directionIndex].normalized;
 			explosionEffect.baseMoveSpeed = 16f;
 			explosionEffect.SetBaseMovement();
-			ExplosionEffect explosionEffect2 = UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, base.transform.position + Vector3.up * 1.5f, Quaternion.identity);
-			explosionEffect2.baseMoveDirection = this.explosionDirections[this.directionIndex].normalized * -1f;
-			explosionEffect2.baseMoveSpeed = 16f;
-			explosionEffect2.SetBaseMovement();
+			ExplosionEffect oppositeExplosionEffect = UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, base.transform.position + Vector3.up * 1.5f, Quaternion.identity);
+			oppositeExplosionEffect.baseMoveDirection = this.explosionDirections[this.directionIndex].normalized * -1f;
+			oppositeExplosionEffect.baseMoveSpeed = 16f;
+			oppositeExplosionEffect.SetBaseMovement();
 			// Wraps directionIndex through 0..7.
 			if (this.directionIndex < this.explosionDirections.Count - 1)
 			{
@@ -170,16 +169,16 @@ public class EnemyTnt : Enemy
 	{
 		if (this.explosionEffectPrefab)
 		{
-			for (float num = -1f; num <= 1f; num += 1f)
+			for (float x = -1f; x <= 1f; x += 1f)
 			{
-				for (float num2 = -1f; num2 <= 1f; num2 += 1f)
+				for (float y = -1f; y <= 1f; y += 1f)
 				{
 					// Skips (0,0) and leaves the eight neighbouring directions. A zero direction
 					// would not move.
-					if (num != 0f || num2 != 0f)
+					if (x != 0f || y != 0f)
 					{
 						ExplosionEffect explosionEffect = UnityEngine.Object.Instantiate<ExplosionEffect>(this.explosionEffectPrefab, base.transform.position + Vector3.up * 1.5f, Quaternion.identity);
-						explosionEffect.baseMoveDirection = new Vector2(num, num2).normalized;
+						explosionEffect.baseMoveDirection = new Vector2(x, y).normalized;
 						explosionEffect.baseMoveSpeed = 16f;
 						explosionEffect.SetBaseMovement();
 					}
