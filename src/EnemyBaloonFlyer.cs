@@ -35,7 +35,7 @@ public class EnemyBaloonFlyer : Enemy
     [Header("Destroy Settings")]
     public MoveGameObject partyBaloonPrefab;
 
-    bool enemyTransformFliped;
+    bool enemyTransformFlipped;
     float startYPosition;
 
     public override void Start()
@@ -62,12 +62,12 @@ public class EnemyBaloonFlyer : Enemy
         // translation is overwritten.
         transform.position = new Vector3(transform.position.x, startYPosition + Mathf.Sin(sin) * sinAmplitude, transform.position.z);
 
-        if (!enemyTransformFliped)
+        if (!enemyTransformFlipped)
         {
             // Flips once, the first time the flyer passes world x = 0, and never flips back.
             if (transform.position.x < 0)
             {
-                enemyTransformFliped = true;
+                enemyTransformFlipped = true;
                 enemyRendererTransform.localScale = Vector3.one;
             }
         }
