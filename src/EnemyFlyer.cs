@@ -118,23 +118,23 @@ public class EnemyFlyer : Enemy
   {
     if (bulletPrefab)
     {
-      Vector2 clampedBulletSpawnPositionOffset = bulletSpawnPositionOffset;
+      Vector2 bulletOffset = bulletSpawnPositionOffset;
       // Offsets are authored for facing right; x is mirrored by the facing sign.
-      clampedBulletSpawnPositionOffset.x *= Mathf.Sign(transform.localScale.x);
+      bulletOffset.x *= Mathf.Sign(transform.localScale.x);
 
-      Vector2 clampedBulletCapsuleSpawnPositionOffset = bulletCapsuleSpawnPositionOffset;
-      clampedBulletCapsuleSpawnPositionOffset.x *= Mathf.Sign(transform.localScale.x);
+      Vector2 capsuleOffset = bulletCapsuleSpawnPositionOffset;
+      capsuleOffset.x *= Mathf.Sign(transform.localScale.x);
 
-      EnemyBullet enemyBullet = Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)clampedBulletSpawnPositionOffset, Quaternion.identity);
+      EnemyBullet enemyBullet = Instantiate(bulletPrefab, spriteRenderer.transform.position + (Vector3)bulletOffset, Quaternion.identity);
 
       // A right-pointing direction is turned by up to angleVariation degrees either way, then
       // flipped by the ±1 scale x.
       enemyBullet.SetBulletDirection(Quaternion.AngleAxis(Random.Range(-angleVariation, angleVariation), Vector3.forward) * Vector2.right * transform.localScale.x, transform.localScale);
       // Only bulletPrefab is checked, so bulletFirePrefab and bulletCapsulePrefab must be set with
       // it.
-      Instantiate(bulletFirePrefab, spriteRenderer.transform.position + (Vector3)clampedBulletSpawnPositionOffset, Quaternion.identity).transform.localScale = transform.localScale;
+      Instantiate(bulletFirePrefab, spriteRenderer.transform.position + (Vector3)bulletOffset, Quaternion.identity).transform.localScale = transform.localScale;
 
-      ExplosionFragment bulletCapsule = Instantiate(bulletCapsulePrefab, transform.position + (Vector3)clampedBulletCapsuleSpawnPositionOffset, Quaternion.identity);
+      ExplosionFragment bulletCapsule = Instantiate(bulletCapsulePrefab, transform.position + (Vector3)capsuleOffset, Quaternion.identity);
       bulletCapsule.moveWithController2D = false;
 
       if (Sound.instance)
