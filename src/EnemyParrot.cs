@@ -115,8 +115,8 @@ public class EnemyParrot : Enemy
         {
             loaded = false;
             // The falling bomb takes the parrot's facing so it drifts the same way.
-            ExplosionFragment newExplosion = Instantiate(bombFall, bomb.transform.position, Quaternion.identity);
-            newExplosion.transform.localScale = transform.localScale;
+            ExplosionFragment fallingBomb = Instantiate(bombFall, bomb.transform.position, Quaternion.identity);
+            fallingBomb.transform.localScale = transform.localScale;
             Destroy(bomb.gameObject);
         }
     }
