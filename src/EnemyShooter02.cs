@@ -146,8 +146,8 @@ public class EnemyShooter02 : Enemy
             {
                 // The ray is cast down from the bottom corner on the facing side; no ground there
                 // means a ledge ahead.
-                Vector2 direction = transform.localScale.x < 0 ? controller.raycastOrigins.bottomLeft : controller.raycastOrigins.bottomRight;
-                RaycastHit2D edgeDetector = Physics2D.Raycast(direction, Vector2.down, edgeRayLength, (int)collisionMask);
+                Vector2 rayOrigin = transform.localScale.x < 0 ? controller.raycastOrigins.bottomLeft : controller.raycastOrigins.bottomRight;
+                RaycastHit2D edgeDetector = Physics2D.Raycast(rayOrigin, Vector2.down, edgeRayLength, (int)collisionMask);
 
                 if (!edgeDetector)
                 {
