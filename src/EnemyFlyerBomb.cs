@@ -13,7 +13,7 @@ public class EnemyFlyerBomb : Enemy
     transform.Translate(Vector2.left * moveSpeed * Time.deltaTime);
 
     // Removed once it is more than 15.222222 units left of the camera's x.
-    if (transform.position.x < CameraFollow.instance.transform.position.x - 14.222222f - 1)
+    if (transform.position.x < CameraFollow.instance.transform.position.x - Globals.MAIN_CAMERA_WIDTH - 1)
       Destroy(gameObject);
   }
 
