@@ -88,7 +88,7 @@ public class EnemyBullet : MonoBehaviour
 
         // The cast follows the current velocity, so an arc under gravity is followed too. Its length
         // is one frame of that speed plus 0.1, so contact is found before the bullet passes through.
-        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, velocity, velocity.magnitude * Time.deltaTime + 0.1f, (int)mainCollisionMask);
+        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, velocity, velocity.magnitude * Time.deltaTime + 0.1f, mainCollisionMask);
 
         Debug.DrawRay(transform.position, velocity * Time.deltaTime, Color.red);
 
@@ -102,7 +102,7 @@ public class EnemyBullet : MonoBehaviour
             // and the second list runs only when the first misses.
             foreach (BulletExtraRaycast bulletExtraRaycast in enemyBulletExtraRaycasts)
             {
-                raycastHit2D = Physics2D.Raycast(transform.position + new Vector3(bulletExtraRaycast.originPositionOffset.x, bulletExtraRaycast.originPositionOffset.y, 0), velocity, velocity.magnitude * Time.deltaTime + 0.1f, (int)bulletExtraRaycast.extraRaycastCollisionsMask);
+                raycastHit2D = Physics2D.Raycast(transform.position + new Vector3(bulletExtraRaycast.originPositionOffset.x, bulletExtraRaycast.originPositionOffset.y, 0), velocity, velocity.magnitude * Time.deltaTime + 0.1f, bulletExtraRaycast.extraRaycastCollisionsMask);
 
                 Debug.DrawRay(transform.position + new Vector3(bulletExtraRaycast.originPositionOffset.x, bulletExtraRaycast.originPositionOffset.y, 0), velocity * Time.deltaTime, Color.red);
 
@@ -116,7 +116,7 @@ public class EnemyBullet : MonoBehaviour
             if (!raycastHit2D)
             foreach (Transform bulletExtraRaycast in enemyBulletExtraRaycasts2)
             {
-                raycastHit2D = Physics2D.Raycast(bulletExtraRaycast.position, velocity, velocity.magnitude * Time.deltaTime + 0.1f, (int)extraRaycastCollisionMask2);
+                raycastHit2D = Physics2D.Raycast(bulletExtraRaycast.position, velocity, velocity.magnitude * Time.deltaTime + 0.1f, extraRaycastCollisionMask2);
 
                 Debug.DrawRay(bulletExtraRaycast.position, velocity * Time.deltaTime, Color.red);
 

@@ -147,7 +147,7 @@ public class EnemyShooter02 : Enemy
                 // The ray is cast down from the bottom corner on the facing side; no ground there
                 // means a ledge ahead.
                 Vector2 rayOrigin = transform.localScale.x < 0 ? controller.raycastOrigins.bottomLeft : controller.raycastOrigins.bottomRight;
-                RaycastHit2D edgeDetector = Physics2D.Raycast(rayOrigin, Vector2.down, edgeRayLength, (int)collisionMask);
+                RaycastHit2D edgeDetector = Physics2D.Raycast(rayOrigin, Vector2.down, edgeRayLength, collisionMask);
 
                 if (!edgeDetector)
                 {
@@ -185,11 +185,11 @@ public class EnemyShooter02 : Enemy
     private bool IsPlayerOnSight()
     {
         // Calculates sight vision for upper body
-        RaycastHit2D playerOnSightUpper = Physics2D.Raycast(transform.position + Vector3.up * 30 / 16, Vector2.right * transform.localScale.x, distance, (int)targetMask);
+        RaycastHit2D playerOnSightUpper = Physics2D.Raycast(transform.position + Vector3.up * 30 / 16, Vector2.right * transform.localScale.x, distance, targetMask);
         Debug.DrawRay(transform.position + Vector3.up * 30 / 16, Vector2.right * transform.localScale.x * distance, Color.magenta);
 
         // Calculates sight vision for lower body
-        RaycastHit2D playerOnSightLower = Physics2D.Raycast(transform.position + Vector3.up * 8 / 16, Vector2.right * transform.localScale.x, distance, (int)targetMask);
+        RaycastHit2D playerOnSightLower = Physics2D.Raycast(transform.position + Vector3.up * 8 / 16, Vector2.right * transform.localScale.x, distance, targetMask);
         Debug.DrawRay(transform.position + Vector3.up * 8 / 16, Vector2.right * transform.localScale.x * distance, Color.magenta);
 
         // If one of the required lower and upper body parts are detecting player on sight returns true
