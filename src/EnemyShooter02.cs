@@ -264,22 +264,22 @@ public class EnemyShooter02 : Enemy
         {
             animator.SetTrigger("Attack");
 
-            Vector2 newPosition = bulletSpawnPositionOffset;
-            newPosition.x *= Mathf.Sign(transform.localScale.x);
-            Vector2 newPositionCapsule = bulletCapsuleSpawnPositionOffset;
-            newPositionCapsule.x *= Mathf.Sign(transform.localScale.x);
+            Vector2 bulletOffset = bulletSpawnPositionOffset;
+            bulletOffset.x *= Mathf.Sign(transform.localScale.x);
+            Vector2 capsuleOffset = bulletCapsuleSpawnPositionOffset;
+            capsuleOffset.x *= Mathf.Sign(transform.localScale.x);
 
-            EnemyBullet newBullet = Instantiate(bulletPrefab, transform.position + (Vector3)newPosition, Quaternion.identity);
+            EnemyBullet newBullet = Instantiate(bulletPrefab, transform.position + (Vector3)bulletOffset, Quaternion.identity);
             // Bullet direction is randomly spread by up to angleVariation degrees around the
             // facing direction.
             newBullet.SetBulletDirection((Quaternion.AngleAxis(Random.Range(-angleVariation, angleVariation), Vector3.forward) * Vector2.right * transform.localScale.x), transform.localScale);
             // A bulletDamage of zero or less keeps the prefab's own damage.
             newBullet.damage = bulletDamage > 0 ? bulletDamage : newBullet.damage;
 
-            GameObject fire = Instantiate(bulletFirePrefab, transform.position + (Vector3)newPosition, Quaternion.identity);
+            GameObject fire = Instantiate(bulletFirePrefab, transform.position + (Vector3)bulletOffset, Quaternion.identity);
             fire.transform.localScale = transform.localScale;
 
-            Instantiate(bulletCapsulePrefab, transform.position + (Vector3)newPositionCapsule, Quaternion.identity);
+            Instantiate(bulletCapsulePrefab, transform.position + (Vector3)capsuleOffset, Quaternion.identity);
 
             if (Sound.instance)
             {
