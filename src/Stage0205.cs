@@ -16,13 +16,13 @@ public class Stage0205 : MonoBehaviour
     [Header("Enter Door")]
     public Transform miniBossEntryDoor;
     private Vector3 miniBossEntryDoorClosedPosition;
-    private Vector3 miniBossEntryDoorOpenedPopsition;
+    private Vector3 miniBossEntryDoorOpenedPosition;
     public MiniBossDoorState miniBossEntryDoorState = MiniBossDoorState.Idle;
 
     [Header("Exit Door")]
     public Transform miniBossExitDoor;
     private Vector3 miniBossExitDoorClosedPosition;
-    private Vector3 miniBossExitDoorOpenedPopsition;
+    private Vector3 miniBossExitDoorOpenedPosition;
     public MiniBossDoorState miniBossExitDoorState = MiniBossDoorState.Idle;
 
     [Header("Audio Settings")]
@@ -43,16 +43,16 @@ public class Stage0205 : MonoBehaviour
             miniBossEntryDoorClosedPosition = miniBossEntryDoor.position;
             // Both doors start raised and hidden: the entry door 9 units up and the exit door 3
             // units up. Closing lowers them onto the positions placed in the scene.
-            miniBossEntryDoorOpenedPopsition = miniBossEntryDoorClosedPosition + (Vector3.up * 9.0f);
-            miniBossEntryDoor.position = miniBossEntryDoorOpenedPopsition;
+            miniBossEntryDoorOpenedPosition = miniBossEntryDoorClosedPosition + (Vector3.up * 9.0f);
+            miniBossEntryDoor.position = miniBossEntryDoorOpenedPosition;
             miniBossEntryDoor.gameObject.SetActive(false);
         }
 
         if (miniBossExitDoor)
         {
             miniBossExitDoorClosedPosition = miniBossExitDoor.position;
-            miniBossExitDoorOpenedPopsition = miniBossExitDoorClosedPosition + (Vector3.up * 3.0f);
-            miniBossExitDoor.position = miniBossExitDoorOpenedPopsition;
+            miniBossExitDoorOpenedPosition = miniBossExitDoorClosedPosition + (Vector3.up * 3.0f);
+            miniBossExitDoor.position = miniBossExitDoorOpenedPosition;
             miniBossExitDoor.gameObject.SetActive(false);
         }
     }
@@ -64,7 +64,7 @@ public class Stage0205 : MonoBehaviour
             case MiniBossDoorState.Opening:
                 // Exact equality is reached because MoveTowards returns the target itself once the
                 // remaining distance is within one step.
-                if (miniBossEntryDoor.position == miniBossEntryDoorOpenedPopsition)
+                if (miniBossEntryDoor.position == miniBossEntryDoorOpenedPosition)
                 {
                     miniBossEntryDoorState = MiniBossDoorState.Idle;
                     miniBossEntryDoor.gameObject.SetActive(false);
@@ -85,7 +85,7 @@ public class Stage0205 : MonoBehaviour
                 {
                     // Opening takes about 2.25 s for 9 units at 4 units/s. Closing at 16 units/s
                     // takes about 0.56 s.
-                    miniBossEntryDoor.position = Vector3.MoveTowards(miniBossEntryDoor.position, miniBossEntryDoorOpenedPopsition, 4.0f * Time.deltaTime);
+                    miniBossEntryDoor.position = Vector3.MoveTowards(miniBossEntryDoor.position, miniBossEntryDoorOpenedPosition, 4.0f * Time.deltaTime);
                     CameraFollow.Shake(0.125f);
 
                     PlayDoorSound();
@@ -122,7 +122,7 @@ public class Stage0205 : MonoBehaviour
         switch (miniBossExitDoorState)
         {
             case MiniBossDoorState.Opening:
-                if (miniBossExitDoor.position == miniBossExitDoorOpenedPopsition)
+                if (miniBossExitDoor.position == miniBossExitDoorOpenedPosition)
                 {
                     miniBossExitDoorState = MiniBossDoorState.Idle;
                     miniBossExitDoor.gameObject.SetActive(false);
@@ -131,7 +131,7 @@ public class Stage0205 : MonoBehaviour
                 {
                     // The exit door's 3 units take 2.25 s to open at 1/0.75 units/s and about 0.56
                     // s to close. It moves with no shake or sound.
-                    miniBossExitDoor.position = Vector3.MoveTowards(miniBossExitDoor.position, miniBossExitDoorOpenedPopsition, (1.0f / 0.75f) * Time.deltaTime);
+                    miniBossExitDoor.position = Vector3.MoveTowards(miniBossExitDoor.position, miniBossExitDoorOpenedPosition, (1.0f / 0.75f) * Time.deltaTime);
                 }
                 break;
             case MiniBossDoorState.Closing:

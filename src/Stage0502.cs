@@ -28,7 +28,7 @@ public class Stage0502 : MonoBehaviour
     [Header("Exit Door")]
     public Transform miniBossExitDoor;
     private Vector3 miniBossExitDoorClosedPosition;
-    private Vector3 miniBossExitDoorOpenedPopsition;
+    private Vector3 miniBossExitDoorOpenedPosition;
     public MiniBossDoorState miniBossExitDoorState = MiniBossDoorState.Idle;
 
     [Header("Audio Settings")]
@@ -66,7 +66,7 @@ public class Stage0502 : MonoBehaviour
             miniBossExitDoorClosedPosition = miniBossExitDoor.position;
             // The door starts closed here and opens 7 units up. At 1/0.75 units/s that takes 5.25
             // s.
-            miniBossExitDoorOpenedPopsition = miniBossExitDoorClosedPosition + (Vector3.up * 7.0f);
+            miniBossExitDoorOpenedPosition = miniBossExitDoorClosedPosition + (Vector3.up * 7.0f);
         }
     }
 
@@ -120,14 +120,14 @@ public class Stage0502 : MonoBehaviour
         switch (miniBossExitDoorState)
         {
             case MiniBossDoorState.Opening:
-                if (miniBossExitDoor.position == miniBossExitDoorOpenedPopsition)
+                if (miniBossExitDoor.position == miniBossExitDoorOpenedPosition)
                 {
                     miniBossExitDoorState = MiniBossDoorState.Idle;
                     miniBossExitDoor.gameObject.SetActive(false);
                 }
                 else
                 {
-                    miniBossExitDoor.position = Vector3.MoveTowards(miniBossExitDoor.position, miniBossExitDoorOpenedPopsition, (1.0f / 0.75f) * Time.deltaTime);
+                    miniBossExitDoor.position = Vector3.MoveTowards(miniBossExitDoor.position, miniBossExitDoorOpenedPosition, (1.0f / 0.75f) * Time.deltaTime);
                     CameraFollow.Shake(0.125f);
 
                     PlayDoorSound();

@@ -28,13 +28,13 @@ public class Stage0503 : MonoBehaviour
     /// them in Start.
     /// </summary>
     private Vector3 miniBossEntryDoorClosedPosition;
-    private Vector3 miniBossEntryDoorOpenedPopsition;
+    private Vector3 miniBossEntryDoorOpenedPosition;
 
     [Header("Exit Door")]
     public Transform miniBossExitDoor;
     public MiniBossDoorState miniBossExitDoorState = MiniBossDoorState.Idle;
     private Vector3 miniBossExitDoorClosedPosition;
-    private Vector3 miniBossExitDoorOpenedPopsition;
+    private Vector3 miniBossExitDoorOpenedPosition;
 
     [Header("Audio Settings")]
     public SfxrSynthController sfxrSynthController;
@@ -58,18 +58,18 @@ public class Stage0503 : MonoBehaviour
             miniBossEntryDoorClosedPosition = miniBossEntryDoor.position;
             // Entry door opens 4 units above its placed position, exit door 3; a door placed at y
             // = 10 rests open at y = 14.
-            miniBossEntryDoorOpenedPopsition = miniBossEntryDoorClosedPosition + (Vector3.up * 4.0f);
+            miniBossEntryDoorOpenedPosition = miniBossEntryDoorClosedPosition + (Vector3.up * 4.0f);
             // Doors start opened and hidden; CloseMiniBossDoors shows them again before sliding
             // them down.
-            miniBossEntryDoor.position = miniBossEntryDoorOpenedPopsition;
+            miniBossEntryDoor.position = miniBossEntryDoorOpenedPosition;
             miniBossEntryDoor.gameObject.SetActive(false);
         }
 
         if (miniBossExitDoor)
         {
             miniBossExitDoorClosedPosition = miniBossExitDoor.position;
-            miniBossExitDoorOpenedPopsition = miniBossExitDoorClosedPosition + (Vector3.up * 3.0f);
-            miniBossExitDoor.position = miniBossExitDoorOpenedPopsition;
+            miniBossExitDoorOpenedPosition = miniBossExitDoorClosedPosition + (Vector3.up * 3.0f);
+            miniBossExitDoor.position = miniBossExitDoorOpenedPosition;
             miniBossExitDoor.gameObject.SetActive(false);
         }
     }
@@ -81,7 +81,7 @@ public class Stage0503 : MonoBehaviour
         {
             // Exact equality is reached because MoveTowards lands on the target once the remaining
             // distance is within one step.
-            if (miniBossEntryDoor.position == miniBossEntryDoorOpenedPopsition)
+            if (miniBossEntryDoor.position == miniBossEntryDoorOpenedPosition)
             {
                 miniBossEntryDoorState = MiniBossDoorState.Idle;
 
@@ -104,7 +104,7 @@ public class Stage0503 : MonoBehaviour
             {
                 // Opens at 4 units per second, so the 4-unit rise takes about 1 s; closing at 16
                 // units per second takes about 0.25 s.
-                miniBossEntryDoor.position = Vector3.MoveTowards(miniBossEntryDoor.position, miniBossEntryDoorOpenedPopsition, 4.0f * Time.deltaTime);
+                miniBossEntryDoor.position = Vector3.MoveTowards(miniBossEntryDoor.position, miniBossEntryDoorOpenedPosition, 4.0f * Time.deltaTime);
                 CameraFollow.Shake(0.125f);
 
                 PlayDoorSound();
@@ -141,13 +141,13 @@ public class Stage0503 : MonoBehaviour
 
         if (miniBossExitDoorState == MiniBossDoorState.Opening)
         {
-            if (miniBossExitDoor.position == miniBossExitDoorOpenedPopsition)
+            if (miniBossExitDoor.position == miniBossExitDoorOpenedPosition)
             {
                 miniBossExitDoorState = MiniBossDoorState.Idle;
                 miniBossExitDoor.gameObject.SetActive(false);
             }
             else
-                miniBossExitDoor.position = Vector3.MoveTowards(miniBossExitDoor.position, miniBossExitDoorOpenedPopsition, 3.0000074f * Time.deltaTime);
+                miniBossExitDoor.position = Vector3.MoveTowards(miniBossExitDoor.position, miniBossExitDoorOpenedPosition, 3.0000074f * Time.deltaTime);
         }
         else if (miniBossExitDoorState == MiniBossDoorState.Closing)
         {
