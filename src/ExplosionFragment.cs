@@ -62,8 +62,8 @@ public class ExplosionFragment : MonoBehaviour
 		if (this.destroyTimer && this.randomizeTimeToDestroy)
 		{
 			// Varies the lifetime by ±25%, for example 2 s becomes a value between 1.5 and 2.5 s.
-			float num = this.timeToDestroy * 25f / 100f;
-			this.timeToDestroy = UnityEngine.Random.Range(this.timeToDestroy - num, this.timeToDestroy + num);
+			float variation = this.timeToDestroy * 25f / 100f;
+			this.timeToDestroy = UnityEngine.Random.Range(this.timeToDestroy - variation, this.timeToDestroy + variation);
 		}
 	}
 
@@ -102,23 +102,23 @@ public class ExplosionFragment : MonoBehaviour
 			if (this.timeForNextTrailSpawn <= 0f)
 			{
 				this.timeForNextTrailSpawn += this.timeBetweenTrailSpawns;
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.trailPrefab, base.transform.position, Quaternion.identity);
-				SpriteRenderer component = gameObject.GetComponent<SpriteRenderer>();
+				GameObject trail = UnityEngine.Object.Instantiate<GameObject>(this.trailPrefab, base.transform.position, Quaternion.identity);
+				SpriteRenderer trailRenderer = trail.GetComponent<SpriteRenderer>();
 				if (this.trailDirection != Vector2.zero && this.trailMoveSpeed != 0f)
 				{
-					MoveGameObject component2 = gameObject.GetComponent<MoveGameObject>();
-					if (component2)
+					MoveGameObject trailMover = trail.GetComponent<MoveGameObject>();
+					if (trailMover)
 					{
 						// The trail's mover is overridden only when both a direction and a speed
 						// are set.
-						component2.direction = this.trailDirection;
-						component2.speed = this.trailMoveSpeed;
+						trailMover.direction = this.trailDirection;
+						trailMover.speed = this.trailMoveSpeed;
 					}
 				}
-				if (component && this.spriteRenderer)
+				if (trailRenderer && this.spriteRenderer)
 				{
-					component.sortingLayerName = this.spriteRenderer.sortingLayerName;
-					component.sortingOrder = this.sortingOrder;
+					trailRenderer.sortingLayerName = this.spriteRenderer.sortingLayerName;
+					trailRenderer.sortingOrder = this.sortingOrder;
 				}
 				// Each newer trail piece draws below the previous one.
 				this.sortingOrder--;
@@ -149,11 +149,11 @@ public class ExplosionFragment : MonoBehaviour
 
 	private void InstantiateOnDestroy()
 	{
-		foreach (GameObject gameObject in this.objectsToInstantiateOnDestroy)
+		foreach (GameObject objectToInstantiate in this.objectsToInstantiateOnDestroy)
 		{
-			if (gameObject)
+			if (objectToInstantiate)
 			{
-				UnityEngine.Object.Instantiate<GameObject>(gameObject, base.transform.position + (Vector3)this.instantiatePositionOffset, Quaternion.identity);
+				UnityEngine.Object.Instantiate<GameObject>(objectToInstantiate, base.transform.position + (Vector3)this.instantiatePositionOffset, Quaternion.identity);
 			}
 		}
 		// Destroys the fragment after spawning, so every caller ends the fragment here.
