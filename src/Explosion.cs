@@ -29,7 +29,7 @@ public class Explosion : MonoBehaviour
 	private void Start()
 	{
 		this.explosionArea = base.GetComponent<CircleCollider2D>();
-		if (this.timer > 0.0)
+		if (this.timer > 0f)
 		{
 			this.explosionArea.enabled = false;
 		}
