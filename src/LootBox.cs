@@ -53,8 +53,8 @@ public class LootBox : MonoBehaviour
             // loot.
             if (lootToSpawn && destroyAnimation)
             {
-                LootBoxDestroy tmp = Instantiate(destroyAnimation, transform.position, Quaternion.identity);
-                tmp.lootToSpawn = lootToSpawn;
+                LootBoxDestroy lootBoxDestroy = Instantiate(destroyAnimation, transform.position, Quaternion.identity);
+                lootBoxDestroy.lootToSpawn = lootToSpawn;
             }
 
             if (explosionFragmentPrefab)
@@ -64,8 +64,8 @@ public class LootBox : MonoBehaviour
                 // sprite.
                 foreach (Sprite sprite in explosionFragmentPrefab.sprites)
                 {
-                    ExplosionFragment tmp = Instantiate(explosionFragmentPrefab, transform.position, Quaternion.identity);
-                    tmp.spriteIndex = explosionFragmentPrefab.sprites.IndexOf(sprite);
+                    ExplosionFragment explosionFragment = Instantiate(explosionFragmentPrefab, transform.position, Quaternion.identity);
+                    explosionFragment.spriteIndex = explosionFragmentPrefab.sprites.IndexOf(sprite);
                 }
             }
             if (Sound.instance)
@@ -103,9 +103,9 @@ public class LootBox : MonoBehaviour
     void OnDestroy()
     {
         // Blood trails are detached and pooled so they survive the crate's destruction.
-        BloodTrail[] tmps = GetComponentsInChildren<BloodTrail>();
+        BloodTrail[] bloodTrails = GetComponentsInChildren<BloodTrail>();
 
-        foreach (BloodTrail bloodTrail in tmps)
+        foreach (BloodTrail bloodTrail in bloodTrails)
         {
             bloodTrail.transform.SetParent(null);
             bloodTrail.AddToBloodTrailPool();
