@@ -48,23 +48,23 @@ public class WickFlame : MonoBehaviour
                     }
                     // Particles are unparented and stop emitting before the flame is destroyed, so
                     // existing particles finish instead of vanishing.
-                    DettachParticleSystem(particleSystem1);
-                    DettachParticleSystem(particleSystem2);
+                    DetachParticleSystem(particleSystem1);
+                    DetachParticleSystem(particleSystem2);
                     Destroy(gameObject);
                 }
             }
         }
     }
 
-    private void DettachParticleSystem(ParticleSystem myParticleSystem)
+    private void DetachParticleSystem(ParticleSystem myParticleSystem)
     {
         if (myParticleSystem)
         {
-            ParticleSystem.MainModule mainParticleSystem1 = myParticleSystem.main;
-            mainParticleSystem1.loop = false;
+            ParticleSystem.MainModule mainModule = myParticleSystem.main;
+            mainModule.loop = false;
 
-            ParticleSystem.EmissionModule emissionParticleSystem1 = myParticleSystem.emission;
-            emissionParticleSystem1.enabled = false;
+            ParticleSystem.EmissionModule emissionModule = myParticleSystem.emission;
+            emissionModule.enabled = false;
 
             myParticleSystem.transform.SetParent(null);
         }
