@@ -229,26 +229,26 @@ public class Stage0605 : MonoBehaviour
     /// </summary>
     private void SpawnObjects(List<SpawnObjectSettings> spawnObjectSettings)
     {
-        foreach (SpawnObjectSettings obj in spawnObjectSettings)
+        foreach (SpawnObjectSettings spawnObjectSetting in spawnObjectSettings)
         {
-            if (!obj.objectSpawned)
+            if (!spawnObjectSetting.objectSpawned)
             {
-                if (obj.timeToSpawn > 0)
+                if (spawnObjectSetting.timeToSpawn > 0)
                 {
-                    obj.timeToSpawn -= Time.deltaTime;
+                    spawnObjectSetting.timeToSpawn -= Time.deltaTime;
                 }
                 else
                 {
                     // Marked as spawned even when no prefab is set, so an entry with an unknown
                     // name still counts towards finishing the level.
-                    obj.objectSpawned = true;
+                    spawnObjectSetting.objectSpawned = true;
 
-                    if (obj.objectToSpawn)
+                    if (spawnObjectSetting.objectToSpawn)
                     {
                         // In Hardcore mode, objects with this exact name are skipped.
-                        if (!(GameController.gameMode == GameController.GameMode.Hardcore && obj.objectToSpawn.name.Equals("Loot - Heart - Flyer")))
+                        if (!(GameController.gameMode == GameController.GameMode.Hardcore && spawnObjectSetting.objectToSpawn.name.Equals("Loot - Heart - Flyer")))
                         {
-                            Instantiate(obj.objectToSpawn, GetSpawnPosition(obj.spawnPosition) + obj.spawnPositionOffset, Quaternion.identity);
+                            Instantiate(spawnObjectSetting.objectToSpawn, GetSpawnPosition(spawnObjectSetting.spawnPosition) + spawnObjectSetting.spawnPositionOffset, Quaternion.identity);
                         }
                     }
 
@@ -312,9 +312,9 @@ public class Stage0605 : MonoBehaviour
 
     private bool AllObjectsSpawned(List<SpawnObjectSettings> spawnObjectSettings)
     {
-        foreach (SpawnObjectSettings obj in spawnObjectSettings)
+        foreach (SpawnObjectSettings spawnObjectSetting in spawnObjectSettings)
         {
-            if (!obj.objectSpawned)
+            if (!spawnObjectSetting.objectSpawned)
                 return false;
         }
 
