@@ -101,7 +101,7 @@ public class Stage0701 : MonoBehaviour
 		if (GameController.player01Stats == null || (GameController.player01Stats != null && GameController.player01Stats.lifeCount > 0))
 		{
 			// Spawned 32 units left of the target so the car drives in over timeToArrive seconds.
-			PlayerCar player01Instance = (PlayerCar)Instantiate(GetPlayerPrefab(GameController.player01SelectedChar), player01SpawnPosition + Vector2.left * 32, Quaternion.identity);
+			PlayerCar player01Instance = Instantiate(GetPlayerPrefab(GameController.player01SelectedChar), player01SpawnPosition + Vector2.left * 32, Quaternion.identity);
 			player01Instance.playerNumber = Player.PlayerNumber.One;
 			player01Instance.arriving = true;
 			player01Instance.timeToArrive = timeToArrive;
@@ -115,7 +115,7 @@ public class Stage0701 : MonoBehaviour
 		// Spawn Player 02
 		if (GameController.player02Stats == null || (GameController.player02Stats != null && GameController.player02Stats.lifeCount > 0))
 		{
-			PlayerCar player02Instance = (PlayerCar)Instantiate(GetPlayerPrefab(GameController.player02SelectedChar), player02SpawnPosition + Vector2.left * 32, Quaternion.identity);
+			PlayerCar player02Instance = Instantiate(GetPlayerPrefab(GameController.player02SelectedChar), player02SpawnPosition + Vector2.left * 32, Quaternion.identity);
 			player02Instance.playerNumber = Player.PlayerNumber.Two;
 			player02Instance.arriving = true;
 			player02Instance.timeToArrive = timeToArrive;
@@ -153,7 +153,7 @@ public class Stage0701 : MonoBehaviour
 			{
 				if (enemyCarMiniBossPrefab)
 				{
-					EnemyCarMiniBoss enemyCarMiniBoss = (EnemyCarMiniBoss)Instantiate(enemyCarMiniBossPrefab, spawnPosition03, Quaternion.identity);
+					EnemyCarMiniBoss enemyCarMiniBoss = Instantiate(enemyCarMiniBossPrefab, spawnPosition03, Quaternion.identity);
 					// False so the mini boss does not end the stage on death.
 					enemyCarMiniBoss.loadNextLevel = false;
 					enemyCarMiniBoss.healthBar = miniBossHealthBar;
@@ -227,7 +227,7 @@ public class Stage0701 : MonoBehaviour
 					}
 					else
 					{
-						GameObject enemyCarObject = (GameObject)Instantiate(spawnObjectSetting.objectToSpawn, GetSpawnPosition(spawnObjectSetting.spawnPosition) + spawnObjectSetting.spawnPositionOffset, Quaternion.identity);
+						GameObject enemyCarObject = Instantiate(spawnObjectSetting.objectToSpawn, GetSpawnPosition(spawnObjectSetting.spawnPosition) + spawnObjectSetting.spawnPositionOffset, Quaternion.identity);
 						if (spawnObjectSetting.objectName.Equals("car01"))
 						{
 							EnemyCar01 enemyCar = enemyCarObject.GetComponent<EnemyCar01>();
@@ -285,7 +285,7 @@ public class Stage0701 : MonoBehaviour
 
 	public void SpawnEnemyCar04 (SpawnObjectSettings0701.SpawnPosition spawnPosition, float horizontalSpeed)
 	{
-		EnemyCar04 enemyCar = (EnemyCar04)(Instantiate(enemyCar04Prefab, GetSpawnPosition(spawnPosition), Quaternion.identity));
+		EnemyCar04 enemyCar = Instantiate(enemyCar04Prefab, GetSpawnPosition(spawnPosition), Quaternion.identity);
 		enemyCar.horizontalSpeed = horizontalSpeed;
 	}
 
