@@ -330,41 +330,41 @@ public class Stage0701 : MonoBehaviour
 			{
 				string[] lineValues = line.Split(new char[]{';'});
 
-				GameObject gameObject = null;
-				Vector2 v2 = Vector2.zero;
+				GameObject objectToSpawn = null;
+				Vector2 spawnPositionOffset = Vector2.zero;
 				// The _2p variants load only in two player games; otherwise they keep a null
 				// prefab and spawn nothing.
 				if (lineValues[1].Equals("health") || (GameController.twoPlayersGame && lineValues[1].Equals("health_2p")))
 				{
-					gameObject = itemHealth.gameObject;
+					objectToSpawn = itemHealth.gameObject;
 				}
 				else if (lineValues[1].Equals("special") || (GameController.twoPlayersGame && lineValues[1].Equals("special_2p")))
 				{
-					gameObject = itemSpecial.gameObject;
+					objectToSpawn = itemSpecial.gameObject;
 				}
 				else if (lineValues[1].Equals("car01"))
 				{
-					gameObject = enemyCar01Prefab.gameObject;
+					objectToSpawn = enemyCar01Prefab.gameObject;
 				}
 				else if (lineValues[1].Equals("car02"))
 				{
-					gameObject = enemyCar02Prefab.gameObject;
+					objectToSpawn = enemyCar02Prefab.gameObject;
 				}
 				else if (lineValues[1].Equals("car03"))
 				{
-					gameObject = enemyCar03Prefab.gameObject;
+					objectToSpawn = enemyCar03Prefab.gameObject;
 				}
 				else if (lineValues[1].Equals("car04"))
 				{
-					gameObject = enemyCar04Prefab.gameObject;
+					objectToSpawn = enemyCar04Prefab.gameObject;
 				}
 				else if (lineValues[1].Equals("barrel"))
 				{
-					gameObject = obstacleBarrelPrefab;
+					objectToSpawn = obstacleBarrelPrefab;
 				}
 				else if (lineValues[1].Equals("easel"))
 				{
-					gameObject = obstacleEaselPrefab;
+					objectToSpawn = obstacleEaselPrefab;
 				}
 
 				// Create New Spawn Object
@@ -372,9 +372,9 @@ public class Stage0701 : MonoBehaviour
 				{
 					objectName = lineValues[1],
 					timeToSpawn = float.Parse(lineValues[0].Replace(",", "."), CultureInfo.InvariantCulture),
-					objectToSpawn = gameObject,
+					objectToSpawn = objectToSpawn,
 					spawnPosition = (SpawnObjectSettings0701.SpawnPosition)System.Enum.Parse(typeof(SpawnObjectSettings0701.SpawnPosition), lineValues[2]),
-					spawnPositionOffset = v2,
+					spawnPositionOffset = spawnPositionOffset,
 					customSettings = (lineValues.Length > 3) ? lineValues[3].Split(new char[]{'|'}) : null
 				};
 
