@@ -404,7 +404,7 @@ public class Stage0105 : MonoBehaviour
                         }
                         else
                         {
-                            Instantiate(spawnObjectSetting.objectToSpawn, (Vector2)(GetSpawnPosition(spawnObjectSetting.spawnPosition) + spawnObjectSetting.spawnPositionOffset), Quaternion.identity);
+                            Instantiate(spawnObjectSetting.objectToSpawn, GetSpawnPosition(spawnObjectSetting.spawnPosition) + spawnObjectSetting.spawnPositionOffset, Quaternion.identity);
                         }
                     }
 
