@@ -177,7 +177,7 @@ public class UnstablePlatform01 : RaycastController {
                 if (raycastHit && raycastHit.distance != 0 && !alreadyVerifiedTransforms.Contains(raycastHit.transform)) {
                     alreadyVerifiedTransforms.Add(raycastHit.transform);
                     float pushX = velocity.x - (raycastHit.distance - skinWidth) * directionX;
-                    float pushY = -0.015f; //makes the passenger slightly push into the platform, so it's not placed on the 0 position.  This solves a bunch of other issues
+                    float pushY = -skinWidth; //makes the passenger slightly push into the platform, so it's not placed on the 0 position.  This solves a bunch of other issues
 
                     passengerMovement.Add(new PassengerMovement(raycastHit.transform,
                                                                 new Vector3(pushX, pushY),
