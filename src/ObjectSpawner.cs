@@ -244,7 +244,7 @@ public class ObjectSpawner : MonoBehaviour {
 			//Collectable
 			if(tiledObject.m_TiledName.Equals("Loot - Extra Life") ||
 			(GameController.twoPlayersGame && tiledObject.m_TiledName.Equals("Loot - Extra Life - 2P"))){
-				bool instatiateExtraLife = true;
+				bool instantiateExtraLife = true;
 				// An extra life is identified by its scene plus its world position, so two
 				// extra-life markers at the same spot count as one.
 				var el = new ExtraLifeCollected{
@@ -261,12 +261,12 @@ public class ObjectSpawner : MonoBehaviour {
 					if(el.sceneName == exl.sceneName &&
 					el.position == exl.position &&
 					exl.COLLECTED){
-						instatiateExtraLife = false;
+						instantiateExtraLife = false;
 						break;
 					}
 				}
 
-				if(instatiateExtraLife){
+				if(instantiateExtraLife){
 					// An entry is added each time the life is spawned, so repeated loads can leave
 					// duplicate uncollected entries. RemoveNotCollectedExtraLife clears those out.
 					extraLifesCollected.Add(el);
@@ -404,20 +404,20 @@ public class ObjectSpawner : MonoBehaviour {
 			(GameController.twoPlayersGame && tiledObject.m_TiledName.Equals("LootBox - Bullet Type 05 - 2P"))){
 				Instantiate(lootBoxBulletType05Prefab, GetRelativePosition(tiledObject.m_X, tiledObject.m_Y), Quaternion.identity);
 			}else if(tiledObject.m_Type.StartsWith("mp")){	// Moving Platform
-				string[] value_01 = tiledObject.m_Type.Split('_');
+				string[] startTypeParts = tiledObject.m_Type.Split('_');
 				// Only the start marker spawns a platform. A finish marker also reaches this
 				// branch, but it has only three parts, so it is skipped.
-				if(value_01.Length == 4 && value_01[2] == "start"){
+				if(startTypeParts.Length == 4 && startTypeParts[2] == "start"){
 					//Player 01
 					var mp01 = Instantiate(movingPlatform01Player01Prefab, GetRelativePosition(tiledObject.m_X, tiledObject.m_Y), Quaternion.identity);
-					mp01.speed = float.Parse(value_01[3].Replace(",", "."), CultureInfo.InvariantCulture);
+					mp01.speed = float.Parse(startTypeParts[3].Replace(",", "."), CultureInfo.InvariantCulture);
 
 					foreach (SuperObject tiledObject_02 in objectsFromLevel)
 					{
-						string[] value_02 = tiledObject_02.m_Type.Split('_');
+						string[] finishTypeParts = tiledObject_02.m_Type.Split('_');
 						// The first finish with the same first two parts is used. If none is
 						// found, waypoint 1 keeps the prefab's value.
-						if(value_02.Length == 3 && value_01[0] == value_02[0] && value_01[1] == value_02[1] && value_02[2] == "finish"){
+						if(finishTypeParts.Length == 3 && startTypeParts[0] == finishTypeParts[0] && startTypeParts[1] == finishTypeParts[1] && finishTypeParts[2] == "finish"){
 							// The waypoint is stored relative to the start. Example: start at (32,
 							// 64) and finish at (96, 64) in pixels gives (4, 0) in world units.
 							mp01.localWaypoints[1] = GetRelativePosition(tiledObject_02.m_X - tiledObject.m_X, tiledObject_02.m_Y - tiledObject.m_Y);
