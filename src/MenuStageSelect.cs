@@ -118,7 +118,7 @@ public class MenuStageSelect : MonoBehaviour
         Stage0701.currentLevel = 0;
 
         // Clear extra life collected list
-        ObjectSpawner.extraLifesCollected.Clear();
+        ObjectSpawner.extraLivesCollected.Clear();
 
         // Transition to selected stage
         UserInterface.instance.FadeOut((Globals.SceneName)System.Enum.Parse(typeof(Globals.SceneName), sceneName, true), true, false, false, 0.5f);

@@ -143,7 +143,7 @@ public class ObjectSpawner : MonoBehaviour {
 	[Header("Explosion Fragments")]
 	public ExplosionFragment explosion16x16Fragment01Prefab;
 
-	public static List<ExtraLifeCollected> extraLifesCollected = new List<ExtraLifeCollected>();
+	public static List<ExtraLifeCollected> extraLivesCollected = new List<ExtraLifeCollected>();
 	public static List<GameObject> genericGameObjects01 = new List<GameObject>();
 	Globals.SceneName currentScene;
 
@@ -257,7 +257,7 @@ public class ObjectSpawner : MonoBehaviour {
 				// Only entries with COLLECTED set stop the spawn. Entries that were merely picked
 				// up (collected) do not, so a life taken but not yet confirmed comes back when the
 				// level restarts.
-				foreach(var exl in extraLifesCollected){
+				foreach(var exl in extraLivesCollected){
 					if(el.sceneName == exl.sceneName &&
 					el.position == exl.position &&
 					exl.COLLECTED){
@@ -269,7 +269,7 @@ public class ObjectSpawner : MonoBehaviour {
 				if(instantiateExtraLife){
 					// An entry is added each time the life is spawned, so repeated loads can leave
 					// duplicate uncollected entries. RemoveNotCollectedExtraLife clears those out.
-					extraLifesCollected.Add(el);
+					extraLivesCollected.Add(el);
 
 					var loot = Instantiate(lootExtraLifePrefab, GetRelativePosition(tiledObject.m_X, tiledObject.m_Y), Quaternion.identity);
 				
@@ -648,7 +648,7 @@ public class ObjectSpawner : MonoBehaviour {
 	/// position, matching the one stored at spawn.
 	/// </summary>
 	public void CollectExtraLife(Vector2 position){
-		foreach(var el in extraLifesCollected){
+		foreach(var el in extraLivesCollected){
 			if(el.sceneName == currentScene && el.position == position){
 				el.collected = true;
 			}
@@ -659,7 +659,7 @@ public class ObjectSpawner : MonoBehaviour {
 	/// Makes every picked-up life permanent, so later loads will skip spawning it.
 	/// </summary>
 	public void COLLECTExtraLives(){
-		foreach(var el in extraLifesCollected){
+		foreach(var el in extraLivesCollected){
 			if(el.collected){
 				el.COLLECTED = true;
 			}
@@ -671,9 +671,9 @@ public class ObjectSpawner : MonoBehaviour {
 	/// not skip the next item.
 	/// </summary>
 	public void RemoveNotCollectedExtraLife(){
-		for (int i = extraLifesCollected.Count - 1; i >= 0; i--) {
-			if(!extraLifesCollected[i].COLLECTED){
-				extraLifesCollected.RemoveAt(i);
+		for (int i = extraLivesCollected.Count - 1; i >= 0; i--) {
+			if(!extraLivesCollected[i].COLLECTED){
+				extraLivesCollected.RemoveAt(i);
 			}
 		}
 	}
