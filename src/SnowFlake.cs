@@ -39,14 +39,14 @@ public class SnowFlake : MonoBehaviour {
         // When a flake drifts more than 2 units past the camera's half extent (14.22 wide, 8 high)
         // it is mirrored through the camera centre and pulled 2 units back inside, e.g. camera x 0
         // and flake x -16.3 gives 14.3.
-        if (transform.position.x < CameraFollow.instance.transform.position.x - 14.222222f - 2) {
+        if (transform.position.x < CameraFollow.instance.transform.position.x - Globals.MAIN_CAMERA_WIDTH - 2) {
             transform.position = new Vector3(transform.position.x + (CameraFollow.instance.transform.position.x - transform.position.x)*2 - 2, transform.position.y, transform.position.z);
-        } else if (transform.position.x > CameraFollow.instance.transform.position.x + 14.222222f + 2) {
+        } else if (transform.position.x > CameraFollow.instance.transform.position.x + Globals.MAIN_CAMERA_WIDTH + 2) {
             transform.position = new Vector3(transform.position.x - (transform.position.x - CameraFollow.instance.transform.position.x)*2 + 2, transform.position.y, transform.position.z);
         }
-        if (transform.position.y < CameraFollow.instance.transform.position.y - 8f - 2) {
+        if (transform.position.y < CameraFollow.instance.transform.position.y - Globals.MAIN_CAMERA_HEIGHT - 2) {
             transform.position = new Vector3(transform.position.x, transform.position.y + ((CameraFollow.instance.transform.position.y - transform.position.y)) * 2 - 2, transform.position.z);
-        } else if (transform.position.y > CameraFollow.instance.transform.position.y + 8f + 2) {
+        } else if (transform.position.y > CameraFollow.instance.transform.position.y + Globals.MAIN_CAMERA_HEIGHT + 2) {
             transform.position = new Vector3(transform.position.x, transform.position.y - (transform.position.y - CameraFollow.instance.transform.position.y) * 2 + 2, transform.position.z);
         }
 
