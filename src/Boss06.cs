@@ -105,7 +105,7 @@ public class Boss06 : Enemy
 
   public override void Start()
   {
-    // This must run before base.Start, which presumably fills health from maxHealthCount. The cast
+    // This must run before base.Start, which fills health from maxHealthCount. The cast
     // truncates, so 101 at 30% gives 131, not 131.3.
     if (GameController.twoPlayersGame)
       this.maxHealthCount += (int) ((double) this.maxHealthCount * (double) this.percentIncreaseHealth2PlayersGame / 100.0);
@@ -319,7 +319,7 @@ public class Boss06 : Enemy
           else
           {
             this.state = Boss06.State.Attack03B;
-            // Fixed wind up before the punch, presumably timed to the punch animation that calls
+            // Fixed wind up before the punch, timed to the punch animation that calls
             // PunchBag.
             this.timeLeftBeforeAttack03 = 0.75f;
             this.myAnimator.ChangeAnimationClip(3, 0);

@@ -60,7 +60,7 @@ public class EnemySpider : Enemy
 	}
 
 	/// <summary>
-	/// Not called in this class, so likely an animation event on the "Attack" clip; that timing
+	/// An animation event on the "Attack" clip; that timing
 	/// sets when the goo spawns.
 	/// </summary>
 	private void Attack()

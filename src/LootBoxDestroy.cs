@@ -5,7 +5,7 @@ public class LootBoxDestroy : MonoBehaviour
     public Collectable lootToSpawn;
 
     /// <summary>
-    /// Has no callers in these files; it lifts the pickup half a unit above the crate.
+    /// An event of the break animation; it lifts the pickup half a unit above the crate.
     /// </summary>
     void SpawnLoot()
     {
@@ -16,7 +16,7 @@ public class LootBoxDestroy : MonoBehaviour
     }
 
     /// <summary>
-    /// Also has no callers here and removes the break animation object.
+    /// Also an event of the break animation, and removes the break animation object.
     /// </summary>
     void Destroy()
     {

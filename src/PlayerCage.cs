@@ -11,7 +11,7 @@ using System.Linq;
 public class PlayerCage : MonoBehaviour
 {
     /// <summary>
-    /// Shared by every cage. In the shown code only Hit and OnDestroy change it, and both set it to
+    /// Shared by every cage. Player.SetPlayerCaged sets it, and Hit and OnDestroy set it back to
     /// false. Both the nearest-cage search in Update and the indicator drawing in LateUpdate run
     /// only while it is true.
     /// </summary>
